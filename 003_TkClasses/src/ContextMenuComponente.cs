@@ -1,0 +1,40 @@
+using System;
+using System.Windows.Forms;
+using devDept.Eyeshot;
+using TkLanguages;
+
+namespace TkClasses
+{
+/// <summary>
+/// Menu for a component part, offering to explode the macros of the selection.
+/// </summary>
+internal class ContextMenuComponente
+{
+    TkObject tk        ;
+    TkViewPort vp           ;
+    private ContextMenuComponente(TkObject tk, TkViewPort vp)
+    {
+        this.tk  = tk;
+        this.vp  = vp;
+    }
+
+    internal static void CreateMenu(ContextMenuStrip mnu, TkObject tkObj, TkViewPort vPort)
+    {
+        ContextMenuComponente cl = new ContextMenuComponente(tkObj, vPort);       
+
+        ToolStripMenuItem mnuSymbol = new ToolStripMenuItem(cLanguage.GetString("ConnExplode"));
+        mnuSymbol.Click += cl.MnuExplodeLigacao_Click;
+        mnu.Items.Add(mnuSymbol);   
+
+    }
+
+    /// <summary>
+    /// Acts on every selected macro, not only the clicked part.
+    /// </summary>
+    private void MnuExplodeLigacao_Click(object sender, EventArgs e)
+    {
+        ContextMenuMacroSymbol.ExplodeMacros(vp);
+    }
+    }
+
+}

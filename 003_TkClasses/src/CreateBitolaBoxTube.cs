@@ -1,0 +1,28 @@
+namespace TkClasses
+{
+    using WeldeTia;
+    using DorviNia;
+    /// <summary>
+    /// Builds a rectangular tube from t3 (a), t2 (b) and tf, which is used for both wall
+    /// thicknesses.
+    /// </summary>
+    internal class CreateBitolaBoxTube : ICreateBitola
+    {
+
+
+        public bool IsTheShape(string shape)
+        {
+            return (shape == "Box/Tube");
+        }
+        public TkBitola CreateTkBitola(string bit, string line, double CmFactor, double area)
+        {
+            double a = StringUtil.GetParamNumber("t3=", line) * CmFactor;
+            double b = StringUtil.GetParamNumber("t2=", line) * CmFactor;
+            double t = StringUtil.GetParamNumber("tf=", line) * CmFactor;
+            // Width b goes before depth a, the reverse of the read order.
+            TkBitolaTuboRetangular perfilTuboRet = new TkBitolaTuboRetangular(bit, b, a, t, t, area, TkBitola.eTipoBitola.Categoria_08_BarraChata);
+            return perfilTuboRet;
+        }
+    }
+
+}
