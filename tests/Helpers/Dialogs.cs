@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Tests.Helpers
+{
+    /// <summary>
+    /// Closes the modal windows (message boxes, dialogs) that the code under test opens, as a user
+    /// pressing OK would, and keeps their texts for the test to read.
+    /// </summary>
+    public static class Dialogs
+    {
+        public static List<string> AutoClose(Action action, DialogResult answer = DialogResult.OK)
+        {
+            var texts = new List<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        texts.Add(f.Text + "|" + string.Join("|", AllTexts(f)));
+                        f.DialogResult = answer;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        static IEnumerable<string> AllTexts(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                if (!string.IsNullOrEmpty(child.Text)) yield return child.Text;
+                foreach (string t in AllTexts(child)) yield return t;
+            }
+        }
+    }
+}
