@@ -199,7 +199,7 @@ namespace WeldeTia
                 // whole name fail.
                 if (ApenasNumeros(s))
                 {
-                    a = StringUtil.GetNumber(ref s, ref erro);
+                    a = StringUtil.GetNumber(ref s, out erro);
                     // In this flag, true marks a number that was read; any token that fails ends
                     // the whole parse with false.
                     if (erro) lParam.Add(a);

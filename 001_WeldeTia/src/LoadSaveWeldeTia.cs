@@ -1,4 +1,3 @@
-using TkUtil;
 using DorviNia;
 
 namespace WeldeTia

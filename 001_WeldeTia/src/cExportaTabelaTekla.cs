@@ -81,7 +81,7 @@ namespace WeldeTia
                         string[] properties = new string[] { "HEIGHT", "WIDTH", "WEB_THICKNESS", "FLANGE_THICKNESS", "ROUNDING_RADIUS_1", "ROUNDING_RADIUS_2", "FLANGE_SLOPE_RATIO" };
                         // The rounding radii are always exported as zero because the section
                         // classes hold no radius.
-                        double[] values = new double[] { bit.H, bit.Bf, bit.Tw, bit.Tf, 0, 0, bit.AngMesaRad};
+                        double[] values = new double[] { bit.H, bit.Bf, bit.Tw, bit.Tf, 0, 0, Math.Tan(bit.AngMesaRad)};
                         ExportProfile(ref file, 1, 1001, tb.Bitola, properties, values);
                     }
                     else if (tb is TkBitolaIW2)
@@ -106,14 +106,14 @@ namespace WeldeTia
                     {
                         TkBitolaT bit = tb as TkBitolaT;
                         string[] properties = new string[] { "HEIGHT", "WIDTH", "WEB_THICKNESS", "FLANGE_THICKNESS", "ROUNDING_RADIUS_1", "ROUNDING_RADIUS_2", "FLANGE_SLOPE_RATIO" };
-                        double[] values = new double[] { bit.Alt, bit.Bf, bit.EspAlma, bit.EspMesa, 0, 0, bit.AngMesaRad};
+                        double[] values = new double[] { bit.Alt, bit.Bf, bit.EspAlma, bit.EspMesa, 0, 0, Math.Tan(bit.AngMesaRad)};
                         ExportProfile(ref file, 10, 10001, tb.Bitola, properties, values);
                     }
                     else if (tb is TkBitolaU)
                     {
                         TkBitolaU bit = tb as TkBitolaU;
                         string[] properties = new string[] { "HEIGHT", "WIDTH", "WEB_THICKNESS", "FLANGE_THICKNESS", "ROUNDING_RADIUS_1", "ROUNDING_RADIUS_2", "FLANGE_SLOPE_RATIO" };
-                        double[] values = new double[] { bit.H, bit.Bf, bit.EspAlma, bit.EspMesa, 0, 0, bit.AngMesaRad };
+                        double[] values = new double[] { bit.H, bit.Bf, bit.EspAlma, bit.EspMesa, 0, 0, Math.Tan(bit.AngMesaRad) };
                         ExportProfile(ref file, 9, 9001, tb.Bitola, properties, values);
                     }
                     else if (tb is TkBitolaTuboRedondo)

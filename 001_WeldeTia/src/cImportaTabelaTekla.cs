@@ -165,9 +165,9 @@ namespace WeldeTia
                                     flangesection = StringUtil.GetNumber(ref line);
                                     break;
                                 case "\"FLANGE_SLOPE_RATIO\"":
-                                    // The slope is multiplied by 180/π. For example, 0.1 becomes
-                                    // about 5.73.
-                                    AngMesa = StringUtil.GetNumber(ref line)*180/Math.PI;
+                                    // The slope ratio becomes an angle in radians. For example,
+                                    // 0.1 becomes about 0.0997.
+                                    AngMesa = Math.Atan(StringUtil.GetNumber(ref line));
                                     break;
                                 case "\"CROSS_SECTION_AREA\"":
                                     // The area is divided by 100, so 1000 in the file is stored as

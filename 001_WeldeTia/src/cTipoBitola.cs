@@ -3,7 +3,6 @@ using System.Linq;
 
 using DorviNia;
 using System.Collections.Generic;
-using TkUtil;
 using System.Windows.Forms;
 
 namespace WeldeTia
@@ -150,7 +149,7 @@ namespace WeldeTia
         /// Negative values are always rejected; zero only at indices listed in podeSerZero. Shows a
         /// message box on the first failure.
         /// </summary>
-        protected bool TestaParametros(int numParametros, double[] parametros, int[] podeSerZero)
+        protected bool TestaParametros(int numParametros, double[] parametros, params int[] podeSerZero)
         {
             for (int i = 0; i < numParametros; i++)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TkUtil;
 using TkLanguages;
 
 namespace WeldeTia

@@ -127,13 +127,13 @@ namespace TkBolts
 
         public int  GetLoadSaveID()
         {
-            return (int)TsLoadResult.TsBoltStd;
+            return (int)LoadSave.IDObjectEnum.TsBoltStd;
         }
         public bool SaveToFile (System.IO.BinaryWriter writer)
         {
             try
             {
-                writer.Write((int)TsLoadResult.TsBoltStd);
+                writer.Write((int)LoadSave.IDObjectEnum.TsBoltStd);
                 // Version 1 adds the thread value per bolt; ReadFromFile skips it for version 0
                 // files.
                 writer.Write((byte)1);
@@ -162,7 +162,7 @@ namespace TkBolts
             try
             {
                 int resulttype = reader.ReadInt32();
-                if (resulttype != (int)TsLoadResult.TsBoltStd)
+                if (resulttype != (int)LoadSave.IDObjectEnum.TsBoltStd)
                     return false;
 
                 int version = reader.ReadByte();

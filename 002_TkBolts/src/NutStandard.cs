@@ -85,13 +85,13 @@ namespace TkBolts
 
         public int  GetLoadSaveID()
         {
-            return (int)TsLoadResult.TsNutStd;
+            return (int)LoadSave.IDObjectEnum.TsNutStd;
         }
         public bool SaveToFile (System.IO.BinaryWriter writer)
         {
             try
             {
-                writer.Write((int)TsLoadResult.TsNutStd);
+                writer.Write((int)LoadSave.IDObjectEnum.TsNutStd);
                 writer.Write ((byte)0);
                 writer.Write (standard);
                 writer.Write(listNuts.Count);
@@ -116,7 +116,7 @@ namespace TkBolts
             try
             {
                 int resulttype = reader.ReadInt32();
-                if (resulttype != (int)TsLoadResult.TsNutStd)
+                if (resulttype != (int)LoadSave.IDObjectEnum.TsNutStd)
                     return false;
 
                 int version = reader.ReadByte();

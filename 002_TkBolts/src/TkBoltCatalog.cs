@@ -674,7 +674,7 @@ namespace TkBolts
 
         public int GetLoadSaveID()
         {
-            return (int)TsLoadResult.TsBoltsCatalog;
+            return (int)LoadSave.IDObjectEnum.TsBoltsCatalog;
         }
         /// <summary>
         /// Layout: type id, version byte 0, diameter count with name and value pairs, then washer,
@@ -685,7 +685,7 @@ namespace TkBolts
         {
             try
             {
-                writer.Write((int)TsLoadResult.TsBoltsCatalog);
+                writer.Write((int)LoadSave.IDObjectEnum.TsBoltsCatalog);
                 writer.Write((byte)0);
                 writer.Write(listDiametros.Count);
 
@@ -734,7 +734,7 @@ namespace TkBolts
             try
             {
                 int resulttype = reader.ReadInt32();
-                if (resulttype != (int)TsLoadResult.TsBoltsCatalog)
+                if (resulttype != (int)LoadSave.IDObjectEnum.TsBoltsCatalog)
                     return false;
 
                 // Only version 0 is written, so the byte is read and not used.

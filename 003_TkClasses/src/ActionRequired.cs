@@ -87,7 +87,7 @@ namespace TkClasses
             // later run.
             TkViewPort vp = TkModel.Current.ViewPorts.GetMainTkViewPort();
             if (vp != null)
-                vp.ListDoWork.Add(new TsDraft.DelegateDoWork(DoAllActionsRequired));
+                vp.ListDoWork.Add(new global::TsDraft.DelegateDoWork(DoAllActionsRequired));
         }
 
         internal void DoAllActionsRequired()

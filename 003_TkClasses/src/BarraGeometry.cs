@@ -11,7 +11,6 @@ namespace TkClasses
     using devDept.Eyeshot.Translators;
     using devDept.Geometry;
     using devDept.Graphics;
-    using TkClasses.Languages;
     using static TkClasses.TkPosition;
 
 

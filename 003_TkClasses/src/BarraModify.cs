@@ -1073,7 +1073,7 @@ namespace TkClasses
                         int lWeldsSize = r.ReadInt32();
                         for (int i = 0; i < lWeldsSize; i++)
                         {
-                            TkSolda solda = new TkSolda(0, 0,null);
+                            TkSolda solda = new TkSolda(0, 0, (devDept.Geometry.Plane)null);
                             if (!solda.ReadFromFile(r)) return false;
                             listSoldas.Add(solda);
                         }

@@ -217,7 +217,7 @@ namespace TkClasses
 
         private bool ReadMeshList(BinaryReader reader)
         {
-            // The mesh is passed by ref and filled by ReadMesh for each entry.
+            // The mesh is passed as out and filled by ReadMesh for each entry.
             devDept.Eyeshot.Entities.Mesh mesh = null;
             try
             {
@@ -225,7 +225,7 @@ namespace TkClasses
                 for (int i = 0; i < count; i++)
                 {
                     int id = reader.ReadInt32();
-                    if (!DorviNia.LoadSaveEntities.ReadMesh(reader, ref mesh))
+                    if (!DorviNia.LoadSaveEntities.ReadMesh(reader, out mesh))
                         return false;
                     // A duplicate id in the file throws here and is caught, giving false. Entries
                     // added before the failure stay in MeshList.

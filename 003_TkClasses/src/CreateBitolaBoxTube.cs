@@ -20,7 +20,7 @@ namespace TkClasses
             double b = StringUtil.GetParamNumber("t2=", line) * CmFactor;
             double t = StringUtil.GetParamNumber("tf=", line) * CmFactor;
             // Width b goes before depth a, the reverse of the read order.
-            TkBitolaTuboRetangular perfilTuboRet = new TkBitolaTuboRetangular(bit, b, a, t, t, area, TkBitola.eTipoBitola.Categoria_08_BarraChata);
+            TkBitolaTuboRetangular perfilTuboRet = new TkBitolaTuboRetangular(bit, b, a, t, t, area, TkBitola.eTipoBitola.Dobrado);
             return perfilTuboRet;
         }
     }

@@ -31,7 +31,7 @@ namespace TkClasses
             // An exact zero, whether absent or given as 0, builds a plain channel with tw used for
             // both thicknesses.
             if (c == 0)
-                perfilU = new TkBitolaU(bit, h, b, t, t, 0, area, TkBitola.eTipoBitola.Categoria_08_BarraChata);
+                perfilU = new TkBitolaU(bit, h, b, t, t, 0, area, TkBitola.eTipoBitola.Dobrado);
             else
                 perfilU = new TkBitolaUE(bit, h, b, c, t, area);
 

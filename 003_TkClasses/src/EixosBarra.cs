@@ -139,9 +139,9 @@ namespace TkClasses
             {
                 // A read that fails part way can leave startPoint changed while the rest keep
                 // their old values.
-                if (!LoadSave.ReadPoint3D(reader, ref startPoint)) return false;
-                if (!LoadSave.ReadPoint3D(reader, ref endPoint)) return false;
-                if (!LoadSave.ReadPlane(reader, ref planoDaPeca)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out startPoint)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out endPoint)) return false;
+                if (!LoadSave.ReadPlane(reader, out planoDaPeca)) return false;
                 return true;
 
             }

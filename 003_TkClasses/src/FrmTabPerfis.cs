@@ -179,7 +179,7 @@ namespace TkClasses
         {
             switch (tipo)
             {
-                case cTipoBitola.eTpPerfil.all:
+                case cTipoBitola.eTpPerfil.Ambos:
                     cbTipoLaminado.Enabled = true;
                     break;
                 // Cold-formed and rolled shape types fix the kind and lock the combo; "all" leaves

@@ -485,7 +485,7 @@ namespace TkClasses
 
                 tamText = reader.ReadDouble();
 
-                if (!LoadSave.ReadPoint3D(reader, ref this.origem)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out this.origem)) return false;
 
                 AngRotacao = reader.ReadDouble();
 

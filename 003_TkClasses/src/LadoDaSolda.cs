@@ -187,7 +187,7 @@ namespace TkClasses
                     devDept.Geometry.Point3D p = new devDept.Geometry.Point3D();
                     // A point that fails to read stops the load. The points read so far are
                     // discarded.
-                    if (!LoadSave.ReadPoint3D(reader, ref p))
+                    if (!LoadSave.ReadPoint3D(reader, out p))
                         return false;   // devDept.Geometry.Point3D
                     pPolyg.Add(p);
                 }

@@ -123,7 +123,7 @@ namespace TkClasses
                     Point3D p = null;
                     // A failed point read returns false but leaves the partly filled contour in
                     // the out value, unlike the catch path, which sets it to null.
-                    if (!LoadSave.ReadPoint3D(reader, ref p)) return false;
+                    if (!LoadSave.ReadPoint3D(reader, out p)) return false;
                     TkContourPoint.eTipoChamfer tipo = (TkContourPoint.eTipoChamfer)reader.ReadByte();
                     TkContourPoint tkPoint = new TkContourPoint(p, tipo);
                     tkPoint.Raio = reader.ReadDouble();

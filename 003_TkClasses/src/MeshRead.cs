@@ -46,7 +46,7 @@ namespace TkClasses
             for (int i = 0; i < count; i++)
             {
                 Mesh m = null;
-                if (!DorviNia.LoadSaveEntities.ReadMesh(reader, ref m) || m == null)
+                if (!DorviNia.LoadSaveEntities.ReadMesh(reader, out m) || m == null)
                 {
                     fs.Close();
                     return null;

@@ -112,7 +112,7 @@ public static class PartClasses
             dados.classeColor = new Color[num];
             for(int i = 0; i < num; i++) {
                 dados.classeName[i] = load.ReadString();
-                if(!LoadSave.ReadCor(load, ref dados.classeColor[i])) {
+                if(!LoadSave.ReadCor(load, out dados.classeColor[i])) {
                     fstream.Close();
                     return;
                 }

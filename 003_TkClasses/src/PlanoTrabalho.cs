@@ -418,7 +418,7 @@ namespace TkClasses
                 // The byte is read only to keep the stream position aligned with what SaveToFile
                 // wrote.
                 int count = reader.ReadByte();
-                if (!LoadSave.ReadPlane(reader,ref this.plano)) return false; 
+                if (!LoadSave.ReadPlane(reader,out this.plano)) return false; 
                 return true;
             }
             catch

@@ -69,7 +69,7 @@ namespace TkClasses
             string s = this.Text;
             bool id = false;
 
-            doubleValue = StringUtil.GetNumber(ref s, ref id);
+            doubleValue = StringUtil.GetNumber(ref s, out id);
             return id;
         }
     }

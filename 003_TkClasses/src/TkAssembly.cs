@@ -483,13 +483,13 @@ namespace TkClasses
                     {
                         if (version == 0)
                         {
-                            TkSolda solda = new TkSolda(reader.ReadInt32(), reader.ReadInt32(), null);
+                            TkSolda solda = new TkSolda(reader.ReadInt32(), reader.ReadInt32(), (devDept.Geometry.Plane)null);
                             solda.Identificador.TeklaID = reader.ReadInt32();
                             solda.Insert();
                         }
                         else
                         {
-                            TkSolda solda = new TkSolda(0, 0, null);
+                            TkSolda solda = new TkSolda(0, 0, (devDept.Geometry.Plane)null);
                             if (!solda.ReadFromFile(reader)) return false;
                             solda.Insert();
                         }

@@ -139,7 +139,7 @@ namespace TkClasses
         /// Every part is restamped with this assembly's id, even if it is already listed; duplicate
         /// ids are not added twice.
         /// </summary>
-        public void AddPecas(TkObject[] pecas)
+        public void AddPecas(params TkObject[] pecas)
         {
             List<int> lista = PartsId.ToList();
             for (int i = 0; i < pecas.Length; i++)

@@ -488,8 +488,8 @@ namespace TkClasses
                 int vers = reader.ReadByte();
 
                 Point3D pp0 = new Point3D(), pp1 = new Point3D();
-                if (!DorviNia.LoadSave.ReadPoint3D(reader, ref pp0)) return false;
-                if (!DorviNia.LoadSave.ReadPoint3D(reader, ref pp1)) return false;
+                if (!DorviNia.LoadSave.ReadPoint3D(reader, out pp0)) return false;
+                if (!DorviNia.LoadSave.ReadPoint3D(reader, out pp1)) return false;
                 // Points are applied before the section name is read, so if a later read fails the
                 // member keeps the new end points but its old section and connection strings.
                 Geometry.SetStartEndPoints(pp0, pp1);

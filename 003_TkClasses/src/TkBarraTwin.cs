@@ -365,9 +365,9 @@ namespace TkClasses
                 tipo = (eTipo)reader.ReadByte();
 
                 Point3D startPoint = default(Point3D);
-                if (!LoadSave.ReadPoint3D(reader, ref startPoint)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out startPoint)) return false;
                 Point3D endPoint = default(Point3D);
-                if (!LoadSave.ReadPoint3D(reader, ref endPoint)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out endPoint)) return false;
 
                 int[] IDBarras = new int[2];
                 for (int i = 0; i < 2; i++)

@@ -625,8 +625,8 @@ namespace TkClasses
                 // Version 0 files have no diameter, so the default value is kept.
                 if (version >= 1)
                     diam = reader.ReadDouble();
-                if (!LoadSave.ReadPoint3D(reader, ref p1)) return false;
-                if (!LoadSave.ReadPoint3D(reader, ref p2)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out p1)) return false;
+                if (!LoadSave.ReadPoint3D(reader, out p2)) return false;
                 Geometry = new BarraGeometry(this, p1, p2);
                 if (!Geometry.ReadFromFile(reader)) return false;
                 if (!LoadSaveTkObjects.ReadPosition(reader, out TkPosition posRead)) return false;

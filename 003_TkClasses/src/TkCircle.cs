@@ -31,6 +31,9 @@ namespace TkClasses
 
         protected System.Drawing.Color cor;
 
+        // dados de contorno guardados para gravacao; limpos a cada leitura
+        internal object BRepSaveNoRun { get; set; } = null;
+
 
         public TkCircle(Plane planoCircle, double raio) : base("CIRCLE", "")
         {
@@ -201,12 +204,12 @@ namespace TkClasses
 
                 reserva = reader.ReadByte();
 
-                if (!LoadSave.ReadPlane(reader, ref planoCircle))
+                if (!LoadSave.ReadPlane(reader, out planoCircle))
                     return false;
 
                 this.raio = reader.ReadDouble();
 
-                if (!LoadSave.ReadCor(reader, ref cor))
+                if (!LoadSave.ReadCor(reader, out cor))
                     return false;
 
                 // Cleared after loading, before the base data is read.

@@ -1,8 +1,5 @@
 using DorviNia;
-using TsCalcGeometria;
 using TsDraft;
-using TsProf = TsProfilesDatabase;
-using Telhas;
 using devDept.Geometry;
 using devDept.Graphics;
 using devDept.Eyeshot.Entities;

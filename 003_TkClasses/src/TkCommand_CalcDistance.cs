@@ -39,7 +39,7 @@ namespace TkClasses
         /// </summary>
         private void DoWork()
         {
-            string dist = TkClasses.TkLanguages.cLanguage.GetString("ComDist", 34); //Distance:
+            string dist = TkLanguages.cLanguage.GetString("ComDist", 34); //Distance:
             // After the first measurement the prompt shows the last result, so the user sees it
             // while picking the next line.
             if (distString != null) dist = distString;

@@ -62,7 +62,7 @@ namespace TkClasses
             }
             else
             {
-                DorviNia.TsShowDialog.Message(TkClasses.TkLanguages.cLanguage.GetString("ComInvSel", 56), null);
+                DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("ComInvSel", 56), null);
             }
         }
         private void SolicitaLinhaCorte()
@@ -109,7 +109,7 @@ namespace TkClasses
             }
             else
             {
-                DorviNia.TsShowDialog.Message(TkClasses.TkLanguages.cLanguage.GetString("ComNeedPlaViewCut", 96), null);
+                DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("ComNeedPlaViewCut", 96), null);
             }
             return;
 

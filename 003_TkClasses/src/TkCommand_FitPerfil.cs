@@ -58,7 +58,7 @@ namespace TkClasses
                 perfilSelecionado = ent.EntityData as TkBarra;
                 vp.ListDoWork.Add(new TsDraft.DelegateDoWork(SolicitaLinhaFit));
             }
-            else DorviNia.TsShowDialog.Message(TkClasses.TkLanguages.cLanguage.GetString("ComInvSel", 51), null);
+            else DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("ComInvSel", 51), null);
 
         }
         private void SolicitaLinhaFit()
@@ -99,7 +99,7 @@ namespace TkClasses
             }
             else
             {
-                DorviNia.TsShowDialog.Message(TkClasses.TkLanguages.cLanguage.GetString("ComPlanViewFit", 92), null);
+                DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("ComPlanViewFit", 92), null);
             }
             return;
 

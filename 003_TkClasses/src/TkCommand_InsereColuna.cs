@@ -73,11 +73,11 @@ namespace TkClasses
 
                 // An overlap only raises a warning; the column stays inserted and the undo entry
                 // is kept.
-                if (vp.Model.TkObjects.CheckSobreposicao(nova) != null) DorviNia.TsShowDialog.Message(TkClasses.TkLanguages.cLanguage.GetString("VPColOverlaps",67), null);
+                if (vp.Model.TkObjects.CheckSobreposicao(nova) != null) DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("VPColOverlaps",67), null);
 
                 vp.ListDoWork.Add(new TsDraft.DelegateDoWork(DoWork));
             }
-            else DorviNia.TsShowDialog.Message(TkClasses.TkLanguages.cLanguage.GetString("VPMatBitNotFound",71) + " " + TkBarraViga.default_coluna.Bitola, null);
+            else DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("VPMatBitNotFound",71) + " " + TkBarraViga.default_coluna.Bitola, null);
 
 
             // ClearCommand is false even on success, because the next point request is already

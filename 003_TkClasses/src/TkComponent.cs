@@ -152,7 +152,7 @@ namespace TkClasses
             this.RemoveAndErase();
         }
 
-        override protected WireMesh CreateMesh(bool CosideraPlanosCorte)
+        override protected Mesh CreateMesh(bool CosideraPlanosCorte)
         {
             // The symbol is a cone 300 units tall with a base radius of 100 and 8 slices, pointing
             // up +Z from the plugin's insert point.

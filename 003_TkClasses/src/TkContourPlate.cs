@@ -204,7 +204,7 @@ namespace TkClasses
             {
                 // The thickness is set only when StringUtil.GetNumber reports success. On any
                 // failure the out values stay 0 and "".
-                esp = StringUtil.GetNumber(ref numStr, ref ok);
+                esp = StringUtil.GetNumber(ref numStr, out ok);
                 if (ok)
                 {
                     espessuraBitMillimeters = esp;
@@ -323,7 +323,7 @@ namespace TkClasses
             // A point is moved 1000 along axisZ. If it stays on the plate plane, axisZ is parallel
             // to the plane and nothing changes. Otherwise the side or offset of the plate is
             // flipped.
-            Point3D newPto = DorviNia.TsGeometry.MovePoint(plane.Origin, axisZ, 1000);
+            Point3D newPto = TkClasses.TsGeometry.MovePoint(plane.Origin, axisZ, 1000);
             if(newPto.DistanceTo(plane) > 0 )
                 return;
             switch( depth )

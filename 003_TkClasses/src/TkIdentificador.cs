@@ -44,6 +44,10 @@ namespace TkClasses
 		}
 		public string Guid => guid;
 
+		// partes ligadas (solda): gravadas com o identificador a partir da versao 1
+		public int PartMainID { get; set; } = 0;
+		public int PartSecID { get; set; } = 0;
+
 		int LastIDNumber
 		{
 			get => Control.LastIDNumber;
@@ -110,9 +114,9 @@ namespace TkClasses
 			try
 			{
 				writer.Write(assinatura);
-				// Version byte written after the signature; Load reads it back but does not branch
-				// on it.
-				writer.Write((byte)0);
+				// Version byte written after the signature; from version 1 the two part IDs follow
+				// the other fields.
+				writer.Write((byte)1);
 
 				writer.Write(id);
 				writer.Write(guid);
@@ -126,6 +130,8 @@ namespace TkClasses
 					writer.Write(tsID);
 
 				writer.Write(tsMod);
+				writer.Write(PartMainID);
+				writer.Write(PartSecID);
 
 				return true;
 			}
@@ -158,6 +164,11 @@ namespace TkClasses
 					tsID = tsID,
 					tsMod = reader.ReadInt32()
 				};
+				if (version >= 1)
+				{
+					novo.PartMainID = reader.ReadInt32();
+					novo.PartSecID = reader.ReadInt32();
+				}
 
 				return novo;
 			}

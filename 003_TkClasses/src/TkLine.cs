@@ -270,12 +270,12 @@ namespace TkClasses
                 if (reader.ReadInt32() != 25)
                     return false;
                 int ver = reader.ReadByte();
-                if (!DorviNia.LoadSave.ReadPoint3D(reader, ref startPoint))
+                if (!DorviNia.LoadSave.ReadPoint3D(reader, out startPoint))
                     return false;
-                if (!DorviNia.LoadSave.ReadPoint3D(reader, ref endPoint))
+                if (!DorviNia.LoadSave.ReadPoint3D(reader, out endPoint))
                     return false;
                 this.extension = reader.ReadDouble();
-                if (!DorviNia.LoadSave.ReadCor(reader, ref this.cor))
+                if (!DorviNia.LoadSave.ReadCor(reader, out this.cor))
                     return false;
 
                 // The real points are not stored in the file, so they are rebuilt here.

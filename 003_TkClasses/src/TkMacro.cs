@@ -258,7 +258,7 @@ namespace TkClasses
 
                 Int32 versao = reader.ReadByte();
 
-                if (!LoadSave.ReadPoint3D(reader, ref insertPoint))
+                if (!LoadSave.ReadPoint3D(reader, out insertPoint))
                     return false;
                                 
                 if (versao > 0)

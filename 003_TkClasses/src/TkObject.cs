@@ -542,7 +542,7 @@ namespace TkClasses
                     // A stored mesh is used as is and regeneration is marked as not needed;
                     // boolean children, whose father is above 0, are wrapped as wire meshes the
                     // same way GetMesh does.
-                    if (!LoadSaveEntities.ReadMesh(reader, ref myMesh))
+                    if (!LoadSaveEntities.ReadMesh(reader, out myMesh))
                         return false;
                     Status.RegenNecessario = false;
                     if (Status.Father > 0)

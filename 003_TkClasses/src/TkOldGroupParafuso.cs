@@ -3,7 +3,6 @@ using DorviNia;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System.IO;
-using TkMesh;
 using TkBolts;
 using System.Diagnostics.CodeAnalysis;
 
@@ -57,14 +56,14 @@ namespace TkClasses
                 string CoordX = reader.ReadString();
                 string CoordY = reader.ReadString();
                 Point3D pRef = new Point3D(), pInitial = new Point3D();
-                if (!DorviNia.LoadSave.ReadPoint3D(reader, ref pRef))
+                if (!DorviNia.LoadSave.ReadPoint3D(reader, out pRef))
                     return false;
 
-                if (!DorviNia.LoadSave.ReadPoint3D(reader, ref pInitial))
+                if (!DorviNia.LoadSave.ReadPoint3D(reader, out pInitial))
                     return false;
 
                 Plane Eixo = new Plane();
-                if (!DorviNia.LoadSave.ReadPlane(reader, ref Eixo))
+                if (!DorviNia.LoadSave.ReadPlane(reader, out Eixo))
                     return false;
                 eTkParafusoRotacao ParafusoRotacao = (eTkParafusoRotacao)reader.ReadByte();
 
@@ -148,9 +147,9 @@ namespace TkClasses
                     
                     for (int i = 0; i < numFuros; i++)
                     {
-                        if (!DorviNia.LoadSave.ReadPoint3D(reader, ref pRefFuro))
+                        if (!DorviNia.LoadSave.ReadPoint3D(reader, out pRefFuro))
                             return false;
-                        if (!DorviNia.LoadSave.ReadPoint3D(reader, ref pOut))
+                        if (!DorviNia.LoadSave.ReadPoint3D(reader, out pOut))
                             return false;
                     }
                 }

@@ -220,7 +220,7 @@ namespace TkClasses
         // The version byte is read to stay aligned; no branch depends on it.
         int versao = reader.ReadByte();
 
-        if (LoadSave.ReadPlane(reader, ref plano) == false) return false;
+        if (LoadSave.ReadPlane(reader, out plano) == false) return false;
         tipo = (eTkTipoPlanoCorte)reader.ReadInt32();
 
         return base.ReadFromFile(reader);

@@ -190,9 +190,9 @@ namespace TkClasses
 
         int versao = reader.ReadByte();
 
-        if (LoadSave.ReadPoint3D(reader, ref position) == false) return false;
+        if (LoadSave.ReadPoint3D(reader, out position) == false) return false;
 
-        if (LoadSave.ReadCor(reader, ref cor) == false) return false;
+        if (LoadSave.ReadCor(reader, out cor) == false) return false;
         
         return base.ReadFromFile(reader);
 

@@ -4,7 +4,6 @@ using devDept.Eyeshot.Labels;
 using devDept.Graphics;
 using devDept.Geometry;
 using DorviNia;
-using TkClasses.BalcTrabalho;
 using PlaneGeom = devDept.Geometry.Plane;
 
 namespace TkClasses
@@ -104,7 +103,7 @@ namespace TkClasses
     }
 
     #region Métodos
-    public void SetRotacao(eTkRotation tipoRot, double angRot)
+    public void SetRotacao(eTkRotation tipoRot, double angRot = 0)
     {
       PositionRotacao.SetRotacao(tipoRot, angRot);
     }

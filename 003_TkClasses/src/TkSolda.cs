@@ -61,6 +61,11 @@ namespace TkClasses
             Polygon = new WeldPolygon();
         }
 
+        // solda modelo, sem partes nem plano (configuracoes de solda)
+        public TkSolda() : this(0, 0, (Plane)null)
+        {
+        }
+
         public TkSolda(int mainPart, int secnPart, Point3D[] weldPoints)
         {
             Identificador = new TkIdentificador();
@@ -243,6 +248,8 @@ namespace TkClasses
                 ok = ok && Below.Save(writer);
                 ok = ok && LoadSave.SavePlane(writer, weldPlane);
 
+                Identificador.PartMainID = mainPart;
+                Identificador.PartSecID = secnPart;
                 ok = ok && Identificador.Save(writer);
 
                 writer.Write((byte)WeldTipology);
@@ -293,7 +300,7 @@ namespace TkClasses
 
                 ok = ok && Above.Load(reader);
                 ok = ok && Below.Load(reader);
-                ok = ok && LoadSave.ReadPlane(reader, ref weldPlane);
+                ok = ok && LoadSave.ReadPlane(reader, out weldPlane);
 
                 Identificador = TkIdentificador.Load(reader);
                 ok = ok && Identificador != null;
@@ -306,7 +313,7 @@ namespace TkClasses
                 // it is.
                 WeldTipology = (WeldTipologyEnum)reader.ReadByte();
                 
-                ok = ok && Polygon.Load(reader, versao);
+                ok = ok && Polygon.Load(reader);
 
                 ReferenceText = reader.ReadString();
                 ok = ok && TeklaData.Load(reader);
@@ -333,7 +340,7 @@ namespace TkClasses
                 // as read.
                 mainPart = reader.ReadInt32();
                 secnPart = reader.ReadInt32(); // int partes
-                ok = ok && LoadSave.ReadPlane(reader, ref weldPlane);
+                ok = ok && LoadSave.ReadPlane(reader, out weldPlane);
 
                 WeldTipology = (WeldTipologyEnum)reader.ReadByte();
                 TeklaData.Position = (TeklaWeldData.WeldPositionEnum)reader.ReadByte();

@@ -249,7 +249,7 @@ namespace TkClasses
                 int version = reader.ReadByte();
 
                 this.Nome = reader.ReadString();
-                if (!LoadSave.ReadPlane(reader, ref planoView))
+                if (!LoadSave.ReadPlane(reader, out planoView))
                     return false;
 
                 tipoView = (eTipoView)reader.ReadByte();

@@ -73,7 +73,7 @@ namespace TkClasses
 
         protected override ContextMenuStrip CreateContextMenu(TkObject tk)
         {
-            return ContextMenu.CriaMenu(tk, this);
+            return TkClasses.ContextMenu.CriaMenu(tk, this);
         }
 
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClasseBase;
 using devDept.Geometry;
 
 namespace TkClasses

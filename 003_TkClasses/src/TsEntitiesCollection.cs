@@ -217,6 +217,19 @@ namespace TkClasses
             list.AddRange(entities);
             return list;
         }
+
+        /// <summary>
+        /// Removes these entities (the collection's own instances) and puts them back; the
+        /// definitions they use stay.
+        /// </summary>
+        public void RemoveEntities(List<Entity> list)
+        {
+            foreach (Entity ent in list) entities.Remove(ent);
+        }
+        public void AddEntities(List<Entity> list)
+        {
+            entities.AddRange(list);
+        }
  
         /// <summary>
         /// Returns true if the block is already held or was copied from the model along with every
@@ -398,7 +411,7 @@ namespace TkClasses
                 bool rev2021 = true; // Entidades com verção sub-entity
                 foreach (Entity ent in entities)
                 {
-                    if (!LoadSave.SaveEntity(writer, ent, ref rev2021)) return false;
+                    if (!LoadSave.SaveEntity(writer, ent, out rev2021)) return false;
                 }
                 return true;
             }
@@ -430,7 +443,7 @@ namespace TkClasses
                     for (int i = 0; i < num; i++)
                     {
                         string name = null;
-                        if (!LoadSave.ReadString(reader, ref name)) return false;
+                        if (!LoadSave.ReadString(reader, out name)) return false;
                         var num5 = reader.ReadInt32();
                         float[] l = new float[num5];
                         for (int j = 0; j < num5; j++) l[j] = (float)reader.ReadDouble();
@@ -445,9 +458,9 @@ namespace TkClasses
                     for (int j = 0; j < num; j++)
                     {
                         string a = null;
-                        if (!LoadSave.ReadString(reader, ref a)) return false;
+                        if (!LoadSave.ReadString(reader, out a)) return false;
                         string b = null;
-                        if (!LoadSave.ReadString(reader, ref b)) return false;
+                        if (!LoadSave.ReadString(reader, out b)) return false;
                         FontStyle c = (FontStyle)reader.ReadByte();
                         double e = reader.ReadDouble();
                         TextStyle estilo = new TextStyle(a, b, c, e);
@@ -458,11 +471,11 @@ namespace TkClasses
                     for (int j = 0; j < num3; j++)
                     {
                         string name = null;
-                        if (!LoadSave.ReadString(reader, ref name)) return false;
+                        if (!LoadSave.ReadString(reader, out name)) return false;
                         Color cor = new Color();
-                        if (!LoadSave.ReadCor(reader, ref cor)) return false;
+                        if (!LoadSave.ReadCor(reader, out cor)) return false;
                         string s = null;
-                        if (!LoadSave.ReadString(reader, ref s)) return false;
+                        if (!LoadSave.ReadString(reader, out s)) return false;
                         float num4 = (float)reader.ReadDouble();
                         bool flag = reader.ReadBoolean();
                         bool flag2 = reader.ReadBoolean();

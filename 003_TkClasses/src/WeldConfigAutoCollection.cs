@@ -128,7 +128,7 @@ namespace TkClasses
         /// </summary>
         private static TkSolda CriaSolda(double SizeAbove, double SizeBelow, TkWelds.WeldTypes.WeldTypeEnum TypeAbove, TkWelds.WeldTypes.WeldTypeEnum TypeBelow)
         {
-            return new TkSolda(0, 0, null)
+            return new TkSolda(0, 0, (devDept.Geometry.Plane)null)
             {
                 Above = new LadoDaSolda { Size = SizeAbove, Type = TypeAbove },
                 Below = new LadoDaSolda { Size = SizeBelow, Type = TypeBelow }

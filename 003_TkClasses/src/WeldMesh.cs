@@ -94,7 +94,7 @@ namespace TkClasses
 
             Line plnLine = null;
             double minDist = double.MaxValue;
-            foreach (var item in linhas)
+            foreach (Line item in linhas)
             {
                 Segment3D s3d = new Segment3D(item.StartPoint, item.EndPoint);
                 double dist = solda.WeldPlane.Origin.DistanceTo(s3d);
@@ -126,7 +126,7 @@ namespace TkClasses
                 AddNewMesh(boxMesh);
                 return;
             }
-            foreach (var item in weldLines)
+            foreach (Line item in weldLines)
             {
                 AddNewWeld(item.StartPoint, item.EndPoint);
             }

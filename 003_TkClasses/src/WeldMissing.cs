@@ -619,7 +619,7 @@ namespace TkClasses
                 for (int i = 0; i < cont; i++)
                 {
                     Point3D p = null;
-                    if (!DorviNia.LoadSave.ReadPoint3D(reader,  ref p))
+                    if (!DorviNia.LoadSave.ReadPoint3D(reader,  out p))
                         return false;
                     listPoints.Add(p);
                 }

@@ -81,7 +81,9 @@ namespace TkWelds
             WELD_TYPE_EDGE = 23,
             WELD_TYPE_ISO_SURFACING = 24,
             WELD_TYPE_FOLD = 25,
-            WELD_TYPE_INCLINED = 26
+            WELD_TYPE_INCLINED = 26,
+            Nenhuma = WELD_TYPE_NONE,
+            Fillet = WELD_TYPE_FILLET
         }
     }
 }

@@ -27,12 +27,12 @@ namespace TkWelds
         {
             base.OnLoad(e);
             comboTypes = new WeldComboBox(ref cbWeldType);
-            minAngle = new TsTextBoxDouble(ref tbMinAngle, TsTextBoxDouble.NumType.nPositive, 0.0, 0.0, 60.0);
-            maxAngle = new TsTextBoxDouble(ref tbMaxAngle, TsTextBoxDouble.NumType.nPositive, 0.0, 0.0, 60.0);
-            defAngle = new TsTextBoxDouble(ref tbDefaultAngle, TsTextBoxDouble.NumType.nPositive, 0.0, 0.0, 60.0);
-            minSize = new TsTextBoxDouble(ref tbMinSize, TsTextBoxDouble.NumType.nPositive, 0.0, 0.0, 50.0);
-            maxSize = new TsTextBoxDouble(ref tbMaxSize, TsTextBoxDouble.NumType.nPositive, 0.0, 0.0, 50.0);
-            defSize = new TsTextBoxDouble(ref tbDefaultSize, TsTextBoxDouble.NumType.nPositive, 0.0, 0.0, 50.0);
+            minAngle = new TsTextBoxDouble(ref tbMinAngle, 2, 0.0, 0.0, 60.0);
+            maxAngle = new TsTextBoxDouble(ref tbMaxAngle, 2, 0.0, 0.0, 60.0);
+            defAngle = new TsTextBoxDouble(ref tbDefaultAngle, 2, 0.0, 0.0, 60.0);
+            minSize = new TsTextBoxDouble(ref tbMinSize, 2, 0.0, 0.0, 50.0);
+            maxSize = new TsTextBoxDouble(ref tbMaxSize, 2, 0.0, 0.0, 50.0);
+            defSize = new TsTextBoxDouble(ref tbDefaultSize, 2, 0.0, 0.0, 50.0);
         }
 
         private void cbWeldType_SelectedIndexChanged(object sender, EventArgs e)

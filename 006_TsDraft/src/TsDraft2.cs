@@ -8,11 +8,11 @@ using System;
 
 namespace TsDraft
 {
-	public class TsDraft2 : devDept.Eyeshot.Model
+	public partial class TsDraft : devDept.Eyeshot.Model
 	{
 		private System.Drawing.Point mouseLocation;
 
-		protected SnapPointClass Snap;
+		public SnapPointClass Snap;
 		public Point3D currentOsnapPoint = null;
 		protected SnapPoint[] snapPoints = null;
 		public bool OsnapPointActivated = false;
@@ -20,9 +20,8 @@ namespace TsDraft
 		private Point3D firstPoint = null;
 		private Point3D CurrentPoint = null;
 		private bool ShowInteractiveLine = false;
-		private Plane plane = Plane.XY;
 
-		public TsDraft2() : base()
+		public TsDraft() : base()
 		{
 			Snap = new SnapPointClass(this);
 		}
@@ -34,7 +33,7 @@ namespace TsDraft
 			mouseLocation = e.Location;
 
 			// Busca os pontos de Snap
-			if (OsnapPointActivated)
+			if (OsnapPointActivated || AguardandoPonto)
 				snapPoints = Snap.GetSnapPoints(mouseLocation);
 			else
 				snapPoints = null;
@@ -45,6 +44,7 @@ namespace TsDraft
 			// the cursor without waiting for a click.
 			SwapBuffers();
 
+			ProcessaMouseMove(e);
 			base.OnMouseMove(e);
 		}
 
@@ -66,7 +66,7 @@ namespace TsDraft
 
 			// When a snap point is found, it replaces the plane projection, so the rubber line
 			// ends exactly on the snapped geometry.
-			if (OsnapPointActivated)
+			if (OsnapPointActivated || AguardandoPonto)
 			{
 				// Verifica seleção de Snap
 				if (snapPoints != null && snapPoints.Length > 0)
@@ -91,6 +91,7 @@ namespace TsDraft
 			renderContext.SetState(depthStencilStateType.Normal);
 
 			if (ShowInteractiveLine) DrawInteractiveLine();
+			DesenhaEntrada();
 
 			renderContext.EnableXOR(false);
 

@@ -17,7 +17,7 @@ namespace DorviNia
         /// </summary>
         internal bool AlreadyShowed = false;
 
-        public cWarning(string[] message)
+        public cWarning(params string[] message)
         {
             this.message = message;
         }

@@ -1,0 +1,406 @@
+// Stand-in for the 3D CAD library, written from the project's calls (not from the library itself).
+// A Solid wraps a closed triangle mesh. Difference is a BSP-tree polygon clipping (the classic
+// constructive solid geometry method); IntersectionLoops intersects the two surfaces triangle by
+// triangle.
+using System;
+using System.Collections.Generic;
+using devDept.Geometry;
+
+namespace devDept.Eyeshot.Entities
+{
+    public partial class Solid : Entity
+    {
+        private Mesh mesh;
+
+        internal Solid(Mesh closedMesh)
+        {
+            mesh = closedMesh;
+            CopyPropertiesFrom(closedMesh);
+        }
+
+        /// <summary>The solid's boundary as a new triangle mesh.</summary>
+        public Mesh ConvertToMesh(bool weldVertices)
+        {
+            Mesh m = new Mesh(mesh);
+            m.CopyPropertiesFromSolid(this);
+            return m;
+        }
+
+        public override object Clone()
+        {
+            Solid s = (Solid)MemberwiseClone();
+            s.mesh = new Mesh(mesh);
+            return s;
+        }
+
+        public override bool IsValid()
+        {
+            return mesh != null && mesh.IsValid();
+        }
+
+        public override void TransformBy(Transformation transformation)
+        {
+            mesh.TransformBy(transformation);
+        }
+
+        internal override List<Point3D[]> GetWire()
+        {
+            return mesh.GetWire();
+        }
+
+        public override Point3D BoxMin { get { return mesh.BoxMin; } }
+
+        public override Point3D BoxMax { get { return mesh.BoxMax; } }
+
+        /// <summary>
+        /// a minus b. Each separate piece of the result is one Solid, largest volume first; an
+        /// empty array when nothing of a remains.
+        /// </summary>
+        public static Solid[] Difference(Solid a, Solid b, double tolerance)
+        {
+            if (a == null || b == null) throw new ArgumentNullException(a == null ? "a" : "b");
+            CsgNode na = new CsgNode(CsgPolygon.FromMesh(a.mesh));
+            CsgNode nb = new CsgNode(CsgPolygon.FromMesh(b.mesh));
+            na.Invert();
+            na.ClipTo(nb);
+            nb.ClipTo(na);
+            nb.Invert();
+            nb.ClipTo(na);
+            nb.Invert();
+            na.Build(nb.AllPolygons());
+            na.Invert();
+            List<Mesh> pieces = CsgPolygon.ToMeshes(na.AllPolygons());
+            var result = new Solid[pieces.Count];
+            for (int i = 0; i < pieces.Count; i++)
+            {
+                pieces[i].CopyPropertiesFromSolid(a);
+                result[i] = new Solid(pieces[i]);
+            }
+            return result;
+        }
+
+        public static T[] Difference<T>(T a, T b, double tolerance) where T : Solid
+        {
+            Solid[] r = Difference((Solid)a, (Solid)b, tolerance);
+            var result = new T[r.Length];
+            for (int i = 0; i < r.Length; i++) result[i] = (T)(object)r[i];
+            return result;
+        }
+
+        /// <summary>The segments where the boundaries of the two solids cross each other.</summary>
+        public static Segment3D[] IntersectionLoops(Solid a, Solid b, double tolerance)
+        {
+            var result = new List<Segment3D>();
+            Point3D[] va = a.mesh.Vertices, vb = b.mesh.Vertices;
+            foreach (IndexTriangle ta in a.mesh.Triangles)
+            {
+                MkVec[] A = { new MkVec(va[ta.V1]), new MkVec(va[ta.V2]), new MkVec(va[ta.V3]) };
+                foreach (IndexTriangle tb in b.mesh.Triangles)
+                {
+                    MkVec[] B = { new MkVec(vb[tb.V1]), new MkVec(vb[tb.V2]), new MkVec(vb[tb.V3]) };
+                    if (!BoxesOverlap(A, B)) continue;
+                    var hits = new List<MkVec>();
+                    for (int k = 0; k < 3; k++)
+                    {
+                        MkVec h;
+                        if (EdgeHitsTriangle(A[k], A[(k + 1) % 3], B, out h)) hits.Add(h);
+                        if (EdgeHitsTriangle(B[k], B[(k + 1) % 3], A, out h)) hits.Add(h);
+                    }
+                    // The two hits farthest apart bound the crossing segment.
+                    double best = 1e-9; MkVec p0 = new MkVec(), p1 = new MkVec(); bool found = false;
+                    for (int i = 0; i < hits.Count; i++)
+                        for (int j = i + 1; j < hits.Count; j++)
+                        {
+                            double dd = (hits[i] - hits[j]).Length;
+                            if (dd > best) { best = dd; p0 = hits[i]; p1 = hits[j]; found = true; }
+                        }
+                    if (found) result.Add(new Segment3D(p0.ToPoint(), p1.ToPoint()));
+                }
+            }
+            return result.ToArray();
+        }
+
+        private static bool BoxesOverlap(MkVec[] a, MkVec[] b)
+        {
+            double e = 1e-9;
+            return Math.Min(a[0].X, Math.Min(a[1].X, a[2].X)) <= Math.Max(b[0].X, Math.Max(b[1].X, b[2].X)) + e &&
+                   Math.Min(b[0].X, Math.Min(b[1].X, b[2].X)) <= Math.Max(a[0].X, Math.Max(a[1].X, a[2].X)) + e &&
+                   Math.Min(a[0].Y, Math.Min(a[1].Y, a[2].Y)) <= Math.Max(b[0].Y, Math.Max(b[1].Y, b[2].Y)) + e &&
+                   Math.Min(b[0].Y, Math.Min(b[1].Y, b[2].Y)) <= Math.Max(a[0].Y, Math.Max(a[1].Y, a[2].Y)) + e &&
+                   Math.Min(a[0].Z, Math.Min(a[1].Z, a[2].Z)) <= Math.Max(b[0].Z, Math.Max(b[1].Z, b[2].Z)) + e &&
+                   Math.Min(b[0].Z, Math.Min(b[1].Z, b[2].Z)) <= Math.Max(a[0].Z, Math.Max(a[1].Z, a[2].Z)) + e;
+        }
+
+        /// <summary>Segment p-q against a triangle (parallel segments do not hit).</summary>
+        private static bool EdgeHitsTriangle(MkVec p, MkVec q, MkVec[] t, out MkVec hit)
+        {
+            hit = new MkVec();
+            MkVec dir = q - p, e1 = t[1] - t[0], e2 = t[2] - t[0];
+            MkVec h = dir.Cross(e2);
+            double det = e1.Dot(h);
+            if (Math.Abs(det) < 1e-12 * Math.Max(1, e1.Length * e2.Length * dir.Length)) return false;
+            double f = 1 / det;
+            MkVec s = p - t[0];
+            double u = f * s.Dot(h);
+            if (u < -1e-9 || u > 1 + 1e-9) return false;
+            MkVec qq = s.Cross(e1);
+            double v = f * dir.Dot(qq);
+            if (v < -1e-9 || u + v > 1 + 1e-9) return false;
+            double tt = f * e2.Dot(qq);
+            if (tt < -1e-9 || tt > 1 + 1e-9) return false;
+            hit = p + dir * tt;
+            return true;
+        }
+    }
+
+    public partial class Mesh
+    {
+        internal void CopyPropertiesFromSolid(Entity other)
+        {
+            CopyPropertiesFrom(other);
+        }
+    }
+
+    /// <summary>Convex planar polygon used by the BSP boolean.</summary>
+    internal class CsgPolygon
+    {
+        internal const double Eps = 1e-5;
+        public List<MkVec> V;
+        public MkVec N;
+        public double W;
+
+        public CsgPolygon(List<MkVec> v, MkVec n, double w) { V = v; N = n; W = w; }
+
+        public static List<CsgPolygon> FromMesh(Mesh m)
+        {
+            var list = new List<CsgPolygon>();
+            Point3D[] v = m.Vertices;
+            foreach (IndexTriangle t in m.Triangles)
+            {
+                MkVec a = new MkVec(v[t.V1]), b = new MkVec(v[t.V2]), c = new MkVec(v[t.V3]);
+                MkVec n = (b - a).Cross(c - a);
+                if (n.Length < 1e-12) continue;
+                n = n.Unit();
+                list.Add(new CsgPolygon(new List<MkVec> { a, b, c }, n, n.Dot(a)));
+            }
+            return list;
+        }
+
+        public void Flip()
+        {
+            V.Reverse();
+            N = -N;
+            W = -W;
+        }
+
+        public CsgPolygon Copy() { return new CsgPolygon(new List<MkVec>(V), N, W); }
+
+        /// <summary>Splits poly by this polygon's plane into the four lists.</summary>
+        public void Split(CsgPolygon poly, List<CsgPolygon> coFront, List<CsgPolygon> coBack, List<CsgPolygon> front, List<CsgPolygon> back)
+        {
+            const int COPLANAR = 0, FRONT = 1, BACK = 2, SPANNING = 3;
+            int type = 0;
+            var types = new int[poly.V.Count];
+            for (int i = 0; i < poly.V.Count; i++)
+            {
+                double t = N.Dot(poly.V[i]) - W;
+                int ty = t < -Eps ? BACK : t > Eps ? FRONT : COPLANAR;
+                type |= ty;
+                types[i] = ty;
+            }
+            switch (type)
+            {
+                case COPLANAR:
+                    (N.Dot(poly.N) > 0 ? coFront : coBack).Add(poly);
+                    break;
+                case FRONT: front.Add(poly); break;
+                case BACK: back.Add(poly); break;
+                default:
+                    var f = new List<MkVec>();
+                    var b = new List<MkVec>();
+                    for (int i = 0; i < poly.V.Count; i++)
+                    {
+                        int j = (i + 1) % poly.V.Count;
+                        int ti = types[i], tj = types[j];
+                        MkVec vi = poly.V[i], vj = poly.V[j];
+                        if (ti != BACK) f.Add(vi);
+                        if (ti != FRONT) b.Add(vi);
+                        if ((ti | tj) == SPANNING)
+                        {
+                            double t = (W - N.Dot(vi)) / N.Dot(vj - vi);
+                            MkVec x = vi.Lerp(vj, t);
+                            f.Add(x);
+                            b.Add(x);
+                        }
+                    }
+                    if (f.Count >= 3) front.Add(new CsgPolygon(f, poly.N, poly.W));
+                    if (b.Count >= 3) back.Add(new CsgPolygon(b, poly.N, poly.W));
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Welds the polygons' corners, splits their edges at corners of neighbours (no T-junctions),
+        /// triangulates them and returns one mesh per connected piece, largest volume first.
+        /// Pieces enclosing a negative volume (voids) go with the largest piece.
+        /// </summary>
+        public static List<Mesh> ToMeshes(List<CsgPolygon> polys)
+        {
+            var welder = new MkWelder(Eps);
+            var loops = new List<List<int>>();
+            foreach (CsgPolygon p in polys)
+            {
+                var ids = new List<int>();
+                foreach (MkVec v in p.V)
+                {
+                    int id = welder.Add(v);
+                    if (ids.Count == 0 || ids[ids.Count - 1] != id) ids.Add(id);
+                }
+                while (ids.Count > 1 && ids[0] == ids[ids.Count - 1]) ids.RemoveAt(ids.Count - 1);
+                loops.Add(ids);
+            }
+            List<MkVec> pts = welder.Points;
+            var tris = new List<int[]>();
+            for (int k = 0; k < polys.Count; k++)
+            {
+                List<int> ids = loops[k];
+                if (ids.Count < 3) continue;
+                var full = new List<int>();
+                for (int i = 0; i < ids.Count; i++)
+                {
+                    int a = ids[i], b = ids[(i + 1) % ids.Count];
+                    full.Add(a);
+                    full.AddRange(PointsOnEdge(pts, a, b));
+                }
+                if (full.Count == 3) tris.Add(full.ToArray());
+                else tris.AddRange(MkUtil.Triangulate(pts, new List<List<int>> { full }, polys[k].N));
+            }
+            // Connected pieces by shared vertices.
+            var parent = new int[pts.Count];
+            for (int i = 0; i < parent.Length; i++) parent[i] = i;
+            Func<int, int> find = null;
+            find = x => { while (parent[x] != x) { parent[x] = parent[parent[x]]; x = parent[x]; } return x; };
+            foreach (int[] t in tris) { parent[find(t[1])] = find(t[0]); parent[find(t[2])] = find(t[0]); }
+            var groups = new Dictionary<int, List<int[]>>();
+            var order = new List<int>();
+            foreach (int[] t in tris)
+            {
+                int r = find(t[0]);
+                List<int[]> g;
+                if (!groups.TryGetValue(r, out g)) { g = new List<int[]>(); groups[r] = g; order.Add(r); }
+                g.Add(t);
+            }
+            var meshes = new List<Mesh>();
+            var voids = new List<Mesh>();
+            foreach (int r in order)
+            {
+                var map = new Dictionary<int, int>();
+                var v = new List<Point3D>();
+                var it = new List<IndexTriangle>();
+                foreach (int[] t in groups[r])
+                {
+                    var q = new int[3];
+                    for (int k = 0; k < 3; k++)
+                    {
+                        if (!map.TryGetValue(t[k], out q[k])) { q[k] = v.Count; map[t[k]] = q[k]; v.Add(pts[t[k]].ToPoint()); }
+                    }
+                    it.Add(new IndexTriangle(q[0], q[1], q[2]));
+                }
+                var m = new Mesh(v.ToArray(), it.ToArray());
+                if (MkUtil.Volume(m.Vertices, m.Triangles) < 0) voids.Add(m); else meshes.Add(m);
+            }
+            meshes.Sort((x, y) => MkUtil.Volume(y.Vertices, y.Triangles).CompareTo(MkUtil.Volume(x.Vertices, x.Triangles)));
+            if (meshes.Count > 0)
+                foreach (Mesh vm in voids) meshes[0].MergeWith(vm, false, false);
+            return meshes;
+        }
+
+        private static List<int> PointsOnEdge(List<MkVec> pts, int a, int b)
+        {
+            var found = new List<KeyValuePair<double, int>>();
+            MkVec pa = pts[a], d = pts[b] - pts[a];
+            double len2 = d.Dot(d);
+            if (len2 <= 0) return new List<int>();
+            double minx = Math.Min(pa.X, pts[b].X) - Eps, maxx = Math.Max(pa.X, pts[b].X) + Eps;
+            double miny = Math.Min(pa.Y, pts[b].Y) - Eps, maxy = Math.Max(pa.Y, pts[b].Y) + Eps;
+            double minz = Math.Min(pa.Z, pts[b].Z) - Eps, maxz = Math.Max(pa.Z, pts[b].Z) + Eps;
+            for (int i = 0; i < pts.Count; i++)
+            {
+                if (i == a || i == b) continue;
+                MkVec p = pts[i];
+                if (p.X < minx || p.X > maxx || p.Y < miny || p.Y > maxy || p.Z < minz || p.Z > maxz) continue;
+                double t = (p - pa).Dot(d) / len2;
+                if (t <= 0 || t >= 1) continue;
+                if ((pa + d * t - p).Length > Eps) continue;
+                found.Add(new KeyValuePair<double, int>(t, i));
+            }
+            found.Sort((x, y) => x.Key.CompareTo(y.Key));
+            var r = new List<int>();
+            foreach (var kv in found) r.Add(kv.Value);
+            return r;
+        }
+    }
+
+    /// <summary>Node of the BSP tree used by the boolean.</summary>
+    internal class CsgNode
+    {
+        private CsgPolygon plane;
+        private CsgNode front, back;
+        private List<CsgPolygon> polygons = new List<CsgPolygon>();
+
+        public CsgNode(List<CsgPolygon> polys)
+        {
+            Build(polys);
+        }
+
+        private CsgNode() { }
+
+        public void Invert()
+        {
+            foreach (CsgPolygon p in polygons) p.Flip();
+            if (plane != null) plane.Flip();
+            if (front != null) front.Invert();
+            if (back != null) back.Invert();
+            CsgNode t = front; front = back; back = t;
+        }
+
+        public List<CsgPolygon> ClipPolygons(List<CsgPolygon> polys)
+        {
+            if (plane == null) return new List<CsgPolygon>(polys);
+            var f = new List<CsgPolygon>();
+            var b = new List<CsgPolygon>();
+            foreach (CsgPolygon p in polys) plane.Split(p, f, b, f, b);
+            if (front != null) f = front.ClipPolygons(f);
+            if (back != null) b = back.ClipPolygons(b);
+            else b.Clear();
+            f.AddRange(b);
+            return f;
+        }
+
+        public void ClipTo(CsgNode bsp)
+        {
+            polygons = bsp.ClipPolygons(polygons);
+            if (front != null) front.ClipTo(bsp);
+            if (back != null) back.ClipTo(bsp);
+        }
+
+        public List<CsgPolygon> AllPolygons()
+        {
+            var list = new List<CsgPolygon>(polygons);
+            if (front != null) list.AddRange(front.AllPolygons());
+            if (back != null) list.AddRange(back.AllPolygons());
+            return list;
+        }
+
+        public void Build(List<CsgPolygon> polys)
+        {
+            if (polys.Count == 0) return;
+            if (plane == null) plane = new CsgPolygon(new List<MkVec>(), polys[0].N, polys[0].W);
+            var f = new List<CsgPolygon>();
+            var b = new List<CsgPolygon>();
+            foreach (CsgPolygon p in polys) plane.Split(p, polygons, polygons, f, b);
+            if (f.Count > 0) { if (front == null) front = new CsgNode(); front.Build(f); }
+            if (b.Count > 0) { if (back == null) back = new CsgNode(); back.Build(b); }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Drawing;
+using System.Windows.Forms;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+using Xunit;
+
+namespace Tests.Parts
+{
+    public class TsDraftTests
+    {
+        class Vp : TsDraft.TsDraft
+        {
+            public void Click(Point3D near, int dx, int dy)
+            {
+                Point2D s = WorldToScreen(near);
+                var e = new MouseEventArgs(MouseButtons.Left, 1, (int)s.X + dx, (int)s.Y + dy, 0);
+                OnMouseDown(e);
+                OnMouseUp(e);
+            }
+        }
+
+        [Fact]
+        public void LineInput_PicksSnapToEndAndMidPoints()
+        {
+            using (var vp = new Vp { Size = new Size(400, 300), AccepFreePoint = false })
+            {
+                vp.Entities.Add(new Line(new Point3D(0, 0, 0), new Point3D(100, 0, 0)));
+                vp.Entities.Add(new Line(new Point3D(0, 60, 0), new Point3D(100, 60, 0)));
+                vp.ZoomFit();
+                Point3D p1 = null, p2 = null;
+                vp.gettingLine = true;
+                vp.GetLineFunc = (Point3D a, Point3D b, out bool clear) => { p1 = a; p2 = b; clear = true; };
+
+                vp.Click(new Point3D(50, 30, 0), 0, 0);     // nothing to snap to, no free points
+                vp.Click(new Point3D(100, 0, 0), 3, -2);    // near the end point
+                Assert.Null(p1);
+                vp.Click(new Point3D(50, 60, 0), -2, 3);    // near the mid point of the other line
+                Assert.Equal(new[] { 100.0, 0, 0 }, new[] { p1.X, p1.Y, p1.Z });
+                Assert.Equal(new[] { 50.0, 60, 0 }, new[] { p2.X, p2.Y, p2.Z });
+                Assert.False(vp.gettingLine);
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using WeldeTia;
+using Xunit;
+
+namespace Tests.Parts
+{
+    public class WeldeTiaTests
+    {
+        [Fact]
+        public void ParametricProfile_SectionAreaFromItsDimensions()
+        {
+            var tabela = new TabelaBitolas(false);
+            var ps = Assert.IsType<TkBitolaIW>(tabela.FindBitola("PS200X100X10X6"));
+            Assert.Equal(200, ps.H);
+            Assert.Equal(6, ps.Tw);
+            // web 200x6 plus two flange outstands 2x47x10 each: 12 + 18.8 cm2
+            Assert.Equal(30.8, ps.Area, 6);
+            // a zero dimension gives no profile
+            Assert.Null(tabela.FindBitola("PS200X0X10X6"));
+        }
+
+        const string Lis =
+            "PROFILE DATABASE EXPORT VERSION = 3\n\n" +
+            "PROFILE_NAME = \"W200X100\";\n{\n    TYPE = 1; SUB_TYPE = 1001; COORDINATE = 0.000;\n    {\n" +
+            "        \"HEIGHT\"        200\n        \"WIDTH\"        100\n        \"WEB_THICKNESS\"        6\n" +
+            "        \"FLANGE_THICKNESS\"        10\n        \"FLANGE_SLOPE_RATIO\"        0.1\n" +
+            "        \"CROSS_SECTION_AREA\"        3080\n    }\n}\n\n" +
+            "PROFILE_NAME = \"L50X5\";\n{\n    TYPE = 2; SUB_TYPE = 2001; COORDINATE = 0.000;\n    {\n" +
+            "        \"HEIGHT\"        50\n        \"WIDTH\"        50\n        \"FLANGE_THICKNESS_1\"        5\n" +
+            "        \"CROSS_SECTION_AREA\"        480\n    }\n}\n";
+
+        [Fact]
+        public void TeklaTable_ImportExportImport_KeepsTheProfiles()
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            string dir = Path.Combine(Path.GetTempPath(), "low_lis_" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string src = Path.Combine(dir, "in.LIS"), dst = Path.Combine(dir, "out.LIS");
+                File.WriteAllText(src, Lis);
+
+                var imp = new cImportaTabelaTekla();
+                FileDialogs.Answer(src, imp.Importa);
+                Assert.Equal(2, imp.Tabela.Count);
+                var w = Assert.IsType<TkBitolaIW>(imp.Tabela[0]);
+                Assert.Equal(new double[] { 200, 100, 10, 6 }, new[] { w.H, w.Bf, w.Tf, w.Tw });
+                Assert.Equal(Math.Atan(0.1), w.AngMesaRad, 9);
+                Assert.Equal(30.8, w.Area, 9);
+                var l = Assert.IsType<TkBitolaL>(imp.Tabela[1]);
+                Assert.Equal(new double[] { 50, 50, 5 }, new[] { l.Alt, l.Larg, l.Esp });
+
+                FileDialogs.Answer(dst, () => new cExportaTabelaTekla().Exporta(imp.Tabela));
+                var again = new cImportaTabelaTekla();
+                FileDialogs.Answer(dst, again.Importa);
+                Assert.Equal(new[] { "W200X100", "L50X5" }, again.Tabela.Select(b => b.Bitola).ToArray());
+                var w2 = (TkBitolaIW)again.Tabela[0];
+                Assert.Equal(new[] { w.H, w.Bf, w.Tf, w.Tw }, new[] { w2.H, w2.Bf, w2.Tf, w2.Tw });
+                Assert.Equal(w.AngMesaRad, w2.AngMesaRad, 9);
+                var l2 = (TkBitolaL)again.Tabela[1];
+                Assert.Equal(new[] { l.Alt, l.Larg, l.Esp }, new[] { l2.Alt, l2.Larg, l2.Esp });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = old;
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
