@@ -345,7 +345,7 @@ namespace TkClasses
                 WeldTipology = (WeldTipologyEnum)reader.ReadByte();
                 TeklaData.Position = (TeklaWeldData.WeldPositionEnum)reader.ReadByte();
 
-                WeldPolygon pol;
+                WeldPolygon pol = null;
                 ok = ok && OldSoldaFormatFile.LoadPolygon(reader, out pol);
                 // The polygon is replaced by what the loader gives back, even when the load fails.
                 Polygon = pol;

@@ -116,7 +116,7 @@ namespace TkClasses
                             { // nao encontrou linha parecida
                               // Procura no mesh da peça alguma linha com proximidade
                                 double menorDist = 0;
-                                LineCollection closests = currentWeldsInPart.ClosestParallelsLines(expectedLine,ref menorDist, 0.1);
+                                LineCollection closests = currentWeldsInPart.ClosestParallelsLines(expectedLine,out menorDist, 0.1);
                                 // With MinDistanceBetweenLines at 35, a parallel weld 20 away
                                 // covers the line and one 40 away does not; with no parallel line
                                 // at all it is always reported.
@@ -489,7 +489,7 @@ namespace TkClasses
                     //guardar a string
                     string n = reader.ReadString();
                     //guardar a solda
-                    TkSolda s=new TkSolda (0,0,null);
+                    TkSolda s=new TkSolda (0,0,(devDept.Geometry.Plane)null);
                     // Load adds to the existing entries without clearing them, and a duplicate
                     // name throws; the exception is caught and Load returns false, leaving the
                     // entries read so far in place.

@@ -40,5 +40,29 @@ namespace Tests.Parts
                 Assert.False(vp.gettingLine);
             }
         }
+        [Fact]
+        public void OsnapDialog_OnlyTheCheckedKindsSnap()
+        {
+            using (var vp = new Vp { Size = new Size(400, 300) })
+            {
+                vp.Entities.Add(new Line(new Point3D(0, 0, 0), new Point3D(100, 0, 0)));
+                vp.ZoomFit();
+                using (var frm = new TsDraft.frmOsnap(vp))
+                {
+                    frm.Show();
+                    ((Button)frm.Controls.Find("btNenhum", true)[0]).PerformClick();
+                    ((CheckBox)frm.Controls.Find("checkMid", true)[0]).Checked = true;
+                    ((CheckBox)frm.Controls.Find("checkFreePoints", true)[0]).Checked = false;
+                    ((Button)frm.Controls.Find("btOK", true)[0]).PerformClick();
+                }
+                Point3D got = null;
+                vp.gettingPoint = true;
+                vp.GetPointFunc = (Point3D p, out bool clear) => { got = p; clear = true; };
+                vp.Click(new Point3D(100, 0, 0), 2, 2);     // end snaps are off now
+                Assert.Null(got);
+                vp.Click(new Point3D(50, 0, 0), 2, 2);
+                Assert.Equal(new[] { 50.0, 0, 0 }, new[] { got.X, got.Y, got.Z });
+            }
+        }
     }
 }

@@ -30,13 +30,10 @@ namespace devDept.Eyeshot
         public projectionType ProjectionMode { get; set; } = projectionType.Perspective;
 
         /// <summary>The model point shown at the centre of the viewport.</summary>
-        public Point3D Target { get; set; } = new Point3D(0, 0, 0);
+        internal Point3D Target { get; set; } = new Point3D(0, 0, 0);
 
         /// <summary>Pixels per model unit.</summary>
-        public double ZoomFactor { get; set; } = 1;
-
-        public Vector3D ViewDirection { get { return new Vector3D(-back[0], -back[1], -back[2]); } }
-        public Vector3D UpVector { get { return new Vector3D(up[0], up[1], up[2]); } }
+        internal double ZoomFactor { get; set; } = 1;
 
         public Quaternion Rotation
         {
@@ -97,7 +94,7 @@ namespace devDept.Eyeshot
         /// Turns the camera so that (dx, dy, dz) points from the scene towards the viewer. World Z
         /// stays up on the screen; looking along Z, X goes to the right.
         /// </summary>
-        public void SetDirection(double dx, double dy, double dz)
+        internal void SetDirection(double dx, double dy, double dz)
         {
             double l = Math.Sqrt(dx * dx + dy * dy + dz * dz);
             if (l < 1e-12 || double.IsNaN(l)) return;

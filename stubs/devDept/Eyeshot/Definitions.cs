@@ -21,12 +21,12 @@ namespace devDept.Eyeshot
             Locked = locked;
         }
 
-        public string Name { get; set; }
-        public Color Color { get; set; }
-        public string LineTypeName { get; set; }
-        public float LineWeight { get; set; }
-        public bool Visible { get; set; }
-        public bool Locked { get; set; }
+        public string Name { get; private set; }
+        public Color Color { get; private set; }
+        public string LineTypeName { get; private set; }
+        public float LineWeight { get; private set; }
+        public bool Visible { get; private set; }
+        public bool Locked { get; private set; }
 
         public object Clone() { return new Layer(Name, Color, LineTypeName, LineWeight, Visible, Locked); }
     }
@@ -41,10 +41,10 @@ namespace devDept.Eyeshot
             WidthFactor = widthFactor;
         }
 
-        public string Name { get; set; }
-        public string FontFamilyName { get; set; }
-        public FontStyle Style { get; set; }
-        public double WidthFactor { get; set; }
+        public string Name { get; private set; }
+        public string FontFamilyName { get; private set; }
+        public FontStyle Style { get; private set; }
+        public double WidthFactor { get; private set; }
 
         public object Clone() { return new TextStyle(Name, FontFamilyName, Style, WidthFactor); }
     }
@@ -58,8 +58,8 @@ namespace devDept.Eyeshot
             Pattern = pattern;
         }
 
-        public string Name { get; set; }
-        public float[] Pattern { get; set; }
+        public string Name { get; private set; }
+        public float[] Pattern { get; private set; }
 
         public object Clone() { return new LinePattern(Name, Pattern == null ? null : (float[])Pattern.Clone()); }
     }
@@ -73,14 +73,13 @@ namespace devDept.Eyeshot
             Entities = new EntityList();
         }
 
-        public string Name { get; set; }
-        public Point3D BasePoint { get; set; } = new Point3D();
+        public string Name { get; private set; }
         public EntityList Entities { get; private set; }
 
         /// <summary>Deep copy: the entities are cloned too.</summary>
         public object Clone()
         {
-            Block b = new Block(Name) { BasePoint = BasePoint == null ? null : (Point3D)BasePoint.Clone() };
+            Block b = new Block(Name);
             foreach (Entity e in Entities) b.Entities.Add((Entity)e.Clone());
             return b;
         }
@@ -91,7 +90,7 @@ namespace devDept.Eyeshot
     /// </summary>
     public partial class ClippingPlane
     {
-        public ClippingPlane() : this(Plane.XY, false) { }
+        internal ClippingPlane() : this(Plane.XY, false) { }
 
         public ClippingPlane(Plane plane, bool active)
         {
@@ -99,11 +98,11 @@ namespace devDept.Eyeshot
             Active = active;
         }
 
-        public Plane Plane { get; set; }
+        public Plane Plane { get; private set; }
         public bool Active { get; set; }
 
         /// <summary>True when the point lies on the hidden side of an active plane.</summary>
-        public bool Hides(Point3D p)
+        internal bool Hides(Point3D p)
         {
             return Active && Plane != null && p.DistanceTo(Plane) > 0;
         }
@@ -114,7 +113,7 @@ namespace devDept.Eyeshot
     {
         internal Environment Owner { get; set; }
 
-        public EntityList() { }
+        internal EntityList() { }
 
         internal EntityList(Environment owner) { Owner = owner; }
 
@@ -138,7 +137,7 @@ namespace devDept.Eyeshot
     {
         protected abstract string KeyOf(T item);
 
-        public int IndexOf(string name)
+        private int IndexOf(string name)
         {
             if (name == null) return -1;
             for (int i = 0; i < Count; i++)
@@ -147,11 +146,6 @@ namespace devDept.Eyeshot
         }
 
         public bool Contains(string name) { return IndexOf(name) >= 0; }
-
-        public T this[string name]
-        {
-            get { int i = IndexOf(name); return i < 0 ? null : this[i]; }
-        }
 
         public bool TryGetValue(string name, out T item)
         {
@@ -166,14 +160,6 @@ namespace devDept.Eyeshot
             int i = IndexOf(KeyOf(item));
             if (i >= 0) this[i] = item;
             else Add(item);
-        }
-
-        public bool Remove(string name)
-        {
-            int i = IndexOf(name);
-            if (i < 0) return false;
-            RemoveAt(i);
-            return true;
         }
     }
 

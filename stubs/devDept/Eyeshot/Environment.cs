@@ -22,23 +22,23 @@ namespace devDept.Eyeshot
         /// <summary>What DrawOverlay gets: the surface being painted and its context.</summary>
         public partial class DrawSceneParams
         {
-            public DrawSceneParams(System.Drawing.Graphics graphics, RenderContextBase renderContext)
+            internal DrawSceneParams(System.Drawing.Graphics graphics, RenderContextBase renderContext)
             {
                 Graphics = graphics;
                 RenderContext = renderContext;
             }
 
-            public System.Drawing.Graphics Graphics { get; private set; }
-            public RenderContextBase RenderContext { get; private set; }
+            internal System.Drawing.Graphics Graphics { get; private set; }
+            internal RenderContextBase RenderContext { get; private set; }
         }
 
         /// <summary>Name of the layer every model starts with (the entities' default LayerName).</summary>
-        public const string DefaultLayerName = "Default";
+        private const string DefaultLayerName = "Default";
 
         /// <summary>Pixels around the mouse within which a wire counts as under the cursor.</summary>
-        public int PickBoxSize { get; set; } = 5;
+        private const int PickBoxSize = 5;
 
-        public Color SelectionColor { get; set; } = Color.Yellow;
+        private static readonly Color SelectionColor = Color.Yellow;
 
         protected RenderContextBase renderContext = new RenderContextBase();
         /// <summary>Text painted next to the mouse cursor; empty for none.</summary>
@@ -349,10 +349,18 @@ namespace devDept.Eyeshot
                 if (!IsShown(ent)) continue;
                 Color color = ColorOf(ent);
                 using (Pen pen = new Pen(color, ent.Selected ? 2f : 1f))
+                using (Brush dot = new SolidBrush(color))
                 {
+                    if (ent is Text txt)
+                    {
+                        if (!string.IsNullOrEmpty(txt.TextString) && (clips.Length == 0 || VisibleAfterClip(clips, txt.InsertionPoint)) && PaintText(g, txt, color))
+                            continue;
+                    }
+                    else
+                        SetDashes(pen, ent);
                     ForEachScreenSegment(ent, clips, (x1, y1, d1, x2, y2, d2) =>
                     {
-                        if (x1 == x2 && y1 == y2) g.FillRectangle(pen.Brush, (float)x1 - 1, (float)y1 - 1, 2, 2);
+                        if (x1 == x2 && y1 == y2) g.FillRectangle(dot, (float)x1 - 1, (float)y1 - 1, 2, 2);
                         else g.DrawLine(pen, (float)x1, (float)y1, (float)x2, (float)y2);
                     });
                     if (ent is devDept.Eyeshot.Entities.Point pt && pt.Position != null && (clips.Length == 0 || VisibleAfterClip(clips, pt.Position)))
@@ -360,17 +368,6 @@ namespace devDept.Eyeshot
                         Point2D s = WorldToScreen(pt.Position);
                         g.DrawLine(pen, (float)s.X - 3, (float)s.Y, (float)s.X + 3, (float)s.Y);
                         g.DrawLine(pen, (float)s.X, (float)s.Y - 3, (float)s.X, (float)s.Y + 3);
-                    }
-                    if (ent is Text txt && txt.InsertionPoint != null && !string.IsNullOrEmpty(txt.TextString) && (clips.Length == 0 || VisibleAfterClip(clips, txt.InsertionPoint)))
-                    {
-                        float px = (float)(txt.Height * Camera.ZoomFactor);
-                        if (px >= 4 && px <= 2000)
-                        {
-                            Point2D s = WorldToScreen(txt.InsertionPoint);
-                            using (Font font = new Font(FontFamily.GenericSansSerif, px, GraphicsUnit.Pixel))
-                            using (Brush brush = new SolidBrush(color))
-                                g.DrawString(txt.TextString, font, brush, (float)s.X, (float)s.Y - px);
-                        }
                     }
                 }
             }
@@ -380,6 +377,54 @@ namespace devDept.Eyeshot
             renderContext.BackgroundColor = BackColor;
             try { DrawOverlay(new DrawSceneParams(g, renderContext)); }
             finally { renderContext.Target = null; }
+        }
+
+        /// <summary>
+        /// Draws a text's string along its box (the wire of the text): baseline on the box's
+        /// lower edge, as tall as the box on the screen. False when it would be under 4 pixels
+        /// tall; the box is then drawn instead.
+        /// </summary>
+        private bool PaintText(System.Drawing.Graphics g, Text txt, Color color)
+        {
+            List<Point3D[]> wire = txt.GetWire();
+            if (wire == null || wire.Count == 0 || wire[0] == null || wire[0].Length < 4) return false;
+            Point2D p0 = WorldToScreen(wire[0][0]), p1 = WorldToScreen(wire[0][1]), p3 = WorldToScreen(wire[0][3]);
+            double hpx = Math.Sqrt((p3.X - p0.X) * (p3.X - p0.X) + (p3.Y - p0.Y) * (p3.Y - p0.Y));
+            if (hpx < 4 || hpx > 4000) return false;
+            double angle = Math.Atan2(p1.Y - p0.Y, p1.X - p0.X) * 180 / Math.PI;
+            GraphicsState state = g.Save();
+            try
+            {
+                g.TranslateTransform((float)p0.X, (float)p0.Y);
+                if (Math.Abs(p1.X - p0.X) + Math.Abs(p1.Y - p0.Y) > 1e-6) g.RotateTransform((float)angle);
+                using (Font font = new Font(FontFamily.GenericSansSerif, (float)hpx, GraphicsUnit.Pixel))
+                using (Brush brush = new SolidBrush(color))
+                    g.DrawString(txt.TextString, font, brush, 0f, (float)(-0.95 * hpx));
+            }
+            finally { g.Restore(state); }
+            return true;
+        }
+
+        /// <summary>
+        /// Dashes of the entity's line type (its own, or its layer's when taken by layer):
+        /// lengths in model units scaled by LineTypeScale, positive dashes and negative gaps.
+        /// </summary>
+        private void SetDashes(Pen pen, Entity ent)
+        {
+            string name = ent.LineTypeName;
+            Layer layer;
+            if (ent.LineTypeMethod == colorMethodType.byLayer && Layers.TryGetValue(ent.LayerName, out layer)) name = layer.LineTypeName;
+            LinePattern lp;
+            if (!LineTypes.TryGetValue(name, out lp) || lp.Pattern == null || lp.Pattern.Length < 2) return;
+            float[] dashes = new float[lp.Pattern.Length % 2 == 0 ? lp.Pattern.Length : lp.Pattern.Length * 2];
+            double total = 0;
+            for (int i = 0; i < dashes.Length; i++)
+            {
+                double px = Math.Abs(lp.Pattern[i % lp.Pattern.Length]) * ent.LineTypeScale * Camera.ZoomFactor;
+                total += px;
+                dashes[i] = (float)Math.Max(1, px) / pen.Width;
+            }
+            if (total >= 4) pen.DashPattern = dashes;
         }
 
         private static bool VisibleAfterClip(ClippingPlane[] clips, Point3D p)
@@ -458,6 +503,13 @@ namespace devDept.Eyeshot
                     double d = Math.Sqrt((sx - mx) * (sx - mx) + (sy - my) * (sy - my));
                     if (d <= tol && d < dist && VisibleAfterClip(clips, pt.Position)) { dist = d; depth = d1; }
                 }
+                if (ent is Text txt && txt.InsertionPoint != null && VisibleAfterClip(clips, txt.InsertionPoint) && InsideScreenPolygon(txt.GetWire(), mx, my))
+                {
+                    double sx, sy, d1;
+                    Project(txt.InsertionPoint.X, txt.InsertionPoint.Y, txt.InsertionPoint.Z, out sx, out sy, out d1);
+                    dist = 0;
+                    depth = d1;
+                }
                 if (ent is Mesh mesh)
                 {
                     double fd = FaceDepthUnder(mesh, clips, mx, my);
@@ -472,6 +524,21 @@ namespace devDept.Eyeshot
                 }
             }
             return best;
+        }
+
+        /// <summary>True when the screen point is inside the projection of the wire's first (closed) polyline.</summary>
+        private bool InsideScreenPolygon(List<Point3D[]> wire, double mx, double my)
+        {
+            if (wire == null || wire.Count == 0 || wire[0] == null || wire[0].Length < 3) return false;
+            Point3D[] poly = wire[0];
+            bool inside = false;
+            for (int i = 0, j = poly.Length - 1; i < poly.Length; j = i++)
+            {
+                Point2D a = WorldToScreen(poly[i]), b = WorldToScreen(poly[j]);
+                if ((a.Y > my) != (b.Y > my) && mx < (b.X - a.X) * (my - a.Y) / (b.Y - a.Y) + a.X)
+                    inside = !inside;
+            }
+            return inside;
         }
 
         /// <summary>Depth of the nearest mesh triangle covering the screen point, or MinValue.</summary>
@@ -594,8 +661,6 @@ namespace devDept.Eyeshot
         public event EventHandler<WorkCompletedEventArgs> WorkCompleted;
         /// <summary>Raised when a work unit stopped after CancelWork.</summary>
         public event EventHandler WorkCancelled;
-
-        public bool IsBusy { get { return worker != null && worker.IsBusy; } }
 
         /// <summary>
         /// Runs the work unit's DoWork on a background worker and raises WorkCompleted (or

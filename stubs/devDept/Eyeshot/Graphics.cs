@@ -23,10 +23,8 @@ namespace devDept.Graphics
     {
         public Material(string name) { Name = name; Diffuse = Color.Gray; }
 
-        public string Name { get; set; }
+        internal string Name { get; private set; }
         public Color Diffuse { get; set; }
-
-        public object Clone() { return new Material(Name) { Diffuse = Diffuse }; }
     }
 
     /// <summary>Holder of the current colour set through Color3fv.</summary>
@@ -34,7 +32,7 @@ namespace devDept.Graphics
     {
         public static OpenGL gl = new OpenGL();
 
-        public Color CurrentColor { get; private set; } = Color.White;
+        internal Color CurrentColor { get; private set; } = Color.White;
 
         public void Color3fv(float[] rgb)
         {
@@ -57,13 +55,13 @@ namespace devDept.Graphics
     {
         private readonly Stack<rasterizerStateType> rasterizerStates = new Stack<rasterizerStateType>();
 
-        public System.Drawing.Graphics Target { get; set; }
-        public Color BackgroundColor { get; set; } = Color.Black;
-        public Color WireframeColor { get; private set; } = Color.White;
-        public float LineSize { get; private set; } = 1f;
-        public bool XOR { get; private set; }
-        public rasterizerStateType RasterizerState { get; private set; }
-        public depthStencilStateType DepthStencilState { get; private set; }
+        internal System.Drawing.Graphics Target { get; set; }
+        internal Color BackgroundColor { get; set; } = Color.Black;
+        internal Color WireframeColor { get; private set; } = Color.White;
+        internal float LineSize { get; private set; } = 1f;
+        internal bool XOR { get; private set; }
+        internal rasterizerStateType RasterizerState { get; private set; }
+        internal depthStencilStateType DepthStencilState { get; private set; }
 
         public void SetColorWireframe(Color color, bool blend) { WireframeColor = color; }
 

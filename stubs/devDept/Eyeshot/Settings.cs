@@ -31,11 +31,11 @@ namespace devDept.Eyeshot
             ModifierKey = modifier;
         }
 
-        public mouseButtonsZPR Button { get; set; }
-        public modifierKeys ModifierKey { get; set; }
+        internal mouseButtonsZPR Button { get; private set; }
+        internal modifierKeys ModifierKey { get; private set; }
 
         /// <summary>True when the pressed button and the held keys are this button and modifier.</summary>
-        public bool Matches(System.Windows.Forms.MouseButtons pressed, System.Windows.Forms.Keys modifiers)
+        internal bool Matches(System.Windows.Forms.MouseButtons pressed, System.Windows.Forms.Keys modifiers)
         {
             mouseButtonsZPR b = pressed == System.Windows.Forms.MouseButtons.Left ? mouseButtonsZPR.Left
                 : pressed == System.Windows.Forms.MouseButtons.Middle ? mouseButtonsZPR.Middle
@@ -62,13 +62,13 @@ namespace devDept.Eyeshot
             ShowCenter = showCenter;
         }
 
-        public MouseButton MouseButton { get; set; }
-        public int StepAngle { get; set; }
-        public bool Enabled { get; set; }
-        public int Sensitivity { get; set; }
+        internal MouseButton MouseButton { get; private set; }
+        internal int StepAngle { get; private set; }
+        internal bool Enabled { get; private set; }
+        internal int Sensitivity { get; private set; }
         public rotationType RotationMode { get; set; }
         public rotationCenterType RotationCenter { get; set; }
-        public Point3D Center { get; set; }
+        internal Point3D Center { get; private set; }
         public bool ShowCenter { get; set; }
     }
 
@@ -81,15 +81,15 @@ namespace devDept.Eyeshot
             Enabled = enabled;
         }
 
-        public MouseButton MouseButton { get; set; }
-        public int StepSize { get; set; }
-        public bool Enabled { get; set; }
+        internal MouseButton MouseButton { get; private set; }
+        internal int StepSize { get; private set; }
+        internal bool Enabled { get; private set; }
     }
 
     public partial class ZoomSettings
     {
         public zoomStyleType ZoomStyle { get; set; } = zoomStyleType.AtCursorLocation;
-        public bool Enabled { get; set; } = true;
+        internal bool Enabled { get; set; } = true;
     }
 
     public partial class FlatDisplaySettings
@@ -102,7 +102,7 @@ namespace devDept.Eyeshot
     public partial class OriginSymbol
     {
         public bool Visible { get; set; } = true;
-        public int Size { get; set; } = 40;
+        internal int Size { get; set; } = 40;
     }
 
     /// <summary>
@@ -112,8 +112,8 @@ namespace devDept.Eyeshot
     /// </summary>
     public partial class ToolBar
     {
-        public bool Visible { get; set; } = true;
-        public Rectangle Bounds { get; set; } = Rectangle.Empty;
+        internal bool Visible { get; set; } = true;
+        internal Rectangle Bounds { get; set; } = Rectangle.Empty;
 
         public bool Contains(System.Drawing.Point location)
         {

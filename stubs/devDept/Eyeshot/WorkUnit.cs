@@ -11,8 +11,8 @@ namespace devDept.Eyeshot
         protected virtual void DoWork(BackgroundWorker worker, DoWorkEventArgs doWorkEventArgs) { }
 
         /// <summary>Percentage done, as last reported by UpdateProgress.</summary>
-        public int Progress { get; private set; }
-        public string ProgressText { get; private set; }
+        internal int Progress { get; private set; }
+        internal string ProgressText { get; private set; }
 
         internal void RunDoWork(BackgroundWorker worker, DoWorkEventArgs e) { DoWork(worker, e); }
 

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+using DorviNia;
+using Tests.Helpers;
+using TkClasses;
+using Xunit;
+
+namespace Tests.Forms8
+{
+    /// <summary>
+    /// The copy, move, filter, baseline and password forms: what is typed in them must reach the
+    /// selection, the view or the model as the command that opens them expects.
+    /// </summary>
+    [Collection("Forms8")]
+    public class Forms8Tests
+    {
+        static T C<T>(Control f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
+
+        static void Ok(Form f) => C<Button>(f, "btOK").PerformClick();
+
+        static TkViewPort NovoModelo()
+        {
+            new TkModel();
+            return new TkViewPort();
+        }
+
+        /// <summary>
+        /// A beam inserted by the beam command, with the selection then holding only it.
+        /// </summary>
+        static TkBarraViga Viga(TkViewPort vp, double x1, double y1, double z1, double x2, double y2, double z2)
+        {
+            List<TkBarraViga> antes = Vigas(vp);
+            Dialogs.AutoClose(() =>
+            {
+                TkCommand_InsereViga.Do(false, vp);
+                vp.GetLineFunc(new Point3D(x1, y1, z1), new Point3D(x2, y2, z2), out bool _);
+            });
+            vp.ClearAllPreviousCommandData(true);
+            TkBarraViga viga = Vigas(vp).Except(antes).Single();
+            vp.SelectTkObject(viga, true);
+            return viga;
+        }
+
+        static List<TkBarraViga> Vigas(TkViewPort vp) => vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>().ToList();
+
+        static List<double[]> Inicios(TkViewPort vp) =>
+            Vigas(vp).Select(v => new[] { Math.Round(v.Geometry.StartPoint.X), Math.Round(v.Geometry.StartPoint.Y), Math.Round(v.Geometry.StartPoint.Z) })
+                     .OrderBy(p => p[0]).ThenBy(p => p[1]).ToList();
+
+        static void Igual(double[] esperado, double[] real) => Assert.Equal(string.Join(";", esperado), string.Join(";", real));
+
+        /// <summary>
+        /// Answers the modal windows opened by the action: the form of type F is first set up by
+        /// preencher, then every window is closed with OK. Returns the texts of the windows.
+        /// </summary>
+        static List<string> Responde<F>(Action action, Action<F> preencher) where F : Form
+        {
+            var texts = new List<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        if (f is F frm) preencher(frm);
+                        texts.Add(f.Text);
+                        f.DialogResult = DialogResult.OK;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void FrmCopy_TwoCopiesAtTheDisplacement()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, 0, 0, 0, 4000, 0, 0);
+            FrmCopy frm = new FrmCopy(vp);
+            frm.Show();
+            C<TextBoxLength>(frm, "tbDy").Number = 1000;
+            C<TextBoxInt>(frm, "tbQuant").Number = 2;
+            Dialogs.AutoClose(() => Ok(frm));
+            List<double[]> inicios = Inicios(vp);
+            Assert.Equal(3, inicios.Count);
+            Igual(new double[] { 0, 0, 0 }, inicios[0]);
+            Igual(new double[] { 0, 1000, 0 }, inicios[1]);
+            Igual(new double[] { 0, 2000, 0 }, inicios[2]);
+            Assert.False(frm.Visible);
+        }
+
+        [Fact]
+        public void FrmCopy_PickedPointsGiveTheDisplacement_AndNoDisplacementCopiesNothing()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, 0, 0, 0, 4000, 0, 0);
+            FrmCopy frm = new FrmCopy(vp);
+            frm.Show();
+            C<Button>(frm, "btPick").PerformClick();
+            vp.GetLineFunc(new Point3D(100, 100, 0), new Point3D(100, 100, 500), out bool _);
+            Assert.Equal(500, C<TextBoxLength>(frm, "tbDz").Number);
+            Assert.Equal(0, C<TextBoxLength>(frm, "tbDx").Number);
+
+            C<TextBoxLength>(frm, "tbDz").Number = 0;
+            List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
+            Assert.Contains(msgs, m => m.Contains(TkLanguages.cLanguage.GetString("CopyNoDesloc")));
+            Assert.Single(Vigas(vp));
+            Assert.True(frm.Visible);
+            frm.Close();
+        }
+
+        [Fact]
+        public void FrmCopy_DisplacementIsAlongTheWorkPlaneAxes()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, 0, 0, 0, 4000, 0, 0);
+            // work plane with X along world Y
+            vp.View.PlanoTrabalho.ChangePlaneTo(new Plane(new Point3D(0, 0, 0), new Vector3D(0, 1, 0), new Vector3D(-1, 0, 0)));
+            FrmCopy frm = new FrmCopy(vp);
+            frm.Show();
+            C<TextBoxLength>(frm, "tbDx").Number = 700;
+            Dialogs.AutoClose(() => Ok(frm));
+            Igual(new double[] { 0, 700, 0 }, Inicios(vp)[1]);
+        }
+
+        [Fact]
+        public void FrmMove_MovesTheSelection_AndUndoBringsItBack()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, 0, 0, 0, 4000, 0, 0);
+            FrmMove frm = new FrmMove(vp);
+            frm.Show();
+            C<TextBoxLength>(frm, "tbDx").Number = 300;
+            C<TextBoxLength>(frm, "tbDz").Number = 50;
+            Dialogs.AutoClose(() => Ok(frm));
+            Assert.Single(Vigas(vp));
+            Assert.Equal(300, viga.Geometry.StartPoint.X, 6);
+            Assert.Equal(50, viga.Geometry.StartPoint.Z, 6);
+            UndoManager.Undo();
+            Assert.Equal(0, viga.Geometry.StartPoint.X, 6);
+        }
+
+        [Fact]
+        public void FrmCopyMoveRotate_EachCopyTurnsOnceMoreAboutTheAxis()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, 1000, 0, 0, 2000, 0, 0);
+            var frm = new FrmCopyMoveRotate(vp, FrmCopyMoveRotate.ActionEnum.copy);
+            frm.Show();
+            Assert.True(C<TextBoxInt>(frm, "tbQuant").Visible);
+            C<TextBoxDouble>(frm, "tbAngulo").Number = 90;
+            C<TextBoxInt>(frm, "tbQuant").Number = 2;
+            Dialogs.AutoClose(() => Ok(frm));
+            List<double[]> inicios = Inicios(vp);
+            Assert.Equal(3, inicios.Count);
+            Igual(new double[] { -1000, 0, 0 }, inicios[0]);
+            Igual(new double[] { 0, 1000, 0 }, inicios[1]);
+            Igual(new double[] { 1000, 0, 0 }, inicios[2]);
+        }
+
+        [Fact]
+        public void FrmCopyMoveRotate_MoveTurnsAboutThePickedOrigin_AndANullAxisIsRefused()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, 1000, 0, 0, 2000, 0, 0);
+            var frm = new FrmCopyMoveRotate(vp, FrmCopyMoveRotate.ActionEnum.move);
+            frm.Show();
+            Assert.False(C<TextBoxInt>(frm, "tbQuant").Visible);
+            C<Button>(frm, "btPick").PerformClick();
+            vp.GetPointFunc(new Point3D(500, 0, 0), out bool _);
+            Assert.Equal(500, C<TextBoxLength>(frm, "tbOx").Number);
+            C<TextBoxDouble>(frm, "tbAngulo").Number = 180;
+
+            C<TextBoxDouble>(frm, "tbVz").Number = 0;
+            List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
+            Assert.Contains(msgs, m => m.Contains(TkLanguages.cLanguage.GetString("Move VectorInv")));
+            Assert.Equal(1000, viga.Geometry.StartPoint.X, 6);
+
+            C<TextBoxDouble>(frm, "tbVz").Number = 1;
+            Dialogs.AutoClose(() => Ok(frm));
+            Assert.Single(Vigas(vp));
+            Assert.Equal(0, viga.Geometry.StartPoint.X, 6);
+            Assert.Equal(-1000, viga.Geometry.EndPoint.X, 6);
+        }
+
+        [Fact]
+        public void FrmCopyMoveMirror_CopiesAndMovesAcrossTheLine_AndTwoEqualPointsAreRefused()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, 1000, 0, 0, 2000, 0, 0);
+            var frm = new FrmCopyMoveMirror(vp, FrmCopyMoveMirror.ActionEnum.copy);
+            frm.Show();
+            C<TextBoxLength>(frm, "tbX1").Number = 3000;
+            C<TextBoxLength>(frm, "tbX2").Number = 3000;
+            List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
+            Assert.Contains(msgs, m => m.Contains(TkLanguages.cLanguage.GetString("InvalidPlane")));
+            Assert.Single(Vigas(vp));
+
+            C<TextBoxLength>(frm, "tbY2").Number = 1000;
+            Dialogs.AutoClose(() => Ok(frm));
+            TkBarraViga copia = Vigas(vp).Single(v => v != viga);
+            Assert.Equal(5000, copia.Geometry.StartPoint.X, 6);
+            Assert.Equal(4000, copia.Geometry.EndPoint.X, 6);
+
+            vp.ClearAllPreviousCommandData(true);
+            vp.SelectTkObject(viga, true);
+            var mv = new FrmCopyMoveMirror(vp, FrmCopyMoveMirror.ActionEnum.move);
+            mv.Show();
+            C<Button>(mv, "btPick").PerformClick();
+            vp.GetLineFunc(new Point3D(0, 500, 0), new Point3D(100, 500, 0), out bool _);
+            Dialogs.AutoClose(() => Ok(mv));
+            Assert.Equal(2, Vigas(vp).Count);
+            Assert.Equal(1000, viga.Geometry.StartPoint.Y, 6);
+            Assert.Equal(1000, viga.Geometry.StartPoint.X, 6);
+        }
+    }
+}
