@@ -21,7 +21,7 @@ namespace TkClasses
         {
             if (RightButton)
             {
-                Forms.FrmWeld frm = new Forms.FrmWeld(vp, null);
+                FrmWeld frm = new FrmWeld(vp, null);
                 frm.Show();
             }
             else

@@ -254,8 +254,9 @@ namespace TsDraft
 		{
 			RunDoWork();
 
-			// o rótulo já foi desenhado neste movimento; o viewport derivado o recalcula no próximo
-			activeOperationLabel = "";
+			// durante um comando o rótulo junto ao cursor é a ajuda do comando; fora dele o rótulo
+			// já foi desenhado neste movimento e o viewport derivado o recalcula no próximo
+			activeOperationLabel = AguardandoPonto || SelectSingleEntity != null ? HelpToUser : "";
 		}
 
 		private void CancelaComando()

@@ -227,12 +227,15 @@ namespace DorviNia
         }
 
         /// <summary>
-        /// A plane is its origin and its X and Y axes.
+        /// A plane is a flag (false for a null plane, which the callers keep for "no plane"), then
+        /// its origin and its X and Y axes.
         /// </summary>
         public static bool SavePlane(BinaryWriter writer, Plane plane)
         {
             try
             {
+                writer.Write(plane != null);
+                if (plane == null) return true;
                 return SavePoint3D(writer, plane.Origin)
                     && SavePoint3D(writer, plane.AxisX)
                     && SavePoint3D(writer, plane.AxisY);
@@ -248,6 +251,7 @@ namespace DorviNia
             plane = null;
             try
             {
+                if (!reader.ReadBoolean()) return true;
                 Point3D origin, axisX, axisY;
                 if (!ReadPoint3D(reader, out origin)) return false;
                 if (!ReadPoint3D(reader, out axisX)) return false;

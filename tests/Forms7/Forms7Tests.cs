@@ -184,9 +184,12 @@ namespace Tests.Forms7
         }
 
         [Fact]
-        public void FrmParafuso_DiameterReachesTheNextBoltGroup_AndEditChangesTheGroup()
+        public void FrmParafuso_ValuesReachTheNextBoltGroup_AndEditChangesTheGroup()
         {
             TkViewPort vp = NovoModelo();
+            TkCommand_InsereViga.Do(false, vp);
+            Linha(vp, 0, 4000);
+            foreach (Entity ent in vp.Entities) ent.Selected = ent.EntityData is TkBarraViga;
             double diam = TkBoltGroupDiamDefault();
             try
             {
@@ -195,16 +198,21 @@ namespace Tests.Forms7
                 C<TextBoxLength>(frm, "tbDiam").Number = 22.2;
                 C<CheckBox>(frm, "ckSegundaPorca").Checked = true;
                 Ok(frm);
-                TkBoltGroup paraf = new TkBoltGroup(new Point3D(0, 0, 0), new Point3D(0, 0, 100), new TkObject[0]);
+                TkCommand_InsereParafuso.Do(false, vp);
+                vp.GetLineFunc(new Point3D(1000, 0, -100), new Point3D(1000, 0, 100), out bool _);
+                TkBoltGroup paraf = Objetos<TkBoltGroup>(vp).Single();
                 Assert.Equal(22.2, paraf.Diam);
-                paraf.InsertAndDraw();
+                Assert.True(paraf.Config.SegundaPorca);
 
                 FrmParafuso edit = new FrmParafuso(vp) { Parafuso = paraf };
                 edit.Show();
                 C<TextBoxLength>(edit, "tbDiam").Number = 12.7;
+                C<CheckBox>(edit, "ckSoFuro").Checked = true;
                 Ok(edit);
                 Assert.Equal(12.7, paraf.Diam);
-                Assert.True(paraf.Config.SegundaPorca);
+                Assert.True(paraf.Config.SoFuro);
+                UndoManager.Undo();
+                Assert.Equal(22.2, paraf.Diam);
             }
             finally { SetDiam(diam); }
         }

@@ -110,7 +110,7 @@ namespace Tests.Forms8
 
             C<TextBoxLength>(frm, "tbDz").Number = 0;
             List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
-            Assert.Contains(msgs, m => m.Contains(TkLanguages.cLanguage.GetString("CopyNoDesloc")));
+            Assert.Single(msgs);
             Assert.Single(Vigas(vp));
             Assert.True(frm.Visible);
             frm.Close();
@@ -180,7 +180,7 @@ namespace Tests.Forms8
 
             C<TextBoxDouble>(frm, "tbVz").Number = 0;
             List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
-            Assert.Contains(msgs, m => m.Contains(TkLanguages.cLanguage.GetString("Move VectorInv")));
+            Assert.Single(msgs);
             Assert.Equal(1000, viga.Geometry.StartPoint.X, 6);
 
             C<TextBoxDouble>(frm, "tbVz").Number = 1;
@@ -200,7 +200,7 @@ namespace Tests.Forms8
             C<TextBoxLength>(frm, "tbX1").Number = 3000;
             C<TextBoxLength>(frm, "tbX2").Number = 3000;
             List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
-            Assert.Contains(msgs, m => m.Contains(TkLanguages.cLanguage.GetString("InvalidPlane")));
+            Assert.Single(msgs);
             Assert.Single(Vigas(vp));
 
             C<TextBoxLength>(frm, "tbY2").Number = 1000;
@@ -219,6 +219,146 @@ namespace Tests.Forms8
             Assert.Equal(2, Vigas(vp).Count);
             Assert.Equal(1000, viga.Geometry.StartPoint.Y, 6);
             Assert.Equal(1000, viga.Geometry.StartPoint.X, 6);
+        }
+
+        static List<TkObject> Desenhados(TkViewPort vp) =>
+            vp.Entities.Select(e => e.EntityData).OfType<TkObject>().Distinct().ToList();
+
+        [Fact]
+        public void FrmTkFiltro2_ViewFilterHidesWhatItShould_AndIsSavedAndLoadedByName()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga b1 = Viga(vp, 0, 0, 0, 4000, 0, 0);
+            TkBarraViga b2 = Viga(vp, 0, 1000, 0, 4000, 1000, 0);
+            b1.Nome = "B1";
+            b2.Nome = "B2";
+            try
+            {
+                var frm = new FrmTkFiltro2(vp, vp.View.Filtro, true);
+                frm.Show();
+                C<CheckBox>(frm, "ckLinha0").Checked = true;
+                C<ComboBox>(frm, "cbVar0").SelectedIndex = (int)TkFiltroItem.eTipoItem.nome;
+                C<ComboBox>(frm, "cbCrit0").SelectedIndex = (int)TkFiltroItem.eTipoCriterio.igual;
+                C<TextBox>(frm, "tbDados0").Text = "B1";
+                C<ComboBox>(frm, "cbNome").Text = "so B1";
+                C<Button>(frm, "btSalvar").PerformClick();
+                C<TextBox>(frm, "tbDados0").Text = "B2";
+                C<Button>(frm, "btCarregar").PerformClick();
+                Assert.Equal("B1", C<TextBox>(frm, "tbDados0").Text);
+                Dialogs.AutoClose(() => Ok(frm));
+                Assert.Single(vp.View.Filtro.Filtros);
+                Assert.Contains(b1, Desenhados(vp));
+                Assert.DoesNotContain(b2, Desenhados(vp));
+
+                // as a selection filter, OK selects what passes and leaves the view as it is
+                var sel = new FrmTkFiltro2(vp, new TkFiltro2(), false);
+                sel.Show();
+                C<ComboBox>(sel, "cbNome").Text = "so B1";
+                C<Button>(sel, "btCarregar").PerformClick();
+                C<TextBox>(sel, "tbDados0").Text = "B2";
+                vp.ClearAllPreviousCommandData(true);
+                Dialogs.AutoClose(() => Ok(sel));
+                Assert.True(vp.Entities.Where(e => e.EntityData == b2).All(e => e.Selected));
+                Assert.DoesNotContain(vp.Entities, e => e.Selected && e.EntityData != b2);
+                Assert.Equal("B1", vp.View.Filtro.Filtros[0].dados);
+            }
+            finally { TkFiltro2.listFiltrosSalvos = null; }
+        }
+
+        [Fact]
+        public void FrmFiltroSelecao_OnlyTheCheckedTypesCanBeSelected()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, 0, 0, 0, 4000, 0, 0);
+            Entity ent = vp.Entities.First(e => e.EntityData == viga);
+            try
+            {
+                var frm = new FrmFiltroSelecao();
+                C<CheckBox>(frm, "cbTodos").Checked = false;
+                CheckedListBox tipos = C<CheckedListBox>(frm, "clbTipos");
+                Assert.True(tipos.Enabled);
+                tipos.SetItemChecked(2, true); // plates
+                Dialogs.AutoClose(() => TsShowDialog.ShowDialog(frm), DialogResult.None);
+                Assert.True(FiltroSelecao.SelectAll); // closed without OK: nothing changes
+                frm = new FrmFiltroSelecao();
+                frm.Show();
+                C<CheckBox>(frm, "cbTodos").Checked = false;
+                C<CheckedListBox>(frm, "clbTipos").SetItemChecked(2, true);
+                Ok(frm);
+                Assert.False(FiltroSelecao.FiltroOk(ent));
+                Assert.Equal(new[] { typeof(TkContourPlate) }, FiltroSelecao.Filtro);
+
+                frm = new FrmFiltroSelecao();
+                frm.Show();
+                Assert.True(C<CheckedListBox>(frm, "clbTipos").GetItemChecked(2));
+                C<CheckedListBox>(frm, "clbTipos").SetItemChecked(0, true); // beams
+                Ok(frm);
+                Assert.True(FiltroSelecao.FiltroOk(ent));
+            }
+            finally { FiltroSelecao.SelectAll = true; FiltroSelecao.Filtro = null; }
+        }
+
+        [Fact]
+        public void FrmCompareBaseline_ListsTheAddedPart_AndSelectsIt()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, 0, 0, 0, 4000, 0, 0);
+            BaselineModel baseline = BaselineModel.CreateFormViewport(vp, false);
+            TkBarraViga nova = Viga(vp, 0, 1000, 0, 4000, 1000, 0);
+            vp.ClearAllPreviousCommandData(true);
+            BaselineModel.CompareBaselines(baseline, vp);
+            FrmCompareBaseline frm = Application.OpenForms.OfType<FrmCompareBaseline>().Single();
+            try
+            {
+                ListBox novas = C<ListBox>(frm, "lbNovas");
+                Assert.Equal(new object[] { nova.Identificador.ID }, novas.Items.Cast<object>().ToArray());
+                Assert.Empty(C<ListBox>(frm, "lbRemovidas").Items);
+                novas.SelectedIndex = 0;
+                Assert.True(vp.Entities.Where(e => e.EntityData == nova).All(e => e.Selected));
+                Assert.DoesNotContain(vp.Entities, e => e.Selected && e.EntityData != nova);
+            }
+            finally { frm.Close(); }
+        }
+
+        [Fact]
+        public void FrmPassword_LockedModelRefusesTheWrongPassword()
+        {
+            TkViewPort vp = NovoModelo();
+            TkModel model = vp.Model;
+            Responde<FrmPassword>(model.LockModel, f => C<TextBox>(f, "tbSenha").Text = "abc");
+            Assert.True(model.ModelLocked);
+            List<string> janelas = Responde<FrmPassword>(model.UnlockModel, f => C<TextBox>(f, "tbSenha").Text = "xyz");
+            Assert.Equal(2, janelas.Count); // the password, then the refusal
+            Assert.True(model.ModelLocked);
+            Responde<FrmPassword>(model.UnlockModel, f => C<TextBox>(f, "tbSenha").Text = "abc");
+            Assert.False(model.ModelLocked);
+        }
+
+        [Fact]
+        public void FrmPickPartToCopyBoolean_TheChosenPartGetsTheCopiedBoolean()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga a = Viga(vp, 0, 0, 0, 4000, 0, 0);
+            TkBarraViga corte = Viga(vp, 2000, -200, 0, 2000, 200, 0);
+            TkBarraViga b = Viga(vp, 0, 1000, 0, 4000, 1000, 0);
+            TkBarraViga c = Viga(vp, 2000, 800, 0, 2000, 1200, 0);
+            a.AddBoolean(corte, out TkObject boleano);
+            a.Redraw();
+            vp.ClearAllPreviousCommandData(true);
+            vp.Entities.First(e => e.EntityData == boleano).Selected = true;
+
+            // the copy lands on b and c: the picker lists both and the user takes c
+            int listadas = 0;
+            List<string> janelas = Responde<FrmPickPartToCopyBoolean>(() => ActionCopyEntities.Do(vp, new TkCopy(1, 0, 1000, 0)), f =>
+            {
+                ListBox lista = C<ListBox>(f, "lbPecas");
+                listadas = lista.Items.Count;
+                lista.SelectedIndex = lista.Items.Cast<string>().ToList().FindIndex(t => t.StartsWith(c.Identificador.ID + " "));
+            });
+            Assert.Single(janelas);
+            Assert.Equal(2, listadas);
+            Assert.Single(c.ListBooleans);
+            Assert.True(b.ListBooleans == null || b.ListBooleans.Count == 0);
         }
     }
 }

@@ -17,6 +17,8 @@ namespace Tests.Parts
                 OnMouseDown(e);
                 OnMouseUp(e);
             }
+
+            public void Key(Keys k) => OnKeyDown(new KeyEventArgs(k));
         }
 
         [Fact]
@@ -62,6 +64,41 @@ namespace Tests.Parts
                 Assert.Null(got);
                 vp.Click(new Point3D(50, 0, 0), 2, 2);
                 Assert.Equal(new[] { 50.0, 0, 0 }, new[] { got.X, got.Y, got.Z });
+            }
+        }
+        [Fact]
+        public void Polyline_ClosedOnItsFirstPoint_ThenTheQueuedNextStepRuns_AndEscapeCancelsIt()
+        {
+            using (var vp = new Vp { Size = new Size(400, 300) })
+            {
+                vp.Entities.Add(new Line(new Point3D(0, 0, 0), new Point3D(100, 100, 0)));
+                vp.ZoomFit();
+                LinearPath lp = null;
+                bool canceled = false;
+                vp.drawingPolyLine = true;
+                vp.GetPolylineFunc = p =>
+                {
+                    lp = p;
+                    // as TkCommand does: the next prompt is queued, not asked from the callback
+                    vp.ListDoWork.Add(() =>
+                    {
+                        vp.gettingPoint = true;
+                        vp.GetSelectCanceledFunc = () => canceled = true;
+                    });
+                };
+                vp.Click(new Point3D(10, 20, 0), 0, 0);     // free points on the XY work plane
+                vp.Click(new Point3D(80, 20, 0), 0, 0);
+                vp.Click(new Point3D(80, 70, 0), 0, 0);
+                vp.Click(new Point3D(10, 20, 0), 2, 1);     // back on the first point closes it
+                Assert.Equal(3, lp.Vertices.Length);
+                Assert.Equal(80, lp.Vertices[2].X, 0);
+                Assert.Equal(70, lp.Vertices[2].Y, 0);
+                Assert.False(vp.drawingPolyLine);
+                Assert.True(vp.gettingPoint);
+
+                vp.Key(Keys.Escape);
+                Assert.True(canceled);
+                Assert.False(vp.gettingPoint);
             }
         }
     }

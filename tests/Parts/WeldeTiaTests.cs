@@ -23,6 +23,33 @@ namespace Tests.Parts
             Assert.Null(tabela.FindBitola("PS200X0X10X6"));
         }
 
+        [Fact]
+        public void ProfileCatalog_SavedAndLoaded_KeepsEveryProfile()
+        {
+            var tabela = new TabelaBitolas(true);
+            string file = Path.Combine(Path.GetTempPath(), "low_perfis_" + Guid.NewGuid() + ".tab");
+            var loaded = new TabelaBitolas(false);
+            bool ok = false;
+            var msgs = Tests.Helpers.Dialogs.AutoClose(() =>
+            {
+                tabela.SalvaTabela(file);
+                ok = DorviNia.LoadSave.Load(loaded, file);
+            });
+            File.Delete(file);
+            Assert.Empty(msgs);
+            Assert.True(ok);
+            Assert.True(tabela.ListaPerfis.Count > 10);
+            Assert.Equal(tabela.ListaPerfis.Count, loaded.ListaPerfis.Count);
+            foreach (TkBitola b in tabela.ListaPerfis)
+            {
+                TkBitola c = loaded.FindBitola(b.Bitola);
+                Assert.Equal(b.GetType(), c.GetType());
+                b.GetListProperties(out var n1, out var p1, out var u1);
+                c.GetListProperties(out var n2, out var p2, out var u2);
+                Assert.Equal(p1, p2);
+            }
+        }
+
         const string Lis =
             "PROFILE DATABASE EXPORT VERSION = 3\n\n" +
             "PROFILE_NAME = \"W200X100\";\n{\n    TYPE = 1; SUB_TYPE = 1001; COORDINATE = 0.000;\n    {\n" +

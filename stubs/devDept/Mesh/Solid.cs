@@ -260,20 +260,66 @@ namespace devDept.Eyeshot.Entities
                 loops.Add(ids);
             }
             List<MkVec> pts = welder.Points;
-            var tris = new List<int[]>();
+            // Polygons grouped by plane; each group's outline is triangulated again as one region,
+            // which undoes the fragmentation the BSP splits leave behind.
+            var planes = new List<List<int>>();
+            var groupOf = new int[polys.Count];
             for (int k = 0; k < polys.Count; k++)
             {
-                List<int> ids = loops[k];
-                if (ids.Count < 3) continue;
-                var full = new List<int>();
-                for (int i = 0; i < ids.Count; i++)
+                groupOf[k] = -1;
+                for (int g = 0; g < planes.Count && groupOf[k] < 0; g++)
                 {
-                    int a = ids[i], b = ids[(i + 1) % ids.Count];
-                    full.Add(a);
-                    full.AddRange(PointsOnEdge(pts, a, b));
+                    CsgPolygon q = polys[planes[g][0]];
+                    if (q.N.Dot(polys[k].N) > 1 - 1e-9 && Math.Abs(q.W - polys[k].W) < Eps) groupOf[k] = g;
                 }
-                if (full.Count == 3) tris.Add(full.ToArray());
-                else tris.AddRange(MkUtil.Triangulate(pts, new List<List<int>> { full }, polys[k].N));
+                if (groupOf[k] < 0) { groupOf[k] = planes.Count; planes.Add(new List<int>()); }
+                planes[groupOf[k]].Add(k);
+            }
+            var tris = new List<int[]>();
+            foreach (List<int> group in planes)
+            {
+                MkVec n = polys[group[0]].N;
+                var own = new List<int[]>();
+                var directed = new Dictionary<long, int>();
+                var fulls = new List<List<int>>();
+                foreach (int k in group)
+                {
+                    List<int> ids = loops[k];
+                    if (ids.Count < 3) continue;
+                    var full = new List<int>();
+                    for (int i = 0; i < ids.Count; i++)
+                    {
+                        int a = ids[i], b = ids[(i + 1) % ids.Count];
+                        full.Add(a);
+                        full.AddRange(PointsOnEdge(pts, a, b));
+                    }
+                    fulls.Add(full);
+                    if (full.Count == 3) own.Add(full.ToArray());
+                    else own.AddRange(MkUtil.Triangulate(pts, new List<List<int>> { full }, n));
+                    for (int i = 0; i < full.Count; i++)
+                    {
+                        long key = ((long)full[i] << 32) | (uint)full[(i + 1) % full.Count];
+                        int c; directed.TryGetValue(key, out c); directed[key] = c + 1;
+                    }
+                }
+                List<int[]> merged = null;
+                if (fulls.Count > 1)
+                {
+                    var segs = new List<int[]>();
+                    foreach (var kv in directed)
+                    {
+                        int a = (int)(kv.Key >> 32), b = (int)(kv.Key & 0xffffffff);
+                        int back; directed.TryGetValue(((long)b << 32) | (uint)a, out back);
+                        for (int r = back; r < kv.Value; r++) segs.Add(new[] { a, b });
+                    }
+                    try
+                    {
+                        merged = Mesh.CapTriangles(pts, segs, n, Eps / 10);
+                        if (Math.Abs(Area(pts, merged) - Area(pts, own)) > 1e-6 * Math.Max(1, Area(pts, own))) merged = null;
+                    }
+                    catch (InvalidOperationException) { merged = null; }
+                }
+                tris.AddRange(merged ?? own);
             }
             // Connected pieces by shared vertices.
             var parent = new int[pts.Count];
@@ -313,6 +359,13 @@ namespace devDept.Eyeshot.Entities
             if (meshes.Count > 0)
                 foreach (Mesh vm in voids) meshes[0].MergeWith(vm, false, false);
             return meshes;
+        }
+
+        private static double Area(List<MkVec> pts, List<int[]> tris)
+        {
+            double a = 0;
+            foreach (int[] t in tris) a += (pts[t[1]] - pts[t[0]]).Cross(pts[t[2]] - pts[t[0]]).Length / 2;
+            return a;
         }
 
         private static List<int> PointsOnEdge(List<MkVec> pts, int a, int b)

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+using TkClasses;
+using WeldeTia;
+using Xunit;
+
+namespace Tests.TkClasses
+{
+    /// <summary>
+    /// Picking, selection, copy and the profile edit, through the main viewport of a new model.
+    /// </summary>
+    [Collection("Forms7")]
+    public class ViewPortTests
+    {
+        static TkViewPort NovoModelo()
+        {
+            new TkModel();
+            return new TkViewPort();
+        }
+
+        static TkBarraViga InsereViga(TkViewPort vp, double y)
+        {
+            TkCommand_InsereViga.Do(false, vp);
+            vp.GetLineFunc(new Point3D(0, y, 0), new Point3D(6000, y, 0), out bool _);
+            vp.ClearAllPreviousCommandData(false);
+            return vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>().Last();
+        }
+
+        static Mesh MeshDe(TkViewPort vp, TkObject tk) => vp.Entities.OfType<Mesh>().Single(m => m.EntityData == tk);
+
+        [Fact]
+        public void PickInAssemblyMode_SelectsTheWholeAssembly()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v1 = InsereViga(vp, 0), v2 = InsereViga(vp, 2000), solta = InsereViga(vp, 4000);
+            new TkAssembly("", v1, new TkObject[] { v2 }).Insert();
+            vp.Model.SelecAssembly = true;
+
+            vp.SelectByPick(MeshDe(vp, v2), true, TsDraft.TipoSelecaoEnum.Pick);
+
+            Assert.Equal(new TkObject[] { v1, v2 }, vp.Selection.GetSelecionados().OrderBy(t => t.Identificador.ID));
+            Assert.Empty(vp.Selection.GetSelecionados(new[] { typeof(TkContourPlate) }));
+            Assert.Equal(2, vp.Selection.GetSelecionados(new[] { typeof(TkBarra) }).Count);
+            // The picked beam shows its two ends as special points.
+            Assert.Equal(2, vp.listSpecialPoints.Count(sp => sp.ObjectData == v2));
+
+            vp.Model.SelecAssembly = false;
+            vp.SelectByPick(MeshDe(vp, v1), false, TsDraft.TipoSelecaoEnum.Pick);
+            Assert.Equal(new TkObject[] { v2 }, vp.Selection.GetSelecionados());
+        }
+
+        [Fact]
+        public void QuickCopy_CopiesTheSelectionByThePickedLine()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = InsereViga(vp, 0);
+            vp.SelectTkObject(viga);
+
+            Helpers.Dialogs.AutoClose(() =>
+            {
+                vp.DoTkQuickCopy();
+                vp.GetLineFunc(new Point3D(0, 0, 0), new Point3D(0, 1500, 200), out bool _);
+            });
+
+            var vigas = vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>().ToList();
+            Assert.Equal(2, vigas.Count);
+            Assert.Equal(new[] { 0.0, 1500, 200 }, new[] { vigas[1].Geometry.StartPoint.X, vigas[1].Geometry.StartPoint.Y, vigas[1].Geometry.StartPoint.Z });
+            Assert.Equal(viga.Bitola, vigas[1].Bitola);
+            // The copy command asks for the next displacement.
+            Assert.True(vp.gettingLine);
+        }
+
+        [Fact]
+        public void EditedProfile_ReachesEveryBeamThatUsesIt()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v1 = InsereViga(vp, 0), v2 = InsereViga(vp, 2000), outra = InsereViga(vp, 4000);
+            outra.Bitola = "W150X13";
+            double pesoOutra = outra.Peso;
+
+            Assert.Equal(2, vp.Model.Modify.ListBarrasUsamBit("w250x17.9").Count);
+
+            vp.Model.Modify.UpdateTkBitolaInModel(new TkBitolaIW("W250X17.9", 251, 101, 5.3, 4.8, 0, 30.0));
+
+            Assert.Equal(6 * 30.0 * 0.785, v1.Peso, 6);
+            Assert.Equal(6 * 30.0 * 0.785, v2.Peso, 6);
+            Assert.Equal(pesoOutra, outra.Peso, 6);
+            Assert.Equal(30.0, vp.Model.Tabelas.FindBitola("W250X17.9").Area, 6);
+        }
+    }
+}
