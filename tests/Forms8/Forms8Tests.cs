@@ -15,7 +15,7 @@ namespace Tests.Forms8
     /// The copy, move, filter, baseline and password forms: what is typed in them must reach the
     /// selection, the view or the model as the command that opens them expects.
     /// </summary>
-    [Collection("Forms8")]
+    [Collection("Forms7")]
     public class Forms8Tests
     {
         static T C<T>(Control f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
@@ -287,12 +287,14 @@ namespace Tests.Forms8
                 Ok(frm);
                 Assert.False(FiltroSelecao.FiltroOk(ent));
                 Assert.Equal(new[] { typeof(TkContourPlate) }, FiltroSelecao.Filtro);
+                frm.Close();
 
                 frm = new FrmFiltroSelecao();
                 frm.Show();
                 Assert.True(C<CheckedListBox>(frm, "clbTipos").GetItemChecked(2));
                 C<CheckedListBox>(frm, "clbTipos").SetItemChecked(0, true); // beams
                 Ok(frm);
+                frm.Close();
                 Assert.True(FiltroSelecao.FiltroOk(ent));
             }
             finally { FiltroSelecao.SelectAll = true; FiltroSelecao.Filtro = null; }

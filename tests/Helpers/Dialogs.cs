@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+// Dialogs.AutoClose closes every modal window, so tests that open them must not run side by side.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.Helpers
 {
     /// <summary>

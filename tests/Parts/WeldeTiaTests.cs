@@ -33,7 +33,7 @@ namespace Tests.Parts
             var msgs = Tests.Helpers.Dialogs.AutoClose(() =>
             {
                 tabela.SalvaTabela(file);
-                ok = DorviNia.LoadSave.Load(loaded, file);
+                ok = global::DorviNia.LoadSave.Load(loaded, file);
             });
             File.Delete(file);
             Assert.Empty(msgs);

@@ -7,7 +7,7 @@ using DorviNia;
 using TkClasses;
 using Xunit;
 
-namespace Tests.TkClasses
+namespace Tests.Core
 {
     /// <summary>
     /// The model and its main viewport as a start creates them (new TkModel, then new TkViewPort),
@@ -56,6 +56,14 @@ namespace Tests.TkClasses
             TkBarraViga viga = InsereViga(vp, new Point3D(0, 0, 0), new Point3D(0, 4000, 3000));
             viga.Geometry.SetOffsets(-50, 0, 0, 20, 0, 0);
             new TkPonto(new Point3D(10, 20, 30)).Insert();
+            // An imported drawing with one of its two lines removed.
+            var desenho = new TkReferenceDrawing();
+            Line l1 = new Line(new Point3D(0, 0, 0), new Point3D(100, 0, 0)), l2 = new Line(new Point3D(0, 0, 0), new Point3D(0, 70, 0));
+            desenho.AddEntities(new System.Collections.Generic.List<Entity> { l1, l2 });
+            desenho.InsertAndDraw();
+            desenho.EraseEntities(new System.Collections.Generic.List<Entity> { l1 });
+            desenho.Redraw();
+            Assert.Equal(new Entity[] { l2 }, vp.Entities.Where(e => e.EntityData == desenho));
             string file = Path.Combine(Path.GetTempPath(), "core-model-" + Guid.NewGuid() + ".mod");
             try
             {
@@ -72,7 +80,9 @@ namespace Tests.TkClasses
                 Assert.Equal(3000, v2.Geometry.EndPoint.Z, 6);
                 Assert.Equal(new[] { -50.0, 0, 0, 20, 0, 0 }, new[] { v2.Geometry.Dx1, v2.Geometry.Dy1, v2.Geometry.Dz1, v2.Geometry.Dx2, v2.Geometry.Dy2, v2.Geometry.Dz2 });
                 Assert.Equal(20, objs.OfType<TkPonto>().Single().Position.Y, 6);
-                Assert.Equal(2, objs.Count);
+                Line lida = (Line)objs.OfType<TkReferenceDrawing>().Single().EntitiesToDraw(new TkView()).Single();
+                Assert.Equal(70, lida.EndPoint.Y, 6);
+                Assert.Equal(3, objs.Count);
             }
             finally
             {

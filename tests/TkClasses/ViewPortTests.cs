@@ -1,12 +1,14 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using TkClasses;
 using WeldeTia;
 using Xunit;
 
-namespace Tests.TkClasses
+namespace Tests.Core
 {
     /// <summary>
     /// Picking, selection, copy and the profile edit, through the main viewport of a new model.
@@ -14,10 +16,20 @@ namespace Tests.TkClasses
     [Collection("Forms7")]
     public class ViewPortTests
     {
+        class Vp : TkViewPort
+        {
+            public void Tecla(Keys k) => OnKeyDown(new KeyEventArgs(k));
+            public void DuploClique(Point3D p)
+            {
+                Point2D s = WorldToScreen(p);
+                OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, (int)s.X, (int)s.Y, 0));
+            }
+        }
+
         static TkViewPort NovoModelo()
         {
             new TkModel();
-            return new TkViewPort();
+            return new Vp { Size = new Size(400, 300) };
         }
 
         static TkBarraViga InsereViga(TkViewPort vp, double y)
@@ -88,6 +100,35 @@ namespace Tests.TkClasses
             Assert.Equal(6 * 30.0 * 0.785, v2.Peso, 6);
             Assert.Equal(pesoOutra, outra.Peso, 6);
             Assert.Equal(30.0, vp.Model.Tabelas.FindBitola("W250X17.9").Area, 6);
+        }
+    
+        [Fact]
+        public void DeleteKey_DeletesTheSelectionWithUndo()
+        {
+            Vp vp = (Vp)NovoModelo();
+            TkBarraViga v1 = InsereViga(vp, 0), v2 = InsereViga(vp, 2000);
+            vp.SelectTkObject(v1);
+
+            vp.Tecla(Keys.Delete);
+
+            Assert.Equal(new TkObject[] { v2 }, vp.Model.TkObjects.GetListTkObject);
+            Assert.DoesNotContain(vp.Entities, e => e.EntityData == v1);
+            global::DorviNia.UndoManager.Undo();
+            Assert.Equal(2, vp.Model.TkObjects.GetListTkObject.Count);
+        }
+
+        [Fact]
+        public void DoubleClickOnBeam_OpensItsEditForm()
+        {
+            Vp vp = (Vp)NovoModelo();
+            TkBarraViga viga = InsereViga(vp, 0);
+            vp.ZoomFit();
+
+            vp.DuploClique(new Point3D(3000, 0, 0));
+
+            Form frm = Application.OpenForms.OfType<FrmViga>().Single();
+            frm.Close();
+            Assert.Equal(new TkObject[] { viga }, vp.Selection.GetSelecionados());
         }
     }
 }

@@ -252,13 +252,14 @@ namespace devDept.Eyeshot.Entities
 
             // Ear clipping.
             var idx = new List<int>(poly);
-            int guard = 0;
+            int guard = 0, start = 0;
             while (idx.Count > 3 && guard++ < 100000)
             {
                 int n = idx.Count;
                 bool clipped = false;
-                for (int i = 0; i < n && !clipped; i++)
+                for (int s = 0; s < n && !clipped; s++)
                 {
+                    int i = (start + s) % n;
                     int ia = idx[(i - 1 + n) % n], ib = idx[i], ic = idx[(i + 1) % n];
                     double[] a = p[ia], b = p[ib], c = p[ic];
                     if (Cross(a, b, c) <= areaEps) continue;
@@ -274,6 +275,7 @@ namespace devDept.Eyeshot.Entities
                     if (!empty) continue;
                     result.Add(new[] { ia, ib, ic });
                     idx.RemoveAt(i);
+                    start = i > 0 ? i - 1 : 0;
                     clipped = true;
                 }
                 if (clipped) continue;
@@ -305,6 +307,16 @@ namespace devDept.Eyeshot.Entities
                 for (int k = 0; k < hl.Count; k++)
                     if (Crosses(v, m, p[hl[k]], p[hl[(k + 1) % hl.Count]], areaEps)) return false;
             }
+            // Nor pass through another vertex (it would run along an edge).
+            double len2 = (m[0] - v[0]) * (m[0] - v[0]) + (m[1] - v[1]) * (m[1] - v[1]);
+            Func<double[], bool> onBridge = q =>
+            {
+                double t = ((q[0] - v[0]) * (m[0] - v[0]) + (q[1] - v[1]) * (m[1] - v[1])) / len2;
+                return t > 1e-9 && t < 1 - 1e-9 && Math.Abs(Cross(v, m, q)) <= areaEps * 1e3;
+            };
+            foreach (int k in poly) if (onBridge(p[k])) return false;
+            for (int j = h; j < holes.Count; j++)
+                foreach (int k in holes[j]) if (onBridge(p[k])) return false;
             // The bridge must not run through a not yet merged hole (midpoint test).
             double[] mid = { (v[0] + m[0]) / 2, (v[1] + m[1]) / 2 };
             for (int j = h + 1; j < holes.Count; j++)

@@ -59,24 +59,60 @@ namespace devDept.Eyeshot.Entities
         public static Solid[] Difference(Solid a, Solid b, double tolerance)
         {
             if (a == null || b == null) throw new ArgumentNullException(a == null ? "a" : "b");
-            CsgNode na = new CsgNode(CsgPolygon.FromMesh(a.mesh));
-            CsgNode nb = new CsgNode(CsgPolygon.FromMesh(b.mesh));
-            na.Invert();
-            na.ClipTo(nb);
-            nb.ClipTo(na);
-            nb.Invert();
-            nb.ClipTo(na);
-            nb.Invert();
-            na.Build(nb.AllPolygons());
-            na.Invert();
-            List<Mesh> pieces = CsgPolygon.ToMeshes(na.AllPolygons());
-            var result = new Solid[pieces.Count];
-            for (int i = 0; i < pieces.Count; i++)
+            List<CsgPolygon> pa = CsgPolygon.FromMesh(a.mesh), pb = CsgPolygon.FromMesh(b.mesh);
+            // Only the faces of a near b take part; the rest of a cannot touch b and stays as it is.
+            MkVec min, max;
+            CsgPolygon.Box(pb, out min, out max);
+            double margin = 0.01;
+            var boxPlanes = new[]
             {
-                pieces[i].CopyPropertiesFromSolid(a);
-                result[i] = new Solid(pieces[i]);
+                new CsgPolygon(null, new MkVec(1, 0, 0), max.X + margin), new CsgPolygon(null, new MkVec(-1, 0, 0), -(min.X - margin)),
+                new CsgPolygon(null, new MkVec(0, 1, 0), max.Y + margin), new CsgPolygon(null, new MkVec(0, -1, 0), -(min.Y - margin)),
+                new CsgPolygon(null, new MkVec(0, 0, 1), max.Z + margin), new CsgPolygon(null, new MkVec(0, 0, -1), -(min.Z - margin))
+            };
+            var far = new List<CsgPolygon>();
+            var near = new List<CsgPolygon>();
+            foreach (CsgPolygon p in pa)
+            {
+                var inside = new List<CsgPolygon> { p };
+                foreach (CsgPolygon bp in boxPlanes)
+                {
+                    var next = new List<CsgPolygon>();
+                    foreach (CsgPolygon q in inside) bp.Split(q, far, far, far, next);
+                    inside = next;
+                }
+                near.AddRange(inside);
             }
-            return result;
+            var result = new List<CsgPolygon>(far);
+            // Faces of a outside b (the inverted-face clipping keeps faces flush with b's faces out).
+            var nearInv = new List<CsgPolygon>();
+            foreach (CsgPolygon p in near) { CsgPolygon c = p.Copy(); c.Flip(); nearInv.Add(c); }
+            List<CsgPolygon> keptA = new CsgNode(pb.ConvertAll(x => x.Copy())).ClipPolygons(nearInv);
+            foreach (CsgPolygon p in keptA) { p.Flip(); result.Add(p); }
+            // Faces of b inside a, split along a's faces and turned inward.
+            var pieces = new List<CsgPolygon>();
+            if (near.Count > 0) new CsgNode(near.ConvertAll(x => x.Copy())).SplitThrough(pb, pieces);
+            else pieces.AddRange(pb);
+            Point3D[] av = a.mesh.Vertices;
+            IndexTriangle[] at = a.mesh.Triangles;
+            foreach (CsgPolygon p in pieces)
+            {
+                MkVec c = p.Centroid();
+                double d = CsgPolygon.Eps * 10;
+                if (CsgPolygon.InsideMesh(c - p.N * d, av, at) && CsgPolygon.InsideMesh(c + p.N * d, av, at))
+                {
+                    p.Flip();
+                    result.Add(p);
+                }
+            }
+            List<Mesh> meshes = CsgPolygon.ToMeshes(result);
+            var solids = new Solid[meshes.Count];
+            for (int i = 0; i < meshes.Count; i++)
+            {
+                meshes[i].CopyPropertiesFromSolid(a);
+                solids[i] = new Solid(meshes[i]);
+            }
+            return solids;
         }
 
         public static T[] Difference<T>(T a, T b, double tolerance) where T : Solid
@@ -184,6 +220,48 @@ namespace devDept.Eyeshot.Entities
                 list.Add(new CsgPolygon(new List<MkVec> { a, b, c }, n, n.Dot(a)));
             }
             return list;
+        }
+
+        public static void Box(List<CsgPolygon> polys, out MkVec min, out MkVec max)
+        {
+            min = new MkVec(double.MaxValue, double.MaxValue, double.MaxValue);
+            max = new MkVec(double.MinValue, double.MinValue, double.MinValue);
+            foreach (CsgPolygon p in polys)
+                foreach (MkVec v in p.V)
+                {
+                    min = new MkVec(Math.Min(min.X, v.X), Math.Min(min.Y, v.Y), Math.Min(min.Z, v.Z));
+                    max = new MkVec(Math.Max(max.X, v.X), Math.Max(max.Y, v.Y), Math.Max(max.Z, v.Z));
+                }
+        }
+
+        public MkVec Centroid()
+        {
+            MkVec c = new MkVec();
+            foreach (MkVec v in V) c = c + v;
+            return c * (1.0 / V.Count);
+        }
+
+        /// <summary>Whether the point is inside the closed mesh (crossings of a ray).</summary>
+        public static bool InsideMesh(MkVec p, Point3D[] v, IndexTriangle[] t)
+        {
+            MkVec dir = new MkVec(0.5773, 0.5774, 0.5776).Unit();
+            int hits = 0;
+            foreach (IndexTriangle tr in t)
+            {
+                MkVec a = new MkVec(v[tr.V1]), b = new MkVec(v[tr.V2]), c = new MkVec(v[tr.V3]);
+                MkVec e1 = b - a, e2 = c - a, h = dir.Cross(e2);
+                double det = e1.Dot(h);
+                if (Math.Abs(det) < 1e-15) continue;
+                double f = 1 / det;
+                MkVec s = p - a;
+                double u = f * s.Dot(h);
+                if (u < 0 || u > 1) continue;
+                MkVec q = s.Cross(e1);
+                double w = f * dir.Dot(q);
+                if (w < 0 || u + w > 1) continue;
+                if (f * e2.Dot(q) > 0) hits++;
+            }
+            return hits % 2 == 1;
         }
 
         public void Flip()
@@ -428,6 +506,17 @@ namespace devDept.Eyeshot.Entities
             else b.Clear();
             f.AddRange(b);
             return f;
+        }
+
+        /// <summary>Splits the polygons along every plane on their way down the tree, discarding nothing.</summary>
+        public void SplitThrough(List<CsgPolygon> polys, List<CsgPolygon> output)
+        {
+            if (plane == null) { output.AddRange(polys); return; }
+            var f = new List<CsgPolygon>();
+            var b = new List<CsgPolygon>();
+            foreach (CsgPolygon p in polys) plane.Split(p, output, output, f, b);
+            if (f.Count > 0) { if (front != null) front.SplitThrough(f, output); else output.AddRange(f); }
+            if (b.Count > 0) { if (back != null) back.SplitThrough(b, output); else output.AddRange(b); }
         }
 
         public void ClipTo(CsgNode bsp)
