@@ -349,13 +349,13 @@ namespace TkClasses
             foreach (Point3D pto in c.vertices)
             {
                 // A vertex counts as a crossing when it lies within 0.01 of the segment and its
-                // projection falls strictly inside the segment (0.01 to 0.99), so the segment's
-                // own endpoints do not count.
+                // projection falls strictly inside the segment (0.01 from either end), so the
+                // segment's own endpoints do not count.
                 double dist = pto.DistanceTo(s);
                 if (dist < 0.01)
                 {
                     double proj = s.Project(pto);
-                    if (proj > 0.01 && proj < 0.99)
+                    if (proj > 0.01 && proj < s.Length - 0.01)
                         cross++;
                 }
             }

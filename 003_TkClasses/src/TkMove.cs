@@ -98,9 +98,8 @@ namespace TkClasses
                     newPto.TransformBy(new Translation(this.dx, this.dy, this.dz));
                     break;
                 case eTipoMove.Rotate:
-                    // angGraus goes to Rotation here without turning degrees into radians, unlike
-                    // TkCopy.
-                    newPto.TransformBy(new Rotation(this.angGraus, this.vector, this.origem));
+                    // Rotation takes radians, as in TkCopy.
+                    newPto.TransformBy(new Rotation(this.angGraus * System.Math.PI / 180, this.vector, this.origem));
                     break;
                 case eTipoMove.Mirror:
                     newPto = this.planoMirror.Reflect(pto);

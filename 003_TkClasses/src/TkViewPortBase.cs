@@ -47,7 +47,6 @@ namespace TkClasses
         public TkView View
         {
             get { return view; }
-            set { view = value; }
         }
 
         /// <summary>

@@ -211,20 +211,20 @@ namespace TkWelds
                 return null;
 
             // Se a linha está a direita do triangulo
-            else if (min > 1)
+            else if (min > triangleSeg.Length)
                 return null;
 
             // Se a linha está sobre o triangulo
             else if (min < 0) // Se o ponto projetado mais a esquerda
             {
-                if (max > 1) // Se o ponto projetado mais a direita
+                if (max > triangleSeg.Length) // Se o ponto projetado mais a direita
                     return new Line(triangleSeg.P0, triangleSeg.P1);
                 else
                     return new Line(triangleSeg.P0, triangleSeg.PointAt(max));
             }
             else // E a linha está entre p0 e p1
             {
-                if (max > 1)
+                if (max > triangleSeg.Length)
                     return new Line(triangleSeg.PointAt(min), triangleSeg.P1);
                 else
                     return new Line(triangleSeg.PointAt(min), triangleSeg.PointAt(max));

@@ -234,7 +234,7 @@ namespace DorviNia
         {
             try
             {
-                string url = "http://checkip.dyndns.org";
+                string url = Properties.Settings.Default.EnderecoIP;
                 WebRequest req = WebRequest.Create(url);
                 WebResponse resp = req.GetResponse();
                 StreamReader sr = new StreamReader(resp.GetResponseStream());

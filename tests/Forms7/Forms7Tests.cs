@@ -16,7 +16,6 @@ namespace Tests.Forms7
     /// of existing objects: what is typed in them must reach the object the command creates next,
     /// or the object edited, and an edit must come back with one undo.
     /// </summary>
-    [Collection("Forms7")]
     public class Forms7Tests
     {
         static T C<T>(Control f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];

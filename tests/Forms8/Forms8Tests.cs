@@ -362,5 +362,14 @@ namespace Tests.Forms8
             Assert.Single(c.ListBooleans);
             Assert.True(b.ListBooleans == null || b.ListBooleans.Count == 0);
         }
+
+        [Fact]
+        public void TkMove_TurnsAPointByDegrees_AsItTurnsTheObjects()
+        {
+            // selected contour and end points move through MovePoint when the selection is rotated
+            Point3D p = new TkMove(90, new Vector3D(0, 0, 1), new Point3D(0, 0, 0)).MovePoint(new Point3D(1000, 0, 0));
+            Assert.Equal(0, p.X, 6);
+            Assert.Equal(1000, p.Y, 6);
+        }
     }
 }

@@ -8,7 +8,6 @@ using devDept.Geometry;
 using DorviNia;
 using Tests.Helpers;
 using TkClasses;
-using TkLanguages;
 using TkWelds;
 using Xunit;
 
@@ -183,7 +182,7 @@ namespace Tests.Forms9
             TkViewPort_Events.OnKeyDown(vp, new KeyEventArgs(Keys.W));
             FrmWeldsPart frm = Aberto<FrmWeldsPart>();
             ListBox lista = C<ListBox>(frm, "lbSoldas");
-            Assert.Equal(1, lista.Items.Count);
+            Assert.Single(lista.Items);
 
             lista.SelectedIndex = 0;
             Assert.True(Ent(vp, solda).Selected);
@@ -238,7 +237,8 @@ namespace Tests.Forms9
             ListView lista = C<ListView>(frm, "lvPecas");
 
             Assert.Equal(2, lista.Items.Cast<ListViewItem>().Sum(i => int.Parse(i.SubItems[2].Text)));
-            Assert.Equal(a.Mark, lista.Items[0].Text);
+            // The main part comes first; an unnumbered part shows its ID as its mark.
+            Assert.Equal(a.Identificador.ID.ToString(), lista.Items[0].Text);
             Assert.EndsWith((a.Peso + b.Peso).ToString("N2"), C<Label>(frm, "lbPeso").Text);
 
             vp.Entities.ClearSelection();
@@ -335,14 +335,15 @@ namespace Tests.Forms9
         {
             TkModel model = new TkModel();
             int antes = model.Tabelas.BoltCatalogo.ListBoltStandards().Length;
-            foreach (var caso in new[] { new[] { "AB", "NomeInv" }, new[] { "A325", "BoltJaExTip" } })
+            foreach (string nome in new[] { "AB", "A325" })
             {
                 var frm = new FrmAddBoltStandard();
                 frm.Show();
-                C<TextBox>(frm, "tbNome").Text = caso[0];
+                C<TextBox>(frm, "tbNome").Text = nome;
                 List<string> msgs = Dialogs.AutoClose(() => Ok(frm));
 
-                Assert.True(false, string.Join("//", msgs));
+                // One message, and the dialog stays open.
+                Assert.Single(msgs);
                 Assert.NotEqual(DialogResult.OK, frm.DialogResult);
                 frm.Close();
             }

@@ -89,5 +89,35 @@ namespace Tests.Core
                 File.Delete(file);
             }
         }
+    
+        [Fact]
+        public void Preferences_EnvironmentPresetSetsItsUnitsOnlyWhenChanged()
+        {
+            TkViewPort vp = NovoModelo();
+            try
+            {
+                var frm = new FrmPreferencias(vp.Model);
+                frm.Show();
+                ((System.Windows.Forms.ComboBox)frm.Controls.Find("cbEnvironment", true)[0]).SelectedIndex = 1;
+                ((System.Windows.Forms.Button)frm.Controls.Find("btOK", true)[0]).PerformClick();
+                frm.Close();
+                Assert.Equal(UserUnits.LenghtUnitsEnum.ft_in, UserUnits.LengthUnit);
+                Assert.Equal(UserUnits.WeightUnitsEnum.lb, UserUnits.WeightUnit);
+
+                // The same preset again keeps the units the user chose.
+                frm = new FrmPreferencias(vp.Model);
+                frm.Show();
+                Assert.Equal(1, ((System.Windows.Forms.ComboBox)frm.Controls.Find("cbEnvironment", true)[0]).SelectedIndex);
+                ((System.Windows.Forms.ComboBox)frm.Controls.Find("cbLengthUnits", true)[0]).SelectedIndex = (int)UserUnits.LenghtUnitsEnum.m;
+                ((System.Windows.Forms.Button)frm.Controls.Find("btOK", true)[0]).PerformClick();
+                frm.Close();
+                Assert.Equal(UserUnits.LenghtUnitsEnum.m, UserUnits.LengthUnit);
+            }
+            finally
+            {
+                global::TkClasses.Environment.SetDefault(global::TkClasses.Environment.CreateBrasilEnvironment());
+            }
+            Assert.Equal(UserUnits.LenghtUnitsEnum.mm, UserUnits.LengthUnit);
+        }
     }
 }

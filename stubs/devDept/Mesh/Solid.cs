@@ -1,7 +1,8 @@
 // Stand-in for the 3D CAD library, written from the project's calls (not from the library itself).
-// A Solid wraps a closed triangle mesh. Difference is a BSP-tree polygon clipping (the classic
-// constructive solid geometry method); IntersectionLoops intersects the two surfaces triangle by
-// triangle.
+// A Solid wraps a closed triangle mesh. Difference clips the faces of the first solid near the
+// second one with the second one's BSP tree (the classic constructive solid geometry method) and
+// keeps the faces of the second one that lie inside the first (split along the first one's faces,
+// tested by ray crossings). IntersectionLoops intersects the two surfaces triangle by triangle.
 using System;
 using System.Collections.Generic;
 using devDept.Geometry;
@@ -204,6 +205,8 @@ namespace devDept.Eyeshot.Entities
         public List<MkVec> V;
         public MkVec N;
         public double W;
+        /// <summary>A face taken unchanged from the input mesh.</summary>
+        public bool Original;
 
         public CsgPolygon(List<MkVec> v, MkVec n, double w) { V = v; N = n; W = w; }
 
@@ -217,7 +220,7 @@ namespace devDept.Eyeshot.Entities
                 MkVec n = (b - a).Cross(c - a);
                 if (n.Length < 1e-12) continue;
                 n = n.Unit();
-                list.Add(new CsgPolygon(new List<MkVec> { a, b, c }, n, n.Dot(a)));
+                list.Add(new CsgPolygon(new List<MkVec> { a, b, c }, n, n.Dot(a)) { Original = true });
             }
             return list;
         }
@@ -381,7 +384,7 @@ namespace devDept.Eyeshot.Entities
                     }
                 }
                 List<int[]> merged = null;
-                if (fulls.Count > 1)
+                if (fulls.Count > 1 && !group.TrueForAll(k => polys[k].Original))
                 {
                     var segs = new List<int[]>();
                     foreach (var kv in directed)
@@ -486,15 +489,6 @@ namespace devDept.Eyeshot.Entities
 
         private CsgNode() { }
 
-        public void Invert()
-        {
-            foreach (CsgPolygon p in polygons) p.Flip();
-            if (plane != null) plane.Flip();
-            if (front != null) front.Invert();
-            if (back != null) back.Invert();
-            CsgNode t = front; front = back; back = t;
-        }
-
         public List<CsgPolygon> ClipPolygons(List<CsgPolygon> polys)
         {
             if (plane == null) return new List<CsgPolygon>(polys);
@@ -514,24 +508,9 @@ namespace devDept.Eyeshot.Entities
             if (plane == null) { output.AddRange(polys); return; }
             var f = new List<CsgPolygon>();
             var b = new List<CsgPolygon>();
-            foreach (CsgPolygon p in polys) plane.Split(p, output, output, f, b);
+            foreach (CsgPolygon p in polys) plane.Split(p, f, b, f, b);
             if (f.Count > 0) { if (front != null) front.SplitThrough(f, output); else output.AddRange(f); }
             if (b.Count > 0) { if (back != null) back.SplitThrough(b, output); else output.AddRange(b); }
-        }
-
-        public void ClipTo(CsgNode bsp)
-        {
-            polygons = bsp.ClipPolygons(polygons);
-            if (front != null) front.ClipTo(bsp);
-            if (back != null) back.ClipTo(bsp);
-        }
-
-        public List<CsgPolygon> AllPolygons()
-        {
-            var list = new List<CsgPolygon>(polygons);
-            if (front != null) list.AddRange(front.AllPolygons());
-            if (back != null) list.AddRange(back.AllPolygons());
-            return list;
         }
 
         public void Build(List<CsgPolygon> polys)
