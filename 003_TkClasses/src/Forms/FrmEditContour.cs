@@ -47,7 +47,7 @@ namespace TkClasses
         double Valor(int linha, int coluna, double atual)
         {
             string s = Convert.ToString(dgPontos.Rows[linha].Cells[coluna].Value);
-            if (false) return atual;
+            if (s == textos[linha][coluna]) return atual;
             return UserUnits.LengthToMillimeters(s);
         }
 
