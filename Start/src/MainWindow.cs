@@ -40,6 +40,7 @@ namespace Start
             MainMenuStrip = menu;
 
             CriaMenu();
+            CriaMenuLicenca();
         }
 
         /// <summary>
@@ -258,7 +259,11 @@ namespace Start
         {
             string fileName = LoadSaveUtil.AskLoadFileName("Open model", "mod");
             if (fileName == null) return;
+            AbreModelo(fileName);
+        }
 
+        public void AbreModelo(string fileName)
+        {
             TkModelPath.FileName = fileName;
             UndoManager.ClearAll();
             LigaModelo(new TkModel());

@@ -23,7 +23,9 @@ namespace Tests.Helpers
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
-                        texts.Add(f.Text + "|" + string.Join("|", AllTexts(f)));
+                        // Mono's message box draws its text itself, from a private field.
+                        var body = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                        texts.Add(f.Text + "|" + body?.GetValue(f) + "|" + string.Join("|", AllTexts(f)));
                         f.DialogResult = answer;
                         f.Close();
                     }

@@ -19,6 +19,15 @@ namespace Tests.Core
         class Vp : TkViewPort
         {
             public void Tecla(Keys k) => OnKeyDown(new KeyEventArgs(k));
+            public ContextMenuStrip Menu;
+            protected override ContextMenuStrip CreateContextMenu(TkObject tk) => Menu = base.CreateContextMenu(tk);
+            public void Clique(Point3D p, MouseButtons b)
+            {
+                Point2D s = WorldToScreen(p);
+                var e = new MouseEventArgs(b, 1, (int)s.X, (int)s.Y, 0);
+                OnMouseDown(e);
+                OnMouseUp(e);
+            }
             public void DuploClique(Point3D p)
             {
                 Point2D s = WorldToScreen(p);
@@ -37,6 +46,7 @@ namespace Tests.Core
             TkCommand_InsereViga.Do(false, vp);
             vp.GetLineFunc(new Point3D(0, y, 0), new Point3D(6000, y, 0), out bool _);
             vp.ClearAllPreviousCommandData(false);
+            vp.ListDoWork.Clear();
             return vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>().Last();
         }
 
@@ -129,6 +139,46 @@ namespace Tests.Core
             Form frm = Application.OpenForms.OfType<FrmViga>().Single();
             frm.Close();
             Assert.Equal(new TkObject[] { viga }, vp.Selection.GetSelecionados());
+        }
+    
+        [Fact]
+        public void RightClick_OpensTheObjectMenuUnlessItCancelsACommand()
+        {
+            Vp vp = (Vp)NovoModelo();
+            TkBarraViga viga = InsereViga(vp, 0);
+            vp.ZoomFit();
+
+            TkCommand_InsereViga.Do(false, vp);
+            vp.Clique(new Point3D(3000, 0, 0), MouseButtons.Right);
+            Assert.Null(vp.Menu);
+            Assert.False(vp.gettingLine);
+
+            vp.Clique(new Point3D(3000, 0, 0), MouseButtons.Right);
+            Assert.Contains("Copy...", vp.Menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            Assert.Equal(new TkObject[] { viga }, vp.Selection.GetSelecionados());
+            vp.Menu.Close();
+        }
+
+        [Fact]
+        public void MenuShortcuts_RunTheirCommandsOnTheSelection()
+        {
+            Vp vp = (Vp)NovoModelo();
+            TkBarraViga viga = InsereViga(vp, 0);
+            vp.SelectTkObject(viga);
+            try
+            {
+                vp.Tecla(Keys.W);
+                vp.Tecla(Keys.W | Keys.Shift);
+                Assert.Single(Application.OpenForms.OfType<FrmWeldsPart>());
+                Assert.Single(Application.OpenForms.OfType<FrmMissingWelds>());
+
+                vp.Tecla(Keys.B | Keys.Control);
+                Assert.NotNull(vp.SelectSingleEntity);
+            }
+            finally
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+            }
         }
     }
 }

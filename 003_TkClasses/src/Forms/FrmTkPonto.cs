@@ -18,6 +18,9 @@ namespace TkClasses
             this.vp = vp;
             InitializeComponent();
             DorviNia.TsTopMostForms.RegisterForm(this);
+            tbX.Number = 0;
+            tbY.Number = 0;
+            tbZ.Number = 0;
             tbDivisoes.Number = 2;
             tbExtensao.Number = 1000;
             tbParalelo.Number = 100;

@@ -20,6 +20,9 @@ namespace devDept.Eyeshot.Entities
         private IndexTriangle[] triangles = new IndexTriangle[0];
         private IndexLine[] edges;
         private string materialName;
+        private IndexLine[] wireEdges;
+        private IndexTriangle[] wireTriangles;
+        private Point3D[] wireVertices;
 
         /// <summary>Angle (radians) between the faces of an edge above which the edge is a feature edge.</summary>
         internal const double FeatureAngle = 2.0 * Math.PI / 180.0;
@@ -116,7 +119,18 @@ namespace devDept.Eyeshot.Entities
         internal override List<Point3D[]> GetWire()
         {
             var list = new List<Point3D[]>();
-            IndexLine[] e = edges ?? FeatureEdges();
+            IndexLine[] e = edges;
+            if (e == null)
+            {
+                // Kept while the triangle and vertex arrays stay the same (the viewport asks on every paint).
+                if (wireTriangles != triangles || wireVertices != vertices)
+                {
+                    wireEdges = FeatureEdges();
+                    wireTriangles = triangles;
+                    wireVertices = vertices;
+                }
+                e = wireEdges;
+            }
             foreach (IndexLine l in e)
                 list.Add(new[] { vertices[l.V1], vertices[l.V2] });
             return list;
@@ -246,7 +260,16 @@ namespace devDept.Eyeshot.Entities
             }
             if (!anyPos) return;
             var newTris = new List<int[]>();
-            var segs = new List<int[]>();
+            // Cut segments per connected part (parts merged into one mesh, such as a bolt's head,
+            // body and nut, are capped each on its own).
+            int[] part = Parts();
+            var segs = new Dictionary<int, List<int[]>>();
+            Action<int, int[]> addSeg = (owner, sg) =>
+            {
+                List<int[]> l;
+                if (!segs.TryGetValue(part[owner], out l)) { l = new List<int[]>(); segs[part[owner]] = l; }
+                l.Add(sg);
+            };
             var cache = new Dictionary<long, int>();
             Func<int, int, int> cut = (i, j) =>
             {
@@ -280,7 +303,7 @@ namespace devDept.Eyeshot.Entities
                     {
                         var on = new List<int>();
                         foreach (int k in v) if (d[k] == 0) on.Add(k);
-                        if (on.Count == 2) segs.Add(on.ToArray());
+                        if (on.Count == 2) addSeg(v[0], on.ToArray());
                         continue;
                     }
                     // Mixed: clip the triangle to the negative side.
@@ -300,11 +323,11 @@ namespace devDept.Eyeshot.Entities
                     }
                     for (int k = 1; k + 1 < poly.Count; k++)
                         newTris.Add(new[] { poly[0], poly[k], poly[k + 1] });
-                    if (onPlane.Count == 2) segs.Add(onPlane.ToArray());
+                    if (onPlane.Count == 2) addSeg(v[0], onPlane.ToArray());
                 }
                 // Cap: chain the cut segments into loops and triangulate them in the plane.
-                foreach (int[] t in CapTriangles(pts, segs, n, eps))
-                    newTris.Add(t);
+                foreach (List<int[]> partSegs in segs.Values)
+                    newTris.AddRange(CapTriangles(pts, partSegs, n, eps));
             }
             // Rebuild the arrays with only the vertices still used.
             var map = new Dictionary<int, int>();
@@ -329,6 +352,21 @@ namespace devDept.Eyeshot.Entities
             vertices = nv.ToArray();
             triangles = nt.ToArray();
             edges = null;
+        }
+
+        /// <summary>For each vertex, an id of the connected part (by shared vertex indices) it belongs to.</summary>
+        private int[] Parts()
+        {
+            var parent = new int[vertices.Length];
+            for (int i = 0; i < parent.Length; i++) parent[i] = i;
+            Func<int, int> find = x => { while (parent[x] != x) { parent[x] = parent[parent[x]]; x = parent[x]; } return x; };
+            foreach (IndexTriangle t in triangles)
+            {
+                parent[find(t.V2)] = find(t.V1);
+                parent[find(t.V3)] = find(t.V1);
+            }
+            for (int i = 0; i < parent.Length; i++) parent[i] = find(i);
+            return parent;
         }
 
         /// <summary>Triangles (wound about n) that fill the closed loops formed by the segments.</summary>

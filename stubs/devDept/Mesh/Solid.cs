@@ -327,7 +327,7 @@ namespace devDept.Eyeshot.Entities
         /// </summary>
         public static List<Mesh> ToMeshes(List<CsgPolygon> polys)
         {
-            var welder = new MkWelder(Eps);
+            var welder = new MkWelder(Eps * 10);
             var loops = new List<List<int>>();
             foreach (CsgPolygon p in polys)
             {
@@ -341,6 +341,11 @@ namespace devDept.Eyeshot.Entities
                 loops.Add(ids);
             }
             List<MkVec> pts = welder.Points;
+            // Corners that can split another face's edge: those of faces made by this operation.
+            var fresh = new HashSet<int>();
+            for (int k = 0; k < polys.Count; k++)
+                if (!polys[k].Original) fresh.UnionWith(loops[k]);
+            var candidates = new List<int>(fresh);
             // Polygons grouped by plane; each group's outline is triangulated again as one region,
             // which undoes the fragmentation the BSP splits leave behind.
             var planes = new List<List<int>>();
@@ -372,7 +377,7 @@ namespace devDept.Eyeshot.Entities
                     {
                         int a = ids[i], b = ids[(i + 1) % ids.Count];
                         full.Add(a);
-                        full.AddRange(PointsOnEdge(pts, a, b));
+                        full.AddRange(PointsOnEdge(pts, candidates, a, b));
                     }
                     fulls.Add(full);
                     if (full.Count == 3) own.Add(full.ToArray());
@@ -426,6 +431,7 @@ namespace devDept.Eyeshot.Entities
                 var it = new List<IndexTriangle>();
                 foreach (int[] t in groups[r])
                 {
+                    if ((pts[t[1]] - pts[t[0]]).Cross(pts[t[2]] - pts[t[0]]).Length < 1e-9) continue;
                     var q = new int[3];
                     for (int k = 0; k < 3; k++)
                     {
@@ -433,6 +439,7 @@ namespace devDept.Eyeshot.Entities
                     }
                     it.Add(new IndexTriangle(q[0], q[1], q[2]));
                 }
+                if (it.Count == 0) continue;
                 var m = new Mesh(v.ToArray(), it.ToArray());
                 if (MkUtil.Volume(m.Vertices, m.Triangles) < 0) voids.Add(m); else meshes.Add(m);
             }
@@ -449,7 +456,7 @@ namespace devDept.Eyeshot.Entities
             return a;
         }
 
-        private static List<int> PointsOnEdge(List<MkVec> pts, int a, int b)
+        private static List<int> PointsOnEdge(List<MkVec> pts, List<int> candidates, int a, int b)
         {
             var found = new List<KeyValuePair<double, int>>();
             MkVec pa = pts[a], d = pts[b] - pts[a];
@@ -458,7 +465,7 @@ namespace devDept.Eyeshot.Entities
             double minx = Math.Min(pa.X, pts[b].X) - Eps, maxx = Math.Max(pa.X, pts[b].X) + Eps;
             double miny = Math.Min(pa.Y, pts[b].Y) - Eps, maxy = Math.Max(pa.Y, pts[b].Y) + Eps;
             double minz = Math.Min(pa.Z, pts[b].Z) - Eps, maxz = Math.Max(pa.Z, pts[b].Z) + Eps;
-            for (int i = 0; i < pts.Count; i++)
+            foreach (int i in candidates)
             {
                 if (i == a || i == b) continue;
                 MkVec p = pts[i];
