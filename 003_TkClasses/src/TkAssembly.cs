@@ -284,11 +284,15 @@ namespace TkClasses
         internal void UnExplode()
         {
             // Reverses Explode: the parts are linked back, then the assembly is inserted again.
-            // The main part must be found.
-            TkObject tkMain = this.GetMainPart();
+            // The main part must be found. The parts are found by their ids, as Explode cleared
+            // the assembly ids that GetMainPart and GetSecondaryParts check.
+            TkObject tkMain = this.model.TkObjects.FindID(this.MainPartID);
             tkMain.Assembly.AssemblyID = this.Identificador.ID;
-            List<TkObject> listaParts = this.PartsCollection.GetSecondaryParts();
-            foreach (TkObject tk in listaParts) tk.Assembly.AssemblyID = this.Identificador.ID;
+            foreach (int id in this.PartsID)
+            {
+                TkObject tk = this.model.TkObjects.FindID(id);
+                if (tk != null) tk.Assembly.AssemblyID = this.Identificador.ID;
+            }
             this.Insert();
         }
         //------------------------------------------------------------------

@@ -250,11 +250,6 @@ namespace Start
             LigaModelo(new TkModel());
         }
 
-        /// <summary>
-        /// A model is read into a new TkModel: first the tables and class colours saved beside
-        /// it, then the .mod itself; its components get their plug-ins back, its main view is
-        /// shown and it is drawn.
-        /// </summary>
         void Abre()
         {
             string fileName = LoadSaveUtil.AskLoadFileName("Open model", "mod");
@@ -262,6 +257,10 @@ namespace Start
             AbreModelo(fileName);
         }
 
+        /// <summary>
+        /// A model is read into a new TkModel: first the tables and class colours saved beside
+        /// it, then the .mod itself; its components get their plug-ins back, and it is drawn.
+        /// </summary>
         public void AbreModelo(string fileName)
         {
             TkModelPath.FileName = fileName;
@@ -275,6 +274,8 @@ namespace Start
 
             if (!LoadSave.Load(model, fileName))
                 TsShowDialog.Message("The model could not be read: " + fileName);
+            // The objects read name their profile and material; they are found in the tables.
+            model.TkObjects.LinkPerfisMateriais();
 
             foreach (TkComponent comp in model.TkObjects.GetListTkObject.OfType<TkComponent>())
                 comp.InicializaPlugin(new TkPlugin(model));

@@ -47,20 +47,28 @@ namespace Tests.Licence
             Assert.False(File.Exists(unlockFile));
         }
 
+        // The Trial folder of the local FTP server (.ci/ftp-server), read-only over FTP: only the
+        // vendor puts records there.
+        const string ServerTrialFolder = "/srv/tsftp/vendor.example/TorriNor/Trial/";
+
         [Fact]
-        public void ExpiredTrialOnTheServerIsRefused()
+        public void NewOrExpiredTrialIsRefused()
         {
             if (File.Exists(LicenseFile)) File.Delete(LicenseFile);
+            var ftp = new TsFTP();
+
+            // No record of this computer: the server takes no new trial.
+            Assert.False(TsLock2.LicencaValida(out _, out string message, out _, out _));
+            Assert.Contains("not possible to access our server to register your trial", message);
+            Assert.False(File.Exists(LicenseFile));
+
             // The vendor's record of this computer's trial, ended 10 days ago.
             LockFileInfo trial = LockFileInfo.Create(-10);
-            Assert.True(trial.SaveFile("expiredTrial.lic"));
-            var ftp = new TsFTP();
-            Assert.True(ftp.SendFileToTrialFTP("expiredTrial.lic", trial.compID));
+            string record = ServerTrialFolder + trial.compID + ".lic";
+            Assert.True(trial.SaveFile(record));
             try
             {
-                bool ok = TsLock2.LicencaValida(out bool[] options, out string message, out bool validButExpired, out bool isTrial);
-
-                Assert.False(ok);
+                Assert.False(TsLock2.LicencaValida(out _, out message, out _, out _));
                 Assert.Contains("trial license has expired", message);
                 Assert.False(File.Exists(LicenseFile));
                 // The refused attempt is reported to the server.
@@ -70,7 +78,7 @@ namespace Tests.Licence
             }
             finally
             {
-                ftp.DeleteFile(TorriNorSoftwareFTP.ftpTrial + "/" + trial.compID + ".lic", TorriNorSoftwareFTP.userName, TorriNorSoftwareFTP.senha);
+                File.Delete(record);
                 ftp.DeleteFile(TorriNorSoftwareFTP.ftpTrialExpiredLog + "/" + trial.compID + ".log", TorriNorSoftwareFTP.userName, TorriNorSoftwareFTP.senha);
             }
         }

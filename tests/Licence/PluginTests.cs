@@ -14,7 +14,6 @@ namespace Tests.Licence
     /// A plug-in compiled here into the plug-ins folder the code names (Preferencias.ligacoesPath),
     /// loaded by Components.LerComponentes and run through a TkComponent and a TkPlugin.
     /// </summary>
-    [Collection("Forms7")]
     public class PluginTests
     {
         const string Source = @"

@@ -27,8 +27,6 @@ namespace devDept.Eyeshot.Entities
         /// <summary>Angle (radians) between the faces of an edge above which the edge is a feature edge.</summary>
         internal const double FeatureAngle = 2.0 * Math.PI / 180.0;
 
-        public Mesh() { }
-
         public Mesh(List<Point3D> vertices, List<IndexTriangle> triangles)
         {
             this.vertices = vertices.ToArray();
@@ -260,16 +258,6 @@ namespace devDept.Eyeshot.Entities
             }
             if (!anyPos) return;
             var newTris = new List<int[]>();
-            // Cut segments per connected part (parts merged into one mesh, such as a bolt's head,
-            // body and nut, are capped each on its own).
-            int[] part = Parts();
-            var segs = new Dictionary<int, List<int[]>>();
-            Action<int, int[]> addSeg = (owner, sg) =>
-            {
-                List<int[]> l;
-                if (!segs.TryGetValue(part[owner], out l)) { l = new List<int[]>(); segs[part[owner]] = l; }
-                l.Add(sg);
-            };
             var cache = new Dictionary<long, int>();
             Func<int, int, int> cut = (i, j) =>
             {
@@ -299,35 +287,19 @@ namespace devDept.Eyeshot.Entities
                         newTris.Add(v);
                         continue;
                     }
-                    if (d0 >= 0 && d1 >= 0 && d2 >= 0)
-                    {
-                        var on = new List<int>();
-                        foreach (int k in v) if (d[k] == 0) on.Add(k);
-                        if (on.Count == 2) addSeg(v[0], on.ToArray());
-                        continue;
-                    }
+                    if (d0 >= 0 && d1 >= 0 && d2 >= 0) continue;
                     // Mixed: clip the triangle to the negative side.
                     var poly = new List<int>();
-                    var onPlane = new List<int>();
                     for (int k = 0; k < 3; k++)
                     {
                         int a = v[k], b = v[(k + 1) % 3];
                         if (d[a] <= 0) poly.Add(a);
-                        if (d[a] == 0) onPlane.Add(a);
-                        if ((d[a] < 0 && d[b] > 0) || (d[a] > 0 && d[b] < 0))
-                        {
-                            int c = cut(a, b);
-                            poly.Add(c);
-                            onPlane.Add(c);
-                        }
+                        if ((d[a] < 0 && d[b] > 0) || (d[a] > 0 && d[b] < 0)) poly.Add(cut(a, b));
                     }
                     for (int k = 1; k + 1 < poly.Count; k++)
                         newTris.Add(new[] { poly[0], poly[k], poly[k + 1] });
-                    if (onPlane.Count == 2) addSeg(v[0], onPlane.ToArray());
                 }
-                // Cap: chain the cut segments into loops and triangulate them in the plane.
-                foreach (List<int[]> partSegs in segs.Values)
-                    newTris.AddRange(CapTriangles(pts, partSegs, n, eps));
+                newTris.AddRange(CapOpenings(pts, d, newTris, n, eps));
             }
             // Rebuild the arrays with only the vertices still used.
             var map = new Dictionary<int, int>();
@@ -352,6 +324,51 @@ namespace devDept.Eyeshot.Entities
             vertices = nv.ToArray();
             triangles = nt.ToArray();
             edges = null;
+        }
+
+        /// <summary>
+        /// Cap triangles for the openings the cut leaves: the edges lying in the plane that only one
+        /// kept triangle uses (matched by position) are joined into loops, part by part.
+        /// </summary>
+        private List<int[]> CapOpenings(List<MkVec> pts, double[] d, List<int[]> kept, MkVec n, double eps)
+        {
+            int[] part = Parts();
+            var welder = new MkWelder(eps * 1e-3);
+            var wid = new int[pts.Count];
+            for (int i = 0; i < wid.Length; i++) wid[i] = welder.Add(pts[i]);
+            // Cut points belong to the part of the edge they were made on (both ends share it).
+            Func<int, bool> onPlane = i => i >= d.Length || d[i] == 0;
+            var edgesByPart = new Dictionary<int, Dictionary<long, List<int[]>>>();
+            foreach (int[] t in kept)
+            {
+                int owner = -1;
+                foreach (int k in t) if (k < vertices.Length) { owner = part[k]; break; }
+                Dictionary<long, List<int[]>> map;
+                if (!edgesByPart.TryGetValue(owner, out map)) { map = new Dictionary<long, List<int[]>>(); edgesByPart[owner] = map; }
+                for (int k = 0; k < 3; k++)
+                {
+                    int a = t[k], b = t[(k + 1) % 3];
+                    if (!onPlane(a) || !onPlane(b)) continue;
+                    long key = ((long)wid[a] << 32) | (uint)wid[b];
+                    List<int[]> l;
+                    if (!map.TryGetValue(key, out l)) { l = new List<int[]>(); map[key] = l; }
+                    l.Add(new[] { a, b });
+                }
+            }
+            var result = new List<int[]>();
+            foreach (Dictionary<long, List<int[]>> map in edgesByPart.Values)
+            {
+                var segs = new List<int[]>();
+                foreach (KeyValuePair<long, List<int[]>> kv in map)
+                {
+                    long rev = ((kv.Key & 0xffffffffL) << 32) | (kv.Key >> 32);
+                    List<int[]> back;
+                    int nb = map.TryGetValue(rev, out back) ? back.Count : 0;
+                    for (int r = nb; r < kv.Value.Count; r++) segs.Add(kv.Value[r]);
+                }
+                if (segs.Count >= 3) result.AddRange(CapTriangles(pts, segs, n, eps * 1e-3));
+            }
+            return result;
         }
 
         /// <summary>For each vertex, an id of the connected part (by shared vertex indices) it belongs to.</summary>
@@ -473,8 +490,8 @@ namespace devDept.Eyeshot.Entities
                         pts.Add(pts[a].Lerp(pts[b], d[a] / (d[a] - d[b])));
                     }
                 }
-                // An edge lying in the plane is taken once, from the face on the positive side.
-                if (on.Count == 2 && (neg && pos || !neg)) segs.Add(on.ToArray());
+                // An edge lying in the plane comes from the faces on both sides; the chaining keeps it once.
+                if (on.Count == 2) segs.Add(on.ToArray());
             }
             var result = new List<ICurve>();
             foreach (List<int> chain in MkChain.Chain(pts, segs, Math.Max(eps * 10, tolerance * 1e-3), false))

@@ -57,11 +57,6 @@ namespace devDept.Eyeshot.Entities
                     p.TransformBy(transformation);
         }
 
-        public override bool IsValid()
-        {
-            return loops.Count > 0 && loops[0].Length >= 3 && base.IsValid();
-        }
-
         /// <summary>The boundary loops, each closed on its first point.</summary>
         internal override List<Point3D[]> GetWire()
         {

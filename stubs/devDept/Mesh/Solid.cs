@@ -431,7 +431,6 @@ namespace devDept.Eyeshot.Entities
                 var it = new List<IndexTriangle>();
                 foreach (int[] t in groups[r])
                 {
-                    if ((pts[t[1]] - pts[t[0]]).Cross(pts[t[2]] - pts[t[0]]).Length < 1e-9) continue;
                     var q = new int[3];
                     for (int k = 0; k < 3; k++)
                     {

@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+using DorviNia;
+using TkClasses;
+using Xunit;
+
+namespace Tests.Jobs1
+{
+    /// <summary>
+    /// The model-file, object-creation and part-editing jobs, each started from its own entry point
+    /// on a new model and its main viewport, with the picks a user would make.
+    /// </summary>
+    [Collection("Forms7")]
+    public class Jobs1Tests
+    {
+        static TkViewPort NovoModelo()
+        {
+            new TkModel();
+            return new TkViewPort();
+        }
+
+        static List<T> Objetos<T>(TkViewPort vp) => vp.Model.TkObjects.GetListTkObject.OfType<T>().ToList();
+
+        static Entity Ent(TkViewPort vp, object dado) => vp.Entities.First(e => e.EntityData == dado);
+
+        static void RunWork(TkViewPort vp)
+        {
+            while (vp.ListDoWork.Count > 0)
+            {
+                var w = vp.ListDoWork[0];
+                vp.ListDoWork.RemoveAt(0);
+                w();
+            }
+        }
+
+        /// <summary>A pick of the object's entity while the command waits for one.</summary>
+        static void Pick(TkViewPort vp, object dado)
+        {
+            vp.SelectSingleEntity(Ent(vp, dado));
+            RunWork(vp);
+        }
+
+        static TkBarraViga Viga(TkViewPort vp, Point3D p1, Point3D p2)
+        {
+            TkCommand_InsereViga.Do(false, vp);
+            vp.GetLineFunc(p1, p2, out bool _);
+            vp.ClearAllPreviousCommandData(true);
+            vp.ListDoWork.Clear();
+            return Objetos<TkBarraViga>(vp).Last();
+        }
+
+        static TkContourPlate Chapa(TkViewPort vp)
+        {
+            TkCommand_InserePlate.Do(false, vp);
+            vp.GetPolylineFunc(new LinearPath(new[] { new Point3D(0, 0, 0), new Point3D(1000, 0, 0), new Point3D(1000, 600, 0), new Point3D(0, 600, 0) }));
+            vp.ClearAllPreviousCommandData(true);
+            vp.ListDoWork.Clear();
+            return Objetos<TkContourPlate>(vp).Last();
+        }
+
+        static double Comprimento(TkViewPort vp, TkObject tk)
+        {
+            Mesh m = vp.Entities.OfType<Mesh>().Single(e => e.EntityData == tk);
+            return m.BoxMax.X - m.BoxMin.X;
+        }
+
+        static string Temp(string ext) => Path.Combine(Path.GetTempPath(), "jobs1-" + Guid.NewGuid().ToString("N") + ext);
+
+        // ---------- A. Model and files ----------
+
+        /// <summary>
+        /// A folder of its own, two levels deep: the model paths are joined with backslashes,
+        /// which on this system stay in the file names, so every file lands inside it.
+        /// </summary>
+        static string Pasta() => Directory.CreateDirectory(Path.Combine(Temp(""), "a", "b")).FullName;
+
+        static void Apaga(string pasta)
+        {
+            TkModelPath.FileName = null;
+            Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(pasta)), true);
+        }
+
+        [Fact]
+        public void SaveModelAs_WritesTheModelFolderAndItOpensAgain()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            string pasta = Pasta();
+            try
+            {
+                Parts.FileDialogs.Answer(Path.Combine(pasta, "obra.mod"), vp.Model.SaveModelAs);
+                string saved = TkModelPath.FileName;
+                Assert.EndsWith("obra.mod", saved);
+                Assert.True(File.Exists(saved));
+                Assert.True(File.Exists(TkModelPath.TabelaPerfisFileName));
+                Assert.True(File.Exists(TkModelPath.ClassesFileName));
+
+                TkModel lido = new TkModel();
+                Assert.True(LoadSave.Load(lido, saved));
+                Assert.Equal(5000, lido.TkObjects.GetListTkObject.OfType<TkBarraViga>().Single().Geometry.EndPoint.X, 6);
+            }
+            finally { Apaga(pasta); }
+        }
+
+        [Fact]
+        public void AutoSave_APickAfterTheIntervalWritesAnAutosaveFile()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            string pasta = Pasta();
+            TkModelPath.FileName = Path.Combine(pasta, "m.mod");
+            try
+            {
+                vp.Model.AutoSave.TempoMin = -1;
+                vp.SelectByPick(Ent(vp, viga), true, TsDraft.TipoSelecaoEnum.Pick);
+                string[] auto = Directory.GetFiles(Path.GetDirectoryName(Path.GetDirectoryName(pasta)), "*AutoSave*", SearchOption.AllDirectories);
+                Assert.Single(auto);
+                TkModel lido = new TkModel();
+                Assert.True(LoadSave.Load(lido, auto[0]));
+                Assert.Single(lido.TkObjects.GetListTkObject);
+            }
+            finally { Apaga(pasta); }
+        }
+
+        [Fact]
+        public void S2K_ExportedBeamsImportIntoANewModel()
+        {
+            TkViewPort vp = NovoModelo();
+            Viga(vp, new Point3D(0, 0, 3000), new Point3D(6000, 0, 3000));
+            TkCommand_InsereColuna.Do(false, vp);
+            vp.GetPointFunc(new Point3D(0, 0, 0), out bool _);
+            vp.ListDoWork.Clear();
+            string file = Temp(".s2k");
+            try
+            {
+                Parts.FileDialogs.Answer(file, () => new S2KWrite(vp.Model));
+                Assert.Contains("CONNECTIVITY - FRAME", File.ReadAllText(file));
+
+                TkViewPort vp2 = NovoModelo();
+                List<string> msgs = null;
+                Parts.FileDialogs.Answer(file, () => msgs = Helpers.Dialogs.AutoClose(() => new S2KRead(vp2.Model)));
+                var barras = Objetos<TkBarraViga>(vp2).OrderBy(b => b.Geometry.StartPoint.Z).ToList();
+                Assert.Equal(2, barras.Count);
+                Assert.Equal(6000, barras[1].Geometry.StartPoint.DistanceTo(barras[1].Geometry.EndPoint), 3);
+                Assert.Equal("W250X17.9", barras[1].Bitola);
+                Assert.Equal("2", barras[0].Classe);
+                Assert.Equal("3", barras[1].Classe);
+            }
+            finally { File.Delete(file); }
+        }
+
+        [Fact]
+        public void MeshFile_WrittenMeshesReadBack()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            Mesh mesh = vp.Entities.OfType<Mesh>().Single(e => e.EntityData == viga);
+            string file = Temp(".Mesh");
+            try
+            {
+                bool ok = false;
+                Parts.FileDialogs.Answer(file, () => ok = MeshWrite.WriteMeshToFile(new[] { mesh }));
+                Assert.True(ok);
+                Mesh[] lidas = null;
+                Parts.FileDialogs.Answer(file, () => lidas = MeshRead.ReadMeshFromFile());
+                Assert.Equal(mesh.Vertices.Length, lidas.Single().Vertices.Length);
+                Assert.Equal(mesh.BoxMax.X, lidas[0].BoxMax.X, 6);
+            }
+            finally { File.Delete(file); }
+        }
+
+        // ---------- B. Creating objects ----------
+
+        [Fact]
+        public void Polybeam_FollowsThePickedPolylineWithUndo()
+        {
+            TkViewPort vp = NovoModelo();
+            TkCommand_InserePoliviga.Do(false, vp);
+            vp.GetPolylineFunc(new LinearPath(new[] { new Point3D(0, 0, 0), new Point3D(3000, 0, 0), new Point3D(3000, 2000, 0) }));
+            TkBarraPoly poly = Objetos<TkBarraPoly>(vp).Single();
+            Assert.Equal(3, poly.Contour.PointCollection.Points.Count);
+            Assert.Contains(vp.Entities, e => e.EntityData == poly);
+            UndoManager.Undo();
+            Assert.Empty(Objetos<TkBarraPoly>(vp));
+        }
+
+        [Fact]
+        public void ConstructionPoints_DivisionIntersectionAndCircle()
+        {
+            TkViewPort vp = NovoModelo();
+            FrmTkPonto frm = new FrmTkPonto(vp);
+            frm.Show();
+            ((TextBoxInt)frm.Controls.Find("tbDivisoes", true)[0]).Number = 3;
+            ((System.Windows.Forms.Button)frm.Controls.Find("btDivisao", true)[0]).PerformClick();
+            frm.Close();
+            vp.GetLineFunc(new Point3D(0, 0, 0), new Point3D(900, 0, 0), out bool _);
+            Assert.Equal(new[] { 300.0, 600 }, Objetos<TkPonto>(vp).Select(p => Math.Round(p.Position.X, 6)).OrderBy(x => x));
+            UndoManager.Undo();
+            Assert.Empty(Objetos<TkPonto>(vp));
+
+            TkCommand_InsereCircle.Do(vp);
+            vp.GetLineFunc(new Point3D(100, 100, 0), new Point3D(100, 350, 0), out bool _);
+            Assert.Equal(250, Objetos<TkCircle>(vp).Single().Raio, 6);
+        }
+
+        [Fact]
+        public void Grid_CoordinatesAreCumulativeAndDrawn()
+        {
+            TkViewPort vp = NovoModelo();
+            TkGrid grid = new TkGrid();
+            grid.CreateCoordenadas("0 2*6000", "A B", Grid.eTipoGrid.X);
+            grid.CreateCoordenadas("0 5000", "1 2", Grid.eTipoGrid.Y);
+            grid.CreateCoordenadas("0 3000", "T0 T1", Grid.eTipoGrid.Z);
+            grid.InsertAndDraw();
+            Assert.Equal("A B ?", grid.Grid.StringNome(Grid.eTipoGrid.X).Trim());
+            var linhas = vp.Entities.OfType<Line>().Where(l => l.EntityData == grid).ToList();
+            Assert.Contains(linhas, l => Math.Abs(l.StartPoint.X - 12000) < 1e-6 && Math.Abs(l.EndPoint.X - 12000) < 1e-6);
+            Assert.DoesNotContain(linhas, l => l.StartPoint.X > 12000 + 1e-6 && l.EndPoint.X > 12000 + 1e-6 && Math.Abs(l.StartPoint.X - l.EndPoint.X) < 1e-6);
+        }
+
+        // ---------- C. Editing parts ----------
+
+        [Fact]
+        public void CutByPlane_DrawnLineShortensThePart_AndUndoRemovesTheCut()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            vp.SetPlanoView3D(new Plane(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
+            TkCommand_CutPerfil.Do(vp);
+            Pick(vp, viga);
+            vp.GetLineFunc(new Point3D(4000, 0, -500), new Point3D(4000, 0, 500), out bool _);
+            Assert.Single(viga.ListasCorte);
+            double l = Comprimento(vp, viga);
+            Assert.True(Math.Abs(l - 4000) < 1 || Math.Abs(l - 2000) < 1, "length " + l);
+            UndoManager.Undo();
+            Assert.Empty(viga.ListasCorte);
+            Assert.Equal(6000, Comprimento(vp, viga), 3);
+        }
+
+        [Fact]
+        public void FitByPlane_DrawnLineSetsTheEnd_AndUndoRemovesIt()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            vp.SetPlanoView3D(new Plane(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
+            TkCommand_FitPerfil.Do(vp);
+            Pick(vp, viga);
+            vp.GetLineFunc(new Point3D(6500, 0, -500), new Point3D(6500, 0, 500), out bool _);
+            Assert.Equal(6500, Comprimento(vp, viga), 1);
+            UndoManager.Undo();
+            Assert.Equal(6000, Comprimento(vp, viga), 1);
+        }
+
+        [Fact]
+        public void PolygonalCutOut_AddsABooleanPlateToThePlate()
+        {
+            TkViewPort vp = NovoModelo();
+            TkContourPlate chapa = Chapa(vp);
+            vp.SetPlanoView3D(Plane.XY);
+            TkCommand_RecortePoligonal.Do(vp);
+            Pick(vp, chapa);
+            vp.GetPolylineFunc(new LinearPath(new[] { new Point3D(200, 200, 0), new Point3D(400, 200, 0), new Point3D(300, 400, 0) }));
+            TkContourPlate furo = (TkContourPlate)chapa.ListBooleans.Single();
+            Assert.Equal(chapa.Espessura + 10, furo.Espessura, 6);
+            UndoManager.Undo();
+            Assert.Empty(chapa.ListBooleans);
+        }
+
+        [Fact]
+        public void BooleanOperation_SecondPickCutsTheFirst()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 300, 0), new Point3D(6000, 300, 0));
+            TkContourPlate chapa = Chapa(vp);
+            TkCommand_BooleanOper.Do(vp);
+            Pick(vp, chapa);
+            Pick(vp, viga);
+            Assert.Single(chapa.ListBooleans);
+            UndoManager.Undo();
+            Assert.Empty(chapa.ListBooleans);
+        }
+
+        [Fact]
+        public void SplitAndJoin_BeamInTwoAndBackWithUndo()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            TkCommand_SplitPerfil.Do(vp);
+            Pick(vp, viga);
+            vp.GetPointFunc(new Point3D(2500, 0, 0), out bool _);
+            var vigas = Objetos<TkBarraViga>(vp);
+            Assert.Equal(2, vigas.Count);
+            Assert.Equal(2500, viga.Geometry.EndPoint.X, 6);
+            Assert.Equal(2500, vigas[1].Geometry.StartPoint.X, 6);
+            Assert.Equal(6000, vigas[1].Geometry.EndPoint.X, 6);
+            vp.ClearAllPreviousCommandData(true);
+            vp.ListDoWork.Clear();
+
+            TkCommand_JoinPerfil.Do(vp);
+            Pick(vp, vigas[1]);
+            Pick(vp, viga);
+            TkBarraViga unida = Objetos<TkBarraViga>(vp).Single();
+            Assert.Equal(6000, unida.Geometry.StartPoint.DistanceTo(unida.Geometry.EndPoint), 6);
+            UndoManager.Undo();
+            Assert.Equal(2, Objetos<TkBarraViga>(vp).Count);
+            UndoManager.Undo();
+            Assert.Equal(6000, Objetos<TkBarraViga>(vp).Single().Geometry.EndPoint.X, 6);
+        }
+
+        [Fact]
+        public void AddContourPoint_NewVertexBetweenTheTwoSelectedPoints()
+        {
+            TkViewPort vp = NovoModelo();
+            TkContourPlate chapa = Chapa(vp);
+            vp.SelectByPick(Ent(vp, chapa), true, TsDraft.TipoSelecaoEnum.Pick);
+            var pts = vp.Entities.OfType<TsDraft.cSpecialPoint>().Where(sp => sp.ObjectData == chapa && sp.Position.Y == 0).ToList();
+            Assert.Equal(2, pts.Count);
+            foreach (var sp in pts) sp.Selected = true;
+            TkCommand_AddPointPoligono.Do(vp);
+            vp.GetPointFunc(new Point3D(500, -100, 0), out bool _);
+            var contorno = chapa.PlateGeometry.PlateContour.PointCollection.Points;
+            Assert.Equal(5, contorno.Count);
+            Assert.Contains(contorno, p => Math.Abs(p.X - 500) < 1e-6 && Math.Abs(p.Y + 100) < 1e-6);
+            UndoManager.Undo();
+            Assert.Equal(4, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count);
+        }
+    }
+}
