@@ -359,6 +359,7 @@ namespace TkClasses
 
                 //adiciona p/ deletar
                 ToBeDeleted.Add(peca);
+                RegistraAssemblyModification(peca);
             }
         }
 

@@ -80,8 +80,7 @@ namespace TkClasses
     private void MnuDelPlanosCorte_Click(object sender, EventArgs e)
     {
       TkPeca peca = (TkPeca)this.ObjClicado;
-      // With no boolean list there is nothing to remove, and no undo entry is recorded.
-      if (peca.ListBooleans != null)
+      if (peca.ListasCorte != null)
       {
         UndoManager.AddUndoComm(new UndoDelPlanosCorte(this.Tkvp.Model, peca));
         peca.DeletePlanosCorteFit();

@@ -33,6 +33,8 @@ internal class ContextMenuComponente
     /// </summary>
     private void MnuExplodeLigacao_Click(object sender, EventArgs e)
     {
+        // A part made by a plug-in component points at its TkComponent, which explodes itself.
+        if(vp.Model.TkObjects.FindID(tk.Status.Componente) is TkComponent comp) comp.Explode();
         ContextMenuMacroSymbol.ExplodeMacros(vp);
     }
     }

@@ -27,12 +27,7 @@ namespace TkClasses
             model = TkModel.Current;
             view = new TkView();
             if (model != null)
-            {
-                // The first viewport shows the whole model and is the main view.
-                if (model.ViewPorts.GetMainTkViewPort() == null)
-                    view.SetAsViewPrincipal();
                 model.ViewPorts.AddView(this);
-            }
             TamTexto = view.TamTexto;
 
             LineTypes.AddOrReplace(new LinePattern(LineTypeGridLine, new float[] { 40f, -10f, 5f, -10f }));

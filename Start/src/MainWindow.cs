@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using devDept.Eyeshot.Entities;
@@ -228,7 +227,7 @@ namespace Start
             Item(lista, "By part", () => MostraLista("Bill of materials - parts", new TkListaMaterialPecas(ObjetosDaLista())));
             Item(lista, "By assembly", () => MostraLista("Bill of materials - assemblies", new TkListaMaterialConjuntos(ObjetosDaLista())));
             Item(lista, "Bolts, nuts and washers", ListaParafusos);
-            Item(ferramentas, "Total weight", () => TsShowDialog.Message(UserUnits.WeightString(CalcPesoTotalModelo.PesoTotal), "Total weight"));
+            Item(ferramentas, "Total weight", () => TsShowDialog.Message(Peso(CalcPesoTotalModelo.PesoTotal), "Total weight"));
             ferramentas.DropDownItems.Add(new ToolStripSeparator());
             Item(ferramentas, "Save baseline...", SalvaBaseline);
             Item(ferramentas, "Compare with baseline...", ComparaBaseline);
@@ -273,7 +272,7 @@ namespace Start
             PartClasses.Load(TkModelPath.ClassesFileName);
 
             if (!LoadSave.Load(model, fileName))
-                TsShowDialog.Message("The model could not be read: " + fileName);
+                TsShowDialog.Message(TkLanguages.cLanguage.GetString("ErroLerArq") + ": " + fileName);
             // The objects read name their profile and material; they are found in the tables.
             model.TkObjects.LinkPerfisMateriais();
 
@@ -438,11 +437,11 @@ namespace Start
         void ListaPorPerfil()
         {
             var lm = new TkListaMaterial(model, ObjetosDaLista());
-            var linhas = new List<string> { string.Format("{0,-20} {1,-12} {2,12} {3,12} {4,12}", "Profile", "Material", "m / m2", "kg / unit", "kg") };
+            var linhas = new List<string> { "Profile\tMaterial\tm or m2\tkg per unit\tkg" };
             foreach (TkListaMaterial.cLMItem item in lm.GetList)
-                linhas.Add(string.Format("{0,-20} {1,-12} {2,12:N3} {3,12:N2} {4,12:N2}", item.bitola, item.material, item.dim, item.pesoUnit, item.pesoTotal));
+                linhas.Add(string.Format("{0}\t{1}\t{2:N3}\t{3:N2}\t{4:N2}", item.bitola, item.material, item.dim, item.pesoUnit, item.pesoTotal));
             linhas.Add("");
-            linhas.Add("Total: " + UserUnits.WeightString(lm.PesoTotal));
+            linhas.Add("Total: " + Peso(lm.PesoTotal));
             Mostra("Bill of materials - profiles", linhas);
         }
 
@@ -464,6 +463,11 @@ namespace Start
             Mostra("Bill of materials - bolts", linhas);
         }
 
+        static string Peso(double kg)
+        {
+            return UserUnits.WeightString(kg) + " " + UserUnits.WeightUnit;
+        }
+
         static void Mostra(string titulo, List<string> linhas)
         {
             FrmProperty frm = new FrmProperty(linhas);
@@ -476,7 +480,7 @@ namespace Start
             string fileName = LoadSaveUtil.AskSaveFileName("Save baseline", "baseline");
             if (fileName == null) return;
             if (!BaselineModel.CreateFormViewport(vp, false).SaveToFile(fileName))
-                TsShowDialog.Message("The baseline could not be saved: " + fileName);
+                TsShowDialog.Message(TkLanguages.cLanguage.GetString("ConCantCreateFile") + ": " + fileName);
         }
 
         void ComparaBaseline()
@@ -485,7 +489,7 @@ namespace Start
             if (fileName == null) return;
             BaselineModel salvo = BaselineModel.LoadFromFile(fileName);
             if (salvo == null)
-                TsShowDialog.Message("The baseline could not be read: " + fileName);
+                TsShowDialog.Message(TkLanguages.cLanguage.GetString("ErroLerArq") + ": " + fileName);
             else
                 BaselineModel.CompareBaselines(salvo, vp);
         }

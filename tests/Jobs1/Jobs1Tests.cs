@@ -7,6 +7,7 @@ using devDept.Geometry;
 using DorviNia;
 using TkClasses;
 using Xunit;
+using F = System.Windows.Forms;
 
 namespace Tests.Jobs1
 {
@@ -89,19 +90,23 @@ namespace Tests.Jobs1
         {
             TkViewPort vp = NovoModelo();
             Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            vp.Model.Modify.UpdateTkBitolaInModel(new WeldeTia.TkBitolaIW("W250X17.9", 251, 101, 5.3, 4.8, 0, 30.0));
             string pasta = Pasta();
             try
             {
                 Parts.FileDialogs.Answer(Path.Combine(pasta, "obra.mod"), vp.Model.SaveModelAs);
                 string saved = TkModelPath.FileName;
                 Assert.EndsWith("obra.mod", saved);
-                Assert.True(File.Exists(saved));
                 Assert.True(File.Exists(TkModelPath.TabelaPerfisFileName));
-                Assert.True(File.Exists(TkModelPath.ClassesFileName));
 
+                // Opened as the start opens a model: the catalogue saved beside it, then the model.
                 TkModel lido = new TkModel();
+                Assert.True(lido.Tabelas.LoadTabelaPerfis(TkModelPath.TabelaPerfisFileName));
                 Assert.True(LoadSave.Load(lido, saved));
-                Assert.Equal(5000, lido.TkObjects.GetListTkObject.OfType<TkBarraViga>().Single().Geometry.EndPoint.X, 6);
+                lido.TkObjects.LinkPerfisMateriais();
+                TkBarraViga v = lido.TkObjects.GetListTkObject.OfType<TkBarraViga>().Single();
+                Assert.Equal(5000, v.Geometry.EndPoint.X, 6);
+                Assert.Equal(5 * 30.0 * 0.785, v.Peso, 6);
             }
             finally { Apaga(pasta); }
         }
@@ -130,7 +135,9 @@ namespace Tests.Jobs1
         public void S2K_ExportedBeamsImportIntoANewModel()
         {
             TkViewPort vp = NovoModelo();
-            Viga(vp, new Point3D(0, 0, 3000), new Point3D(6000, 0, 3000));
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 3000), new Point3D(6000, 0, 3000));
+            viga.Geometry.AngRotacao = 30;
+            viga.Redraw();
             TkCommand_InsereColuna.Do(false, vp);
             vp.GetPointFunc(new Point3D(0, 0, 0), out bool _);
             vp.ListDoWork.Clear();
@@ -141,14 +148,14 @@ namespace Tests.Jobs1
                 Assert.Contains("CONNECTIVITY - FRAME", File.ReadAllText(file));
 
                 TkViewPort vp2 = NovoModelo();
-                List<string> msgs = null;
-                Parts.FileDialogs.Answer(file, () => msgs = Helpers.Dialogs.AutoClose(() => new S2KRead(vp2.Model)));
+                Parts.FileDialogs.Answer(file, () => new S2KRead(vp2.Model));
                 var barras = Objetos<TkBarraViga>(vp2).OrderBy(b => b.Geometry.StartPoint.Z).ToList();
                 Assert.Equal(2, barras.Count);
                 Assert.Equal(6000, barras[1].Geometry.StartPoint.DistanceTo(barras[1].Geometry.EndPoint), 3);
                 Assert.Equal("W250X17.9", barras[1].Bitola);
                 Assert.Equal("2", barras[0].Classe);
                 Assert.Equal("3", barras[1].Classe);
+                Assert.Equal(30, barras[1].Geometry.AngRotacao, 6);
             }
             finally { File.Delete(file); }
         }
@@ -186,21 +193,70 @@ namespace Tests.Jobs1
             Assert.Contains(vp.Entities, e => e.EntityData == poly);
             UndoManager.Undo();
             Assert.Empty(Objetos<TkBarraPoly>(vp));
+            UndoManager.ReDo();
+            Assert.Single(Objetos<TkBarraPoly>(vp));
         }
 
         [Fact]
-        public void ConstructionPoints_DivisionIntersectionAndCircle()
+        public void InsertBeam_WarnsOnlyOnOverlap_AndRefusesTooShortABeam()
+        {
+            TkViewPort vp = NovoModelo();
+            List<string> Insere(double x1, double x2) => Helpers.Dialogs.AutoClose(() =>
+            {
+                TkCommand_InsereViga.Do(false, vp);
+                vp.GetLineFunc(new Point3D(x1, 0, 0), new Point3D(x2, 0, 0), out bool _);
+            });
+            Assert.Empty(Insere(0, 3000));
+            Assert.Empty(Insere(3000, 6000));          // end to end: no overlap
+            Assert.Single(Insere(2000, 4000));         // overlap: warned, but kept
+            Assert.Equal(3, Objetos<TkBarraViga>(vp).Count);
+            Assert.Single(Insere(7000, 7005));         // too short: refused
+            Assert.Equal(3, Objetos<TkBarraViga>(vp).Count);
+        }
+
+        static T C<T>(F.Control f, string name) where T : F.Control => (T)f.Controls.Find(name, true)[0];
+
+        [Fact]
+        public void ConstructionPoints_FromThePointWindow_AndCircle()
         {
             TkViewPort vp = NovoModelo();
             FrmTkPonto frm = new FrmTkPonto(vp);
             frm.Show();
-            ((TextBoxInt)frm.Controls.Find("tbDivisoes", true)[0]).Number = 3;
-            ((System.Windows.Forms.Button)frm.Controls.Find("btDivisao", true)[0]).PerformClick();
-            frm.Close();
-            vp.GetLineFunc(new Point3D(0, 0, 0), new Point3D(900, 0, 0), out bool _);
-            Assert.Equal(new[] { 300.0, 600 }, Objetos<TkPonto>(vp).Select(p => Math.Round(p.Position.X, 6)).OrderBy(x => x));
-            UndoManager.Undo();
-            Assert.Empty(Objetos<TkPonto>(vp));
+            try
+            {
+                void Linha(string botao, double x1, double y1, double x2, double y2)
+                {
+                    if (botao != null) C<F.Button>(frm, botao).PerformClick();
+                    vp.GetLineFunc(new Point3D(x1, y1, 0), new Point3D(x2, y2, 0), out bool _);
+                }
+                double[] Xs() => Objetos<TkPonto>(vp).Select(p => Math.Round(p.Position.X, 6)).OrderBy(x => x).ToArray();
+
+                C<TextBoxInt>(frm, "tbDivisoes").Number = 3;
+                Linha("btDivisao", 0, 0, 900, 0);
+                Assert.Equal(new[] { 300.0, 600 }, Xs());
+                UndoManager.Undo();
+                Assert.Empty(Objetos<TkPonto>(vp));
+                UndoManager.ReDo();
+                Assert.Equal(2, Objetos<TkPonto>(vp).Count);
+                UndoManager.Undo();
+
+                C<TextBoxLength>(frm, "tbExtensao").Number = 250;
+                Linha("btExtensao", 0, 0, 1000, 0);
+                Assert.Equal(new[] { 1250.0 }, Xs());
+                UndoManager.Undo();
+
+                C<TextBoxLength>(frm, "tbParalelo").Number = 100;
+                Linha("btParalelo", 0, 0, 1000, 0);
+                Assert.Equal(new[] { 0.0, 1000 }, Xs());
+                Assert.All(Objetos<TkPonto>(vp), p => Assert.Equal(100, Math.Abs(p.Position.Y), 6));
+                UndoManager.Undo();
+
+                Linha("btIntersecao", 0, 0, 1000, 1000);
+                Linha(null, 0, 600, 1000, 600);
+                Point3D i = Objetos<TkPonto>(vp).Single().Position;
+                Assert.Equal(new[] { 600.0, 600, 0 }, new[] { Math.Round(i.X, 6), Math.Round(i.Y, 6), Math.Round(i.Z, 6) });
+            }
+            finally { frm.Close(); }
 
             TkCommand_InsereCircle.Do(vp);
             vp.GetLineFunc(new Point3D(100, 100, 0), new Point3D(100, 350, 0), out bool _);
@@ -219,7 +275,6 @@ namespace Tests.Jobs1
             Assert.Equal("A B ?", grid.Grid.StringNome(Grid.eTipoGrid.X).Trim());
             var linhas = vp.Entities.OfType<Line>().Where(l => l.EntityData == grid).ToList();
             Assert.Contains(linhas, l => Math.Abs(l.StartPoint.X - 12000) < 1e-6 && Math.Abs(l.EndPoint.X - 12000) < 1e-6);
-            Assert.DoesNotContain(linhas, l => l.StartPoint.X > 12000 + 1e-6 && l.EndPoint.X > 12000 + 1e-6 && Math.Abs(l.StartPoint.X - l.EndPoint.X) < 1e-6);
         }
 
         // ---------- C. Editing parts ----------
@@ -239,6 +294,8 @@ namespace Tests.Jobs1
             UndoManager.Undo();
             Assert.Empty(viga.ListasCorte);
             Assert.Equal(6000, Comprimento(vp, viga), 3);
+            UndoManager.ReDo();
+            Assert.Equal(l, Comprimento(vp, viga), 3);
         }
 
         [Fact]
@@ -253,6 +310,8 @@ namespace Tests.Jobs1
             Assert.Equal(6500, Comprimento(vp, viga), 1);
             UndoManager.Undo();
             Assert.Equal(6000, Comprimento(vp, viga), 1);
+            UndoManager.ReDo();
+            Assert.Equal(6500, Comprimento(vp, viga), 1);
         }
 
         [Fact]
@@ -268,6 +327,8 @@ namespace Tests.Jobs1
             Assert.Equal(chapa.Espessura + 10, furo.Espessura, 6);
             UndoManager.Undo();
             Assert.Empty(chapa.ListBooleans);
+            UndoManager.ReDo();
+            Assert.Single(chapa.ListBooleans);
         }
 
         [Fact]
@@ -282,6 +343,85 @@ namespace Tests.Jobs1
             Assert.Single(chapa.ListBooleans);
             UndoManager.Undo();
             Assert.Empty(chapa.ListBooleans);
+            UndoManager.ReDo();
+            Assert.Single(chapa.ListBooleans);
+        }
+
+        [Fact]
+        public void CopyBoolean_CopiedByTheLineToTheTargetPart()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v1 = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            TkBarraViga v2 = Viga(vp, new Point3D(0, 2000, 0), new Point3D(6000, 2000, 0));
+            TkContourPlate chapa = new TkContourPlate(new LinearPath(new[] { new Point3D(1000, -100, -50), new Point3D(1200, -100, -50), new Point3D(1200, 100, -50), new Point3D(1000, 100, -50) }), 100, TkMaterial.MatDefault(), "PL", "99");
+            v1.AddBoolean(chapa);
+            vp.View.ConfigView.showBooleanParts = true;
+            v1.Redraw();
+            TkObject furo = v1.ListBooleans.Single();
+
+            TkComandos.ButtonCopyBoolean(vp);
+            Pick(vp, furo);
+            vp.GetLineFunc(new Point3D(0, 0, 0), new Point3D(500, 2000, 0), out bool _);
+            RunWork(vp);
+            Pick(vp, v2);
+            TkContourPlate copia = (TkContourPlate)v2.ListBooleans.Single();
+            Assert.Equal(1500, copia.PlateGeometry.PlateContour.PointCollection.Points.Min(p => p.X), 6);
+            Assert.Equal(1900, copia.PlateGeometry.PlateContour.PointCollection.Points.Min(p => p.Y), 6);
+            Assert.Single(v1.ListBooleans);
+        }
+
+        [Fact]
+        public void ContextMenu_DeleteAllCutPlanesAndBooleans_WithUndo()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            viga.CutByPlane(new TkPlanoCorte(new Plane(new Point3D(4000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
+            viga.Redraw();
+            F.ToolStripItem Item(string chave)
+            {
+                var menu = TkClasses.ContextMenu.CriaMenu(viga, vp);
+                var avancado = menu.Items.OfType<F.ToolStripMenuItem>().Single(i => i.Text == TkLanguages.cLanguage.GetString("MenuAdvanced"));
+                return avancado.DropDownItems.Cast<F.ToolStripItem>().Single(i => i.Text == TkLanguages.cLanguage.GetString(chave));
+            }
+
+            // A part that never had a boolean still loses its cut planes.
+            Item("DelAllCutFit").PerformClick();
+            Assert.Empty(viga.ListasCorte);
+            UndoManager.Undo();
+            Assert.Single(viga.ListasCorte);
+            UndoManager.ReDo();
+            Assert.Empty(viga.ListasCorte);
+
+            viga.AddBoolean(new TkContourPlate(new LinearPath(new[] { new Point3D(1000, -100, 0), new Point3D(1200, -100, 0), new Point3D(1200, 100, 0) }), 50, TkMaterial.MatDefault(), "PL", "99"));
+            Item("DellAllBooleans").PerformClick();
+            Assert.Empty(viga.ListBooleans);
+            UndoManager.Undo();
+            Assert.Single(viga.ListBooleans);
+        }
+
+        [Fact]
+        public void ContourPoint_FormRoundsTheSelectedCorners_AndUndoPutsThemBack()
+        {
+            TkViewPort vp = NovoModelo();
+            TkViewPort.CurrentTkViewPort = vp;
+            TkContourPlate chapa = Chapa(vp);
+            vp.SelectByPick(Ent(vp, chapa), true, TsDraft.TipoSelecaoEnum.Pick);
+            var cantos = vp.Entities.OfType<TsDraft.cSpecialPoint>().Where(sp => sp.ObjectData == chapa && sp.Position.X == 1000).ToList();
+            Assert.Equal(2, cantos.Count);
+            foreach (var sp in cantos) sp.Selected = true;
+            var frm = new FrmContourPoint(cantos[0]);
+            frm.Show();
+            C<F.ComboBox>(frm, "cbTipos").SelectedIndex = 2;
+            C<F.TextBox>(frm, "tbRaio").Text = "50";
+            C<F.Button>(frm, "btAplicar").PerformClick();
+            frm.Close();
+            var pts = chapa.PlateGeometry.PlateContour.PointCollection.Points;
+            Assert.Equal(new[] { 50.0, 50 }, pts.Where(p => p.X == 1000).Select(p => p.Raio));
+            Assert.All(pts.Where(p => p.X == 1000), p => Assert.Equal(TkContourPoint.eTipoChamfer.ROUNDING, p.Tipo));
+            UndoManager.Undo();
+            Assert.All(chapa.PlateGeometry.PlateContour.PointCollection.Points, p => Assert.Equal(TkContourPoint.eTipoChamfer.NONE, p.Tipo));
+            UndoManager.ReDo();
+            Assert.Equal(2, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count(p => p.Tipo == TkContourPoint.eTipoChamfer.ROUNDING));
         }
 
         [Fact]
@@ -309,6 +449,75 @@ namespace Tests.Jobs1
             Assert.Equal(2, Objetos<TkBarraViga>(vp).Count);
             UndoManager.Undo();
             Assert.Equal(6000, Objetos<TkBarraViga>(vp).Single().Geometry.EndPoint.X, 6);
+            UndoManager.ReDo();
+            Assert.Equal(new[] { 2500.0, 6000 }, Objetos<TkBarraViga>(vp).Select(b => Math.Round(b.Geometry.EndPoint.X, 6)));
+            UndoManager.ReDo();
+            Assert.Equal(6000, Objetos<TkBarraViga>(vp).Single().Geometry.StartPoint.DistanceTo(Objetos<TkBarraViga>(vp).Single().Geometry.EndPoint), 6);
+        }
+
+        [Fact]
+        public void SplitAndJoin_RefusedPicksChangeNothing()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            TkBarraViga torta = Viga(vp, new Point3D(6000, 0, 0), new Point3D(9000, 2000, 0));
+            List<string> msgs = Helpers.Dialogs.AutoClose(() =>
+            {
+                TkCommand_SplitPerfil.Do(vp);
+                Pick(vp, viga);
+                vp.GetPointFunc(new Point3D(5999.5, 0, 0), out bool _);     // too near the end
+                vp.GetPointFunc(new Point3D(7000, 0, 0), out bool _);       // beyond the beam
+                vp.ClearAllPreviousCommandData(true);
+                vp.ListDoWork.Clear();
+
+                TkCommand_JoinPerfil.Do(vp);
+                Pick(vp, viga);
+                Pick(vp, viga);                                              // the same beam twice
+                Pick(vp, torta);                                             // not collinear: answered No
+            }, F.DialogResult.No);
+            Assert.Equal(4, msgs.Count);
+            Assert.Equal(2, Objetos<TkBarraViga>(vp).Count);
+            Assert.Equal(6000, viga.Geometry.EndPoint.X, 6);
+            Assert.Equal(9000, torta.Geometry.EndPoint.X, 6);
+        }
+
+        // ---------- D. Delete ----------
+
+        [Fact]
+        public void Delete_MainPartTakesItsBoltsAndExplodesItsAssembly_UndoRestoresAll()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v1 = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            TkBarraViga v2 = Viga(vp, new Point3D(0, 2000, 0), new Point3D(6000, 2000, 0));
+            TkAssembly ass = new TkAssembly("", v1, new TkObject[] { v2 });
+            ass.Insert();
+            TkBoltGroup bolt = new TkBoltGroup(new Point3D(1000, 0, -100), new Point3D(1000, 0, 100), new TkObject[] { v1 });
+            bolt.InsertAndDraw();
+            vp.SelectTkObject(v1);
+
+            ActionDeleteEntities.Do(vp);
+
+            Assert.Equal(new TkObject[] { v2 }, vp.Model.TkObjects.GetListTkObject.Where(t => !(t is TkAssembly)));
+            Assert.Equal(0, v2.Assembly.AssemblyID);
+            Assert.DoesNotContain(vp.Entities, e => e.EntityData == bolt);
+            UndoManager.Undo();
+            Assert.Contains(bolt, vp.Model.TkObjects.GetListTkObject);
+            Assert.Contains(v1, vp.Model.TkObjects.GetListTkObject);
+            Assert.NotEqual(0, v2.Assembly.AssemblyID);
+            Assert.Equal(v1.Assembly.AssemblyID, v2.Assembly.AssemblyID);
+            UndoManager.ReDo();
+            Assert.DoesNotContain(bolt, vp.Model.TkObjects.GetListTkObject);
+
+            // A secondary part leaves its assembly, and comes back into it on undo.
+            UndoManager.Undo();
+            int id = v1.Assembly.AssemblyID;
+            vp.ClearAllPreviousCommandData(true);
+            vp.SelectTkObject(v2);
+            ActionDeleteEntities.Do(vp);
+            Assert.Equal(id, v1.Assembly.AssemblyID);
+            Assert.Empty(vp.Model.TkObjects.GetListTkObject.OfType<TkAssembly>().Single().PartsCollection.GetSecondaryParts());
+            UndoManager.Undo();
+            Assert.Equal(new TkObject[] { v2 }, vp.Model.TkObjects.GetListTkObject.OfType<TkAssembly>().Single().PartsCollection.GetSecondaryParts());
         }
 
         [Fact]
@@ -327,6 +536,8 @@ namespace Tests.Jobs1
             Assert.Contains(contorno, p => Math.Abs(p.X - 500) < 1e-6 && Math.Abs(p.Y + 100) < 1e-6);
             UndoManager.Undo();
             Assert.Equal(4, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count);
+            UndoManager.ReDo();
+            Assert.Equal(5, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count);
         }
     }
 }

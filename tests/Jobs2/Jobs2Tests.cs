@@ -35,6 +35,7 @@ namespace Tests.Jobs2
                 vp.GetLineFunc(p1, p2, out bool _);
             });
             vp.ClearAllPreviousCommandData(true);
+            vp.ListDoWork.Clear();
             return vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>().Except(antes).Single();
         }
 
@@ -201,17 +202,26 @@ namespace Tests.Jobs2
             Seleciona(vp, a);
             List<string> msgs = Dialogs.AutoClose(() => FrmMissingWelds.FromSelectedParts(vp));
             FrmMissingWelds frm = Application.OpenForms.OfType<FrmMissingWelds>().Last();
-            ListBox lista = (ListBox)frm.Controls.Find("listBoxWelds", true)[0];
-            Assert.NotEmpty(lista.Items);
-            Assert.All(lista.Items.Cast<string>(), t => Assert.Equal("Weld " + a.Identificador.ID + "-" + b.Identificador.ID, t));
-            frm.Close();
-
-            Solda(vp, a, b);
-            Seleciona(vp, a);
-            msgs = Dialogs.AutoClose(() => FrmMissingWelds.FromSelectedParts(vp));
-            frm = Application.OpenForms.OfType<FrmMissingWelds>().Last();
+            // By default only parts of the same assembly count, and a has none yet.
             Assert.Contains(msgs, m => m.Contains("No missing welds found"));
-            frm.Close();
+            ListBox lista = (ListBox)frm.Controls.Find("listBoxWelds", true)[0];
+            Button procura = (Button)frm.Controls.Find("btFind", true)[0];
+            try
+            {
+                ((CheckBox)frm.Controls.Find("checkSameAssembly", true)[0]).Checked = false;
+                Dialogs.AutoClose(procura.PerformClick);
+                Assert.NotEmpty(lista.Items);
+                Assert.All(lista.Items.Cast<string>(), t => Assert.Equal("Weld " + a.Identificador.ID + "-" + b.Identificador.ID, t));
+
+                Solda(vp, a, b);
+                msgs = Dialogs.AutoClose(procura.PerformClick);
+                Assert.Contains(msgs, m => m.Contains("No missing welds found"));
+            }
+            finally
+            {
+                frm.Close();
+                WeldMissing.AtTheSameAssemblyOnly = true;
+            }
         }
 
         [Fact]
@@ -237,6 +247,7 @@ namespace Tests.Jobs2
         {
             TkViewPort vp = NovoModelo();
             FrmWeld frm = new FrmWeld(vp, null);
+            frm.Show();
             ComboBox cb = (ComboBox)frm.Controls.Find("cbConfig", true)[0];
             TextBox tam = (TextBox)frm.Controls.Find("tbSizeAbove", true)[0];
             TextBox refText = (TextBox)frm.Controls.Find("tbRefText", true)[0];
@@ -249,14 +260,18 @@ namespace Tests.Jobs2
                 frm.Close();
 
                 frm = new FrmWeld(vp, null);
+                frm.Show();
                 cb = (ComboBox)frm.Controls.Find("cbConfig", true)[0];
                 cb.SelectedIndex = cb.Items.IndexOf("audit2 preset");
-                Assert.Equal("9", ((TextBox)frm.Controls.Find("tbSizeAbove", true)[0]).Text);
+                Assert.Equal("9.0", ((TextBox)frm.Controls.Find("tbSizeAbove", true)[0]).Text);
                 Assert.Equal("R9", ((TextBox)frm.Controls.Find("tbRefText", true)[0]).Text);
             }
             finally
             {
-                cb.Text = "audit2 preset";
+                frm.Close();
+                frm = new FrmWeld(vp, null);
+                frm.Show();
+                ((ComboBox)frm.Controls.Find("cbConfig", true)[0]).Text = "audit2 preset";
                 ((Button)frm.Controls.Find("btExcluirConfig", true)[0]).PerformClick();
                 frm.Close();
             }
@@ -290,6 +305,42 @@ namespace Tests.Jobs2
             Assert.Equal(1, m.atualizada);
         }
 
+        class Ligacao : IGalmerenPluginComponente10
+        {
+            public string GetNome() => "Test";
+            public string GetID() => "audit2.Test";
+            public string GetDescricao() => "Test";
+            public void Executa(TkPlugin tkPlugin) { }
+            public void CallForm() { }
+            public void CallFormPadrao() { }
+            public bool Inicializa(TkComponent tkcomponent, TkPlugin tkPlugin) => true;
+            public void RegistraVariaveis() { }
+            public void Atualiza() { }
+            public Point3D InsertPoint() => new Point3D(0, 0, 0);
+            public void UndoConnection() { }
+            public void RedoConnection() { }
+            public object GetBackupVariaveis() => null;
+            public void RestauraBackupVariaveis(object backup) { }
+        }
+
+        [Fact]
+        public void Job29_ConnExplode_OnAComponentPart_ExplodesTheComponentAndKeepsThePart()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v = Viga(vp, 0);
+            TkComponent comp = new TkComponent(new Ligacao());
+            comp.InsertAndDraw();
+            comp.AddTkObject("viga", v);
+            Assert.Equal(comp.Identificador.ID, v.Status.Componente);
+
+            Seleciona(vp, v);
+            Menu(vp, v, cLanguage.GetString("ConnExplode"));
+
+            Assert.Equal(0, v.Status.Componente);
+            Assert.DoesNotContain(comp, vp.Model.TkObjects.GetListTkObject);
+            Assert.Contains(v, vp.Model.TkObjects.GetListTkObject);
+        }
+
         [Fact]
         public void Job29_TwinExplode_DeletesTheTwinButKeepsItsBeams()
         {
@@ -310,6 +361,118 @@ namespace Tests.Jobs2
             Assert.Empty(vp.Model.TkObjects.GetListTkObject.OfType<TkBarraTwin>());
             Assert.Equal(vigas, vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>());
             Assert.Null(vigas[1].TwinBarra);
+        }
+            // ---------------------------------------------------------------- 31-34 views
+
+        static Entity[] Desenho(TkViewPort vp, TkObject tk) => vp.Entities.Where(e => e.EntityData == tk).ToArray();
+
+        [Fact]
+        public void Job31_ShowOnly_Hide_ShowAll_AndSwitchingOffTheOthers()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v1 = Viga(vp, 0), v2 = Viga(vp, 2000), v3 = Viga(vp, 4000);
+
+            Seleciona(vp, v1);
+            TkComandos.ShowSelectedOnly(vp);
+            Assert.True(Ent(vp, v1).Visible);
+            Assert.False(Ent(vp, v2).Visible);
+            TkComandos.ShowAll(vp);
+            Seleciona(vp, v2);
+            Menu(vp, v2, "Hide");
+            Assert.Equal(new[] { true, false, true }, new[] { v1, v2, v3 }.Select(v => Ent(vp, v).Visible));
+            TkComandos.ShowAll(vp);
+
+            Seleciona(vp, v3);
+            TkComandos.DesligaNaoSelecionadas(vp);
+            Assert.Empty(Desenho(vp, v1));
+            Assert.NotEmpty(Desenho(vp, v3));
+            TkComandos.LigaTodaEstrutura(vp);
+            Assert.NotEmpty(Desenho(vp, v1));
+            Assert.NotEmpty(Desenho(vp, v2));
+        }
+
+        [Fact]
+        public void Job32_ViewSettings_ModifyRedrawsThisViewWithoutSolids()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v = Viga(vp, 0);
+            Assert.Contains(Desenho(vp, v), e => e is Mesh);
+            FrmConfigView frm = new FrmConfigView(vp);
+            frm.Show();
+            ((CheckBox)frm.Controls.Find("checkSolido", true)[0]).Checked = false;
+            ((TextBox)frm.Controls.Find("tbAcima", true)[0]).Text = "750";
+            ((Button)frm.Controls.Find("btModifica", true)[0]).PerformClick();
+            frm.Close();
+
+            Assert.False(vp.View.ConfigView.showMesh);
+            Assert.Equal(750, vp.View.DepthUp, 6);
+            Assert.DoesNotContain(Desenho(vp, v), e => e is Mesh);
+        }
+
+        class Vp : TkViewPort
+        {
+            /// <summary>A left-button drag, left to right, round the box from a to b as it is seen on the screen.</summary>
+            public void Janela(Point3D a, Point3D b)
+            {
+                var s = (from x in new[] { a.X, b.X } from y in new[] { a.Y, b.Y } from z in new[] { a.Z, b.Z } select WorldToScreen(new Point3D(x, y, z))).ToList();
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, (int)s.Min(p => p.X) - 5, (int)s.Min(p => p.Y) - 5, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, (int)s.Max(p => p.X) + 5, (int)s.Max(p => p.Y) + 5, 0));
+            }
+        }
+
+        [Fact]
+        public void Job33_ClipPlane_LeavesClippedPartsOutOfAWindowSelection_UntilCleared()
+        {
+            new TkModel();
+            Vp vp = new Vp { Size = new System.Drawing.Size(400, 300) };
+            TkBarraViga v1 = Viga(vp, 0), v2 = Viga(vp, 2000);
+            vp.ZoomFit();
+            vp.Janela(new Point3D(-300, -300, -300), new Point3D(6300, 2300, 300));
+            Assert.Equal(2, vp.Selection.GetSelecionados().Count);
+            vp.ClearAllPreviousCommandData(true);
+            vp.Janela(new Point3D(-300, -300, -300), new Point3D(6300, 2300, 300));
+            Assert.Equal(2, vp.Selection.GetSelecionados().Count);
+
+            vp.InsertNewClipPlane();
+            // Three picks on the plane y = 1000 give it the normal -Y, which clips y < 1000.
+            vp.GetPlaneFunc(new Vector3D(0, -1, 0), new Point3D(0, 1000, 0));
+            Assert.Contains(vp.Entities, e => e.EntityData is devDept.Eyeshot.ClippingPlane);
+
+            vp.Janela(new Point3D(-300, -300, -300), new Point3D(6300, 2300, 300));
+            Assert.True(vp.Selection.GetSelecionados().Count == 1, string.Join(";", vp.Entities.Select(e => e.GetType().Name + e.Selected + e.EntityData)) + vp.ClippingPlane1.Active + vp.ClippingPlane1.Plane.Origin + vp.ClippingPlane1.Plane.AxisZ + vp.ClippingPlane2.Active);
+            Assert.Equal(new TkObject[] { v2 }, vp.Selection.GetSelecionados());
+
+            vp.ClearClipPlanes();
+            Assert.DoesNotContain(vp.Entities, e => e.EntityData is devDept.Eyeshot.ClippingPlane);
+            vp.Janela(new Point3D(-300, -300, -300), new Point3D(6300, 2300, 300));
+            Assert.Equal(2, vp.Selection.GetSelecionados().Count);
+        }
+
+        [Fact]
+        public void Job34_PlaneView_ShowsOnlyItsSlab_IsSavedByName_AndTheWorkPlaneFollowsThreePoints()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v1 = Viga(vp, 0), v2 = Viga(vp, 2000);
+            Plane xz = new Plane(new Point3D(0, 2000, 0), Vector3D.AxisX, Vector3D.AxisZ);
+
+            vp.SetPlanoView3D(xz);
+            TsDraw.ReDrawAll(vp);
+            Assert.Empty(Desenho(vp, v1));
+            Assert.NotEmpty(Desenho(vp, v2));
+
+            vp.Model.ViewPorts.AddSavedView(vp, "Eixo B");
+            vp.View.TipoView = TkView.eTipoView.AllModel3D;
+            TsDraw.ReDrawAll(vp);
+            Assert.NotEmpty(Desenho(vp, v1));
+            TkView salva = vp.Model.ViewPorts.GetSavedView("Eixo B");
+            Assert.Equal(TkView.eTipoView.Plano3D, salva.TipoView);
+            Assert.Equal(2000, salva.PlanoView.Origin.Y, 6);
+            vp.Model.ViewPorts.DelSavedView("Eixo B");
+            Assert.Null(vp.Model.ViewPorts.GetSavedView("Eixo B"));
+
+            vp.View.PlanoTrabalho.ChangePlano3Pontos(new Point3D(0, 0, 500), new Point3D(100, 0, 500), new Point3D(0, 100, 500), vp);
+            Assert.Equal(500, vp.WorkPlane.Origin.Z, 6);
+            Assert.Equal(0, new Point3D(10, 20, 530).DistanceTo(vp.View.PlanoTrabalho.FromPlaneToWorld(new Point3D(10, 20, 30))), 6);
         }
     }
 }

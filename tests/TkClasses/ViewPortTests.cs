@@ -167,8 +167,11 @@ namespace Tests.Core
             vp.SelectTkObject(viga);
             try
             {
-                vp.Tecla(Keys.W);
-                vp.Tecla(Keys.W | Keys.Shift);
+                Helpers.Dialogs.AutoClose(() =>
+                {
+                    vp.Tecla(Keys.W);
+                    vp.Tecla(Keys.W | Keys.Shift);
+                });
                 Assert.Single(Application.OpenForms.OfType<FrmWeldsPart>());
                 Assert.Single(Application.OpenForms.OfType<FrmMissingWelds>());
 
@@ -179,6 +182,25 @@ namespace Tests.Core
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
             }
+        }
+    
+        [Fact]
+        public void BeamPickedOnOtherBeams_SnapsToTheirMidPoints()
+        {
+            Vp vp = (Vp)NovoModelo();
+            InsereViga(vp, 0);
+            InsereViga(vp, 2000);
+            vp.ZoomFit();
+            vp.AccepFreePoint = false;
+
+            TkCommand_InsereViga.Do(false, vp);
+            vp.Clique(new Point3D(3000, 0, 0), MouseButtons.Left);
+            vp.Clique(new Point3D(3000, 2000, 0), MouseButtons.Left);
+
+            TkBarraViga nova = vp.Model.TkObjects.GetListTkObject.OfType<TkBarraViga>().Last();
+            Assert.Equal(3, vp.Model.TkObjects.GetListTkObject.Count);
+            Assert.Equal(new[] { 3000.0, 0, 0, 3000, 2000, 0 }, new[] { nova.Geometry.StartPoint.X, nova.Geometry.StartPoint.Y, nova.Geometry.StartPoint.Z,
+                nova.Geometry.EndPoint.X, nova.Geometry.EndPoint.Y, nova.Geometry.EndPoint.Z });
         }
     }
 }
