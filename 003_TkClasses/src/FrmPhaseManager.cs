@@ -59,6 +59,8 @@ namespace TkClasses
         private void Atualiza()
         {
            List<Phase> ListPhases = vp.Model.PhaseManager.ListPhases; //todas as fases
+           // Filling the rows is no rename; Mono raises CellValueChanged for added rows.
+           dataGridView1.CellValueChanged -= dataGridView1_CellValueChanged;
            dataGridView1.Rows.Clear();
             foreach (Phase f in ListPhases)
             {
@@ -67,6 +69,7 @@ namespace TkClasses
                 if (f.PhaseNum == vp.Model.PhaseManager.Atual) s = "*";
                 dataGridView1.Rows.Add(s, f.PhaseNum, f.Nome);
             }
+           dataGridView1.CellValueChanged += dataGridView1_CellValueChanged;
         }
 
         private void btAdicionar_Click(object sender, EventArgs e)

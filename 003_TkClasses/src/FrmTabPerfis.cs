@@ -238,7 +238,9 @@ namespace TkClasses
                 double area = UserUnits.AreaToCm2(tbArea.Text);
                 double[] medidas = GetMedidas();
                 cTipoBitola tipobit = cTipoBitola.TiposBitola[index];
-                cTipoBitola.eTpPerfil tipolamdob = (cTipoBitola.eTpPerfil)cbTipoBit.SelectedIndex;
+                // The kind comes from the Rolled / Cold Formed combo, whose items follow
+                // eTpPerfil.Laminado and eTpPerfil.Dobrado.
+                cTipoBitola.eTpPerfil tipolamdob = (cTipoBitola.eTpPerfil)(cbTipoLaminado.SelectedIndex + 1);
                 TkBitola clone = tipobit.GetNewBitola(nomeBit, medidas, area, tipolamdob);
                 return clone;
             }

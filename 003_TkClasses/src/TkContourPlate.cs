@@ -528,13 +528,15 @@ namespace TkClasses
         }
         private void Alinha(Mesh ms, Plane plano)
         {
+            // The mesh was extruded along the reversed normal, so it is shifted back along the
+            // normal: Middle centres it on the contour, Front and Behind put it on the sides
+            // MiddleContour gives them.
             Vector3D vect = plano.AxisZ;
-            vect.Negate();
             switch (depth)
             {
                 case eTkPlatePos.Middle:
                     // Example: with thickness 10, Middle and profundidade 0, the mesh shifts 5
-                    // along the reversed normal, centring the plate on the contour plane.
+                    // along the normal, centring the plate on the contour plane.
                     vect.Length = espessura/2 + profundidade;
                     ms.Translate(vect);
                     break;

@@ -59,6 +59,7 @@ namespace Start
             vp = new TkViewPort();
             vp.Dock = DockStyle.Fill;
             vp.AtualizaStatusFunc = () => statusText.Text = vp.HelpToUser;
+            vp.AtualizaStatus();
             Controls.Add(vp);
             vp.BringToFront();
             TkViewPort.CurrentTkViewPort = vp;

@@ -11,6 +11,13 @@ namespace Start
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // The .NET Framework shows an exception left in an event handler and lets the user go
+            // on; Mono ends Application.Run instead. The start does as the .NET Framework does.
+            Application.ThreadException += (s, e) =>
+            {
+                if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+                    Application.Exit();
+            };
 
             // The language: cLanguage reads TkLanguages.Properties.Settings.NomeCultura once, at
             // its first use; Start.exe.config (App.config) gives it, and ChangeIdioma saves it.

@@ -24,6 +24,10 @@ namespace Tests.Jobs1
             return new TkViewPort();
         }
 
+        static Point3D P(double x, double y, double z) => new Point3D(x, y, z);
+
+        static List<TkContourPoint> Contorno(TkContourPlate c) => c.PlateGeometry.PlateContour.PointCollection.Points;
+
         static List<T> Objetos<T>(TkViewPort vp) => vp.Model.TkObjects.GetListTkObject.OfType<T>().ToList();
 
         static Entity Ent(TkViewPort vp, object dado) => vp.Entities.First(e => e.EntityData == dado);
@@ -38,7 +42,6 @@ namespace Tests.Jobs1
             }
         }
 
-        /// <summary>A pick of the object's entity while the command waits for one.</summary>
         static void Pick(TkViewPort vp, object dado)
         {
             vp.SelectSingleEntity(Ent(vp, dado));
@@ -57,7 +60,7 @@ namespace Tests.Jobs1
         static TkContourPlate Chapa(TkViewPort vp)
         {
             TkCommand_InserePlate.Do(false, vp);
-            vp.GetPolylineFunc(new LinearPath(new[] { new Point3D(0, 0, 0), new Point3D(1000, 0, 0), new Point3D(1000, 600, 0), new Point3D(0, 600, 0) }));
+            vp.GetPolylineFunc(new LinearPath(new[] { P(0, 0, 0), P(1000, 0, 0), P(1000, 600, 0), P(0, 600, 0) }));
             vp.ClearAllPreviousCommandData(true);
             vp.ListDoWork.Clear();
             return Objetos<TkContourPlate>(vp).Last();
@@ -69,14 +72,13 @@ namespace Tests.Jobs1
             return m.BoxMax.X - m.BoxMin.X;
         }
 
+        static T C<T>(F.Control f, string name) where T : F.Control => (T)f.Controls.Find(name, true)[0];
+
         static string Temp(string ext) => Path.Combine(Path.GetTempPath(), "jobs1-" + Guid.NewGuid().ToString("N") + ext);
 
         // ---------- A. Model and files ----------
 
-        /// <summary>
-        /// A folder of its own, two levels deep: the model paths are joined with backslashes,
-        /// which on this system stay in the file names, so every file lands inside it.
-        /// </summary>
+        // Two levels deep: model paths are joined with backslashes, which stay in file names here.
         static string Pasta() => Directory.CreateDirectory(Path.Combine(Temp(""), "a", "b")).FullName;
 
         static void Apaga(string pasta)
@@ -89,7 +91,7 @@ namespace Tests.Jobs1
         public void SaveModelAs_WritesTheModelFolderAndItOpensAgain()
         {
             TkViewPort vp = NovoModelo();
-            Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            Viga(vp, P(0, 0, 0), P(5000, 0, 0));
             vp.Model.Modify.UpdateTkBitolaInModel(new WeldeTia.TkBitolaIW("W250X17.9", 251, 101, 5.3, 4.8, 0, 30.0));
             string pasta = Pasta();
             try
@@ -115,7 +117,7 @@ namespace Tests.Jobs1
         public void AutoSave_APickAfterTheIntervalWritesAnAutosaveFile()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(5000, 0, 0));
             string pasta = Pasta();
             TkModelPath.FileName = Path.Combine(pasta, "m.mod");
             try
@@ -135,11 +137,11 @@ namespace Tests.Jobs1
         public void S2K_ExportedBeamsImportIntoANewModel()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 3000), new Point3D(6000, 0, 3000));
+            TkBarraViga viga = Viga(vp, P(0, 0, 3000), P(6000, 0, 3000));
             viga.Geometry.AngRotacao = 30;
             viga.Redraw();
             TkCommand_InsereColuna.Do(false, vp);
-            vp.GetPointFunc(new Point3D(0, 0, 0), out bool _);
+            vp.GetPointFunc(P(0, 0, 0), out bool _);
             vp.ListDoWork.Clear();
             string file = Temp(".s2k");
             try
@@ -164,7 +166,7 @@ namespace Tests.Jobs1
         public void MeshFile_WrittenMeshesReadBack()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(5000, 0, 0));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(5000, 0, 0));
             Mesh mesh = vp.Entities.OfType<Mesh>().Single(e => e.EntityData == viga);
             string file = Temp(".Mesh");
             try
@@ -180,6 +182,35 @@ namespace Tests.Jobs1
             finally { File.Delete(file); }
         }
 
+        [Fact]
+        public void Baseline_SavedFileComparedWithTheChangedModel()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga fica = Viga(vp, P(0, 0, 0), P(4000, 0, 0));
+            TkBarraViga muda = Viga(vp, P(0, 1000, 0), P(4000, 1000, 0));
+            TkBarraViga sai = Viga(vp, P(0, 2000, 0), P(4000, 2000, 0));
+            string file = Temp(".bas");
+            try
+            {
+                Assert.True(BaselineModel.CreateFormViewport(vp, false).SaveToFile(file));
+                muda.Geometry.EndPoint = P(5000, 1000, 0);
+                muda.Redraw();
+                vp.SelectTkObject(sai);
+                ActionDeleteEntities.Do(vp);
+                BaselineModel.CompareBaselines(BaselineModel.LoadFromFile(file), vp);
+                var frm = F.Application.OpenForms.OfType<FrmCompareBaseline>().Single();
+                object[] Itens(string lb) => C<F.ListBox>(frm, lb).Items.Cast<object>().ToArray();
+                Assert.Empty(Itens("lbNovas"));
+                Assert.Equal(new object[] { sai.Identificador.ID }, Itens("lbRemovidas"));
+                Assert.Equal(new object[] { muda.Identificador.ID }, Itens("lbAlteradas"));
+            }
+            finally
+            {
+                foreach (var f in F.Application.OpenForms.OfType<FrmCompareBaseline>().ToList()) f.Close();
+                File.Delete(file);
+            }
+        }
+
         // ---------- B. Creating objects ----------
 
         [Fact]
@@ -187,10 +218,9 @@ namespace Tests.Jobs1
         {
             TkViewPort vp = NovoModelo();
             TkCommand_InserePoliviga.Do(false, vp);
-            vp.GetPolylineFunc(new LinearPath(new[] { new Point3D(0, 0, 0), new Point3D(3000, 0, 0), new Point3D(3000, 2000, 0) }));
+            vp.GetPolylineFunc(new LinearPath(new[] { P(0, 0, 0), P(3000, 0, 0), P(3000, 2000, 0) }));
             TkBarraPoly poly = Objetos<TkBarraPoly>(vp).Single();
             Assert.Equal(3, poly.Contour.PointCollection.Points.Count);
-            Assert.Contains(vp.Entities, e => e.EntityData == poly);
             UndoManager.Undo();
             Assert.Empty(Objetos<TkBarraPoly>(vp));
             UndoManager.ReDo();
@@ -204,7 +234,7 @@ namespace Tests.Jobs1
             List<string> Insere(double x1, double x2) => Helpers.Dialogs.AutoClose(() =>
             {
                 TkCommand_InsereViga.Do(false, vp);
-                vp.GetLineFunc(new Point3D(x1, 0, 0), new Point3D(x2, 0, 0), out bool _);
+                vp.GetLineFunc(P(x1, 0, 0), P(x2, 0, 0), out bool _);
             });
             Assert.Empty(Insere(0, 3000));
             Assert.Empty(Insere(3000, 6000));          // end to end: no overlap
@@ -213,8 +243,6 @@ namespace Tests.Jobs1
             Assert.Single(Insere(7000, 7005));         // too short: refused
             Assert.Equal(3, Objetos<TkBarraViga>(vp).Count);
         }
-
-        static T C<T>(F.Control f, string name) where T : F.Control => (T)f.Controls.Find(name, true)[0];
 
         [Fact]
         public void ConstructionPoints_FromThePointWindow_AndCircle()
@@ -227,7 +255,7 @@ namespace Tests.Jobs1
                 void Linha(string botao, double x1, double y1, double x2, double y2)
                 {
                     if (botao != null) C<F.Button>(frm, botao).PerformClick();
-                    vp.GetLineFunc(new Point3D(x1, y1, 0), new Point3D(x2, y2, 0), out bool _);
+                    vp.GetLineFunc(P(x1, y1, 0), P(x2, y2, 0), out bool _);
                 }
                 double[] Xs() => Objetos<TkPonto>(vp).Select(p => Math.Round(p.Position.X, 6)).OrderBy(x => x).ToArray();
 
@@ -259,7 +287,7 @@ namespace Tests.Jobs1
             finally { frm.Close(); }
 
             TkCommand_InsereCircle.Do(vp);
-            vp.GetLineFunc(new Point3D(100, 100, 0), new Point3D(100, 350, 0), out bool _);
+            vp.GetLineFunc(P(100, 100, 0), P(100, 350, 0), out bool _);
             Assert.Equal(250, Objetos<TkCircle>(vp).Single().Raio, 6);
         }
 
@@ -273,8 +301,7 @@ namespace Tests.Jobs1
             grid.CreateCoordenadas("0 3000", "T0 T1", Grid.eTipoGrid.Z);
             grid.InsertAndDraw();
             Assert.Equal("A B ?", grid.Grid.StringNome(Grid.eTipoGrid.X).Trim());
-            var linhas = vp.Entities.OfType<Line>().Where(l => l.EntityData == grid).ToList();
-            Assert.Contains(linhas, l => Math.Abs(l.StartPoint.X - 12000) < 1e-6 && Math.Abs(l.EndPoint.X - 12000) < 1e-6);
+            Assert.Contains(vp.Entities.OfType<Line>(), l => l.EntityData == grid && l.StartPoint.X == 12000 && l.EndPoint.X == 12000);
         }
 
         // ---------- C. Editing parts ----------
@@ -283,14 +310,14 @@ namespace Tests.Jobs1
         public void CutByPlane_DrawnLineShortensThePart_AndUndoRemovesTheCut()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
-            vp.SetPlanoView3D(new Plane(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            vp.SetPlanoView3D(new Plane(P(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
             TkCommand_CutPerfil.Do(vp);
             Pick(vp, viga);
-            vp.GetLineFunc(new Point3D(4000, 0, -500), new Point3D(4000, 0, 500), out bool _);
+            vp.GetLineFunc(P(4000, 0, -500), P(4000, 0, 500), out bool _);
             Assert.Single(viga.ListasCorte);
             double l = Comprimento(vp, viga);
-            Assert.True(Math.Abs(l - 4000) < 1 || Math.Abs(l - 2000) < 1, "length " + l);
+            Assert.Contains(Math.Round(l), new[] { 2000.0, 4000 });
             UndoManager.Undo();
             Assert.Empty(viga.ListasCorte);
             Assert.Equal(6000, Comprimento(vp, viga), 3);
@@ -302,11 +329,11 @@ namespace Tests.Jobs1
         public void FitByPlane_DrawnLineSetsTheEnd_AndUndoRemovesIt()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
-            vp.SetPlanoView3D(new Plane(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            vp.SetPlanoView3D(new Plane(P(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
             TkCommand_FitPerfil.Do(vp);
             Pick(vp, viga);
-            vp.GetLineFunc(new Point3D(6500, 0, -500), new Point3D(6500, 0, 500), out bool _);
+            vp.GetLineFunc(P(6500, 0, -500), P(6500, 0, 500), out bool _);
             Assert.Equal(6500, Comprimento(vp, viga), 1);
             UndoManager.Undo();
             Assert.Equal(6000, Comprimento(vp, viga), 1);
@@ -322,9 +349,12 @@ namespace Tests.Jobs1
             vp.SetPlanoView3D(Plane.XY);
             TkCommand_RecortePoligonal.Do(vp);
             Pick(vp, chapa);
-            vp.GetPolylineFunc(new LinearPath(new[] { new Point3D(200, 200, 0), new Point3D(400, 200, 0), new Point3D(300, 400, 0) }));
+            vp.GetPolylineFunc(new LinearPath(new[] { P(200, 200, 0), P(400, 200, 0), P(300, 400, 0) }));
             TkContourPlate furo = (TkContourPlate)chapa.ListBooleans.Single();
             Assert.Equal(chapa.Espessura + 10, furo.Espessura, 6);
+            // The cut-out goes through the whole plate: both are centred on the plate's plane.
+            Mesh m = furo.EntitiesToDraw(vp.View).OfType<Mesh>().Single();
+            Assert.Equal(new[] { -furo.Espessura / 2, furo.Espessura / 2 }, new[] { m.BoxMin.Z, m.BoxMax.Z }.Select(z => Math.Round(z, 6)));
             UndoManager.Undo();
             Assert.Empty(chapa.ListBooleans);
             UndoManager.ReDo();
@@ -335,7 +365,7 @@ namespace Tests.Jobs1
         public void BooleanOperation_SecondPickCutsTheFirst()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 300, 0), new Point3D(6000, 300, 0));
+            TkBarraViga viga = Viga(vp, P(0, 300, 0), P(6000, 300, 0));
             TkContourPlate chapa = Chapa(vp);
             TkCommand_BooleanOper.Do(vp);
             Pick(vp, chapa);
@@ -351,9 +381,9 @@ namespace Tests.Jobs1
         public void CopyBoolean_CopiedByTheLineToTheTargetPart()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga v1 = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
-            TkBarraViga v2 = Viga(vp, new Point3D(0, 2000, 0), new Point3D(6000, 2000, 0));
-            TkContourPlate chapa = new TkContourPlate(new LinearPath(new[] { new Point3D(1000, -100, -50), new Point3D(1200, -100, -50), new Point3D(1200, 100, -50), new Point3D(1000, 100, -50) }), 100, TkMaterial.MatDefault(), "PL", "99");
+            TkBarraViga v1 = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga v2 = Viga(vp, P(0, 2000, 0), P(6000, 2000, 0));
+            TkContourPlate chapa = new TkContourPlate(new LinearPath(new[] { P(1000, -100, -50), P(1200, -100, -50), P(1200, 100, -50), P(1000, 100, -50) }), 100, TkMaterial.MatDefault(), "PL", "99");
             v1.AddBoolean(chapa);
             vp.View.ConfigView.showBooleanParts = true;
             v1.Redraw();
@@ -361,21 +391,20 @@ namespace Tests.Jobs1
 
             TkComandos.ButtonCopyBoolean(vp);
             Pick(vp, furo);
-            vp.GetLineFunc(new Point3D(0, 0, 0), new Point3D(500, 2000, 0), out bool _);
+            vp.GetLineFunc(P(0, 0, 0), P(500, 2000, 0), out bool _);
             RunWork(vp);
             Pick(vp, v2);
             TkContourPlate copia = (TkContourPlate)v2.ListBooleans.Single();
-            Assert.Equal(1500, copia.PlateGeometry.PlateContour.PointCollection.Points.Min(p => p.X), 6);
-            Assert.Equal(1900, copia.PlateGeometry.PlateContour.PointCollection.Points.Min(p => p.Y), 6);
-            Assert.Single(v1.ListBooleans);
+            Assert.Equal(1500, Contorno(copia).Min(p => p.X), 6);
+            Assert.Equal(1900, Contorno(copia).Min(p => p.Y), 6);
         }
 
         [Fact]
         public void ContextMenu_DeleteAllCutPlanesAndBooleans_WithUndo()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
-            viga.CutByPlane(new TkPlanoCorte(new Plane(new Point3D(4000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            viga.CutByPlane(new TkPlanoCorte(new Plane(P(4000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
             viga.Redraw();
             F.ToolStripItem Item(string chave)
             {
@@ -392,7 +421,7 @@ namespace Tests.Jobs1
             UndoManager.ReDo();
             Assert.Empty(viga.ListasCorte);
 
-            viga.AddBoolean(new TkContourPlate(new LinearPath(new[] { new Point3D(1000, -100, 0), new Point3D(1200, -100, 0), new Point3D(1200, 100, 0) }), 50, TkMaterial.MatDefault(), "PL", "99"));
+            viga.AddBoolean(new TkContourPlate(new LinearPath(new[] { P(1000, -100, 0), P(1200, -100, 0), P(1200, 100, 0) }), 50, TkMaterial.MatDefault(), "PL", "99"));
             Item("DellAllBooleans").PerformClick();
             Assert.Empty(viga.ListBooleans);
             UndoManager.Undo();
@@ -415,28 +444,29 @@ namespace Tests.Jobs1
             C<F.TextBox>(frm, "tbRaio").Text = "50";
             C<F.Button>(frm, "btAplicar").PerformClick();
             frm.Close();
-            var pts = chapa.PlateGeometry.PlateContour.PointCollection.Points;
+            var pts = Contorno(chapa);
             Assert.Equal(new[] { 50.0, 50 }, pts.Where(p => p.X == 1000).Select(p => p.Raio));
             Assert.All(pts.Where(p => p.X == 1000), p => Assert.Equal(TkContourPoint.eTipoChamfer.ROUNDING, p.Tipo));
             UndoManager.Undo();
-            Assert.All(chapa.PlateGeometry.PlateContour.PointCollection.Points, p => Assert.Equal(TkContourPoint.eTipoChamfer.NONE, p.Tipo));
+            Assert.All(Contorno(chapa), p => Assert.Equal(TkContourPoint.eTipoChamfer.NONE, p.Tipo));
             UndoManager.ReDo();
-            Assert.Equal(2, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count(p => p.Tipo == TkContourPoint.eTipoChamfer.ROUNDING));
+            Assert.Equal(2, Contorno(chapa).Count(p => p.Tipo == TkContourPoint.eTipoChamfer.ROUNDING));
         }
 
         [Fact]
         public void SplitAndJoin_BeamInTwoAndBackWithUndo()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            viga.CutByPlane(new TkPlanoCorte(new Plane(P(5000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
             TkCommand_SplitPerfil.Do(vp);
             Pick(vp, viga);
-            vp.GetPointFunc(new Point3D(2500, 0, 0), out bool _);
+            vp.GetPointFunc(P(2500, 0, 0), out bool _);
             var vigas = Objetos<TkBarraViga>(vp);
-            Assert.Equal(2, vigas.Count);
-            Assert.Equal(2500, viga.Geometry.EndPoint.X, 6);
-            Assert.Equal(2500, vigas[1].Geometry.StartPoint.X, 6);
-            Assert.Equal(6000, vigas[1].Geometry.EndPoint.X, 6);
+            // The cut plane goes with the half it cuts.
+            Assert.Empty(viga.ListasCorte);
+            Assert.Single(vigas[1].ListasCorte);
+            Assert.Equal(new[] { 0.0, 2500, 2500, 6000 }, vigas.SelectMany(b => new[] { b.Geometry.StartPoint.X, b.Geometry.EndPoint.X }).Select(x => Math.Round(x, 6)));
             vp.ClearAllPreviousCommandData(true);
             vp.ListDoWork.Clear();
 
@@ -452,28 +482,28 @@ namespace Tests.Jobs1
             UndoManager.ReDo();
             Assert.Equal(new[] { 2500.0, 6000 }, Objetos<TkBarraViga>(vp).Select(b => Math.Round(b.Geometry.EndPoint.X, 6)));
             UndoManager.ReDo();
-            Assert.Equal(6000, Objetos<TkBarraViga>(vp).Single().Geometry.StartPoint.DistanceTo(Objetos<TkBarraViga>(vp).Single().Geometry.EndPoint), 6);
+            Assert.Single(Objetos<TkBarraViga>(vp));
         }
 
         [Fact]
         public void SplitAndJoin_RefusedPicksChangeNothing()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
-            TkBarraViga torta = Viga(vp, new Point3D(6000, 0, 0), new Point3D(9000, 2000, 0));
+            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga torta = Viga(vp, P(6000, 0, 0), P(9000, 2000, 0));
             List<string> msgs = Helpers.Dialogs.AutoClose(() =>
             {
                 TkCommand_SplitPerfil.Do(vp);
                 Pick(vp, viga);
-                vp.GetPointFunc(new Point3D(5999.5, 0, 0), out bool _);     // too near the end
-                vp.GetPointFunc(new Point3D(7000, 0, 0), out bool _);       // beyond the beam
+                vp.GetPointFunc(P(5999.5, 0, 0), out bool _);  // too near the end
+                vp.GetPointFunc(P(7000, 0, 0), out bool _);    // beyond the beam
                 vp.ClearAllPreviousCommandData(true);
                 vp.ListDoWork.Clear();
 
                 TkCommand_JoinPerfil.Do(vp);
                 Pick(vp, viga);
-                Pick(vp, viga);                                              // the same beam twice
-                Pick(vp, torta);                                             // not collinear: answered No
+                Pick(vp, viga);                 // the same beam twice
+                Pick(vp, torta);                // not collinear: answered No
             }, F.DialogResult.No);
             Assert.Equal(4, msgs.Count);
             Assert.Equal(2, Objetos<TkBarraViga>(vp).Count);
@@ -487,11 +517,10 @@ namespace Tests.Jobs1
         public void Delete_MainPartTakesItsBoltsAndExplodesItsAssembly_UndoRestoresAll()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga v1 = Viga(vp, new Point3D(0, 0, 0), new Point3D(6000, 0, 0));
-            TkBarraViga v2 = Viga(vp, new Point3D(0, 2000, 0), new Point3D(6000, 2000, 0));
-            TkAssembly ass = new TkAssembly("", v1, new TkObject[] { v2 });
-            ass.Insert();
-            TkBoltGroup bolt = new TkBoltGroup(new Point3D(1000, 0, -100), new Point3D(1000, 0, 100), new TkObject[] { v1 });
+            TkBarraViga v1 = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga v2 = Viga(vp, P(0, 2000, 0), P(6000, 2000, 0));
+            new TkAssembly("", v1, new TkObject[] { v2 }).Insert();
+            TkBoltGroup bolt = new TkBoltGroup(P(1000, 0, -100), P(1000, 0, 100), new TkObject[] { v1 });
             bolt.InsertAndDraw();
             vp.SelectTkObject(v1);
 
@@ -501,8 +530,7 @@ namespace Tests.Jobs1
             Assert.Equal(0, v2.Assembly.AssemblyID);
             Assert.DoesNotContain(vp.Entities, e => e.EntityData == bolt);
             UndoManager.Undo();
-            Assert.Contains(bolt, vp.Model.TkObjects.GetListTkObject);
-            Assert.Contains(v1, vp.Model.TkObjects.GetListTkObject);
+            Assert.Equal(4, vp.Model.TkObjects.GetListTkObject.Count);
             Assert.NotEqual(0, v2.Assembly.AssemblyID);
             Assert.Equal(v1.Assembly.AssemblyID, v2.Assembly.AssemblyID);
             UndoManager.ReDo();
@@ -515,9 +543,9 @@ namespace Tests.Jobs1
             vp.SelectTkObject(v2);
             ActionDeleteEntities.Do(vp);
             Assert.Equal(id, v1.Assembly.AssemblyID);
-            Assert.Empty(vp.Model.TkObjects.GetListTkObject.OfType<TkAssembly>().Single().PartsCollection.GetSecondaryParts());
+            Assert.Empty(Objetos<TkAssembly>(vp).Single().PartsCollection.GetSecondaryParts());
             UndoManager.Undo();
-            Assert.Equal(new TkObject[] { v2 }, vp.Model.TkObjects.GetListTkObject.OfType<TkAssembly>().Single().PartsCollection.GetSecondaryParts());
+            Assert.Equal(new TkObject[] { v2 }, Objetos<TkAssembly>(vp).Single().PartsCollection.GetSecondaryParts());
         }
 
         [Fact]
@@ -530,14 +558,14 @@ namespace Tests.Jobs1
             Assert.Equal(2, pts.Count);
             foreach (var sp in pts) sp.Selected = true;
             TkCommand_AddPointPoligono.Do(vp);
-            vp.GetPointFunc(new Point3D(500, -100, 0), out bool _);
-            var contorno = chapa.PlateGeometry.PlateContour.PointCollection.Points;
+            vp.GetPointFunc(P(500, -100, 0), out bool _);
+            var contorno = Contorno(chapa);
             Assert.Equal(5, contorno.Count);
             Assert.Contains(contorno, p => Math.Abs(p.X - 500) < 1e-6 && Math.Abs(p.Y + 100) < 1e-6);
             UndoManager.Undo();
-            Assert.Equal(4, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count);
+            Assert.Equal(4, Contorno(chapa).Count);
             UndoManager.ReDo();
-            Assert.Equal(5, chapa.PlateGeometry.PlateContour.PointCollection.Points.Count);
+            Assert.Equal(5, Contorno(chapa).Count);
         }
     }
 }

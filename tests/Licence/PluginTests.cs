@@ -41,11 +41,14 @@ public class TestConnection : IGalmerenPluginComponente10
         {
             string dir = Preferencias.ligacoesPath[0];
             Directory.CreateDirectory(dir);
-            var parameters = new CompilerParameters { OutputAssembly = Path.Combine(dir, "TestConnection.dll") };
+            // The compiler turns backslashes into folders, so it writes elsewhere and the file is copied in.
+            string built = Path.Combine(Path.GetTempPath(), "TestConnection.dll");
+            var parameters = new CompilerParameters { OutputAssembly = built };
             foreach (Type t in new[] { typeof(object), typeof(TkModel), typeof(ITsLoadSave_R1), typeof(TsDraft.DelegateDoWork), typeof(devDept.Geometry.Point3D) })
                 parameters.ReferencedAssemblies.Add(t.Assembly.Location);
             CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, Source);
             Assert.False(compiled.Errors.HasErrors, string.Join("\n", compiled.Errors.Cast<CompilerError>()));
+            File.Copy(built, Path.Combine(dir, "TestConnection.dll"), true);
 
             Dialogs.AutoClose(Components.LerComponentes);
             Assert.Contains("TestConnection.ID", Components.GetListNomes());

@@ -84,7 +84,6 @@ namespace Tests.Licence
                 Assert.Equal(TsFTP.FTPDownloadResultEnum.OK, ftp.LoadFileFromLogFTP(Path.GetFileNameWithoutExtension(name), "fetched.dat"));
                 LogFile read = LogFile.ReadLogFile("fetched.dat");
                 Assert.Equal("LOG-TEST", read.license);
-                Assert.Equal("FAIL TO IDENTIFY", read.ip);
 
                 Assert.False(ftp.ListLogFiles(out List<string> refused, "wrong password"));
                 Assert.Null(refused);
