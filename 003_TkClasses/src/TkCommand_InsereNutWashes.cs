@@ -21,6 +21,7 @@ namespace TkClasses
         int quantPorca = 0;
         int quantArr = 0;
         List<TkBarraViga> listVigas = new List<TkBarraViga>();
+        bool UndoRegistered = false;
 
         TkCommand_InsereNutWashes(TkViewPort vp) : base(vp) {}
 
@@ -129,9 +130,13 @@ namespace TkClasses
                     }
                 }
 
-                // Registered once for each placed stack; listVigas grows across repeats, so undo
+                // Registered once, with the first stack; listVigas grows across repeats, so undo
                 // removes every stack this instance placed.
-                DorviNia.UndoManager.AddUndoComm(this);
+                if (!UndoRegistered)
+                {
+                    UndoRegistered = true;
+                    DorviNia.UndoManager.AddUndoComm(this);
+                }
                 vp.ListDoWork.Add(new DelegateDoWork(DoWork));
             }
             

@@ -16,34 +16,29 @@ namespace DorviNia
             CanCancel = canCancel;
             AskForCancel = false;
             OpenedWindows++;
-            var task = System.Threading.Tasks.Task.Factory.StartNew(() => ShowProgressWithTask());
+            // Windows Forms under Mono run on one thread: the window is shown from the caller's
+            // thread. Made on a pool thread, it stayed on screen and broke the process.
+            if (fp == null)
+            {
+                fp = new frmTkProgress(Titulo, CanCancel);
+                fp.Show();
+                Application.DoEvents();
+            }
         }
 
         public static void Close()
         {
             if (OpenedWindows > 0)
                 OpenedWindows--;
+            if (OpenedWindows == 0 && fp != null)
+            {
+                // The form cancels Close(), so it is hidden and let go.
+                fp.Hide();
+                fp.Dispose();
+                fp = null;
+            }
         }
 
         static frmTkProgress fp { get; set; } = null;
-
-        static void ShowProgressWithTask()
-        {
-            fp = new frmTkProgress(Titulo, CanCancel);
-            fp.Show();
-            while (OpenedWindows > 0)
-                Application.DoEvents();
-            try
-            {
-                if (fp.InvokeRequired)
-                {
-                    fp.Invoke((MethodInvoker)fp.Hide);
-                }
-                else
-                    fp.Hide();
-                fp.Close();
-            }
-            catch { }
-        }
     }
 }

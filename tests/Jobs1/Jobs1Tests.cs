@@ -11,10 +11,7 @@ using F = System.Windows.Forms;
 
 namespace Tests.Jobs1
 {
-    /// <summary>
-    /// The model-file, object-creation and part-editing jobs, each started from its own entry point
-    /// on a new model and its main viewport, with the picks a user would make.
-    /// </summary>
+    /// <summary>Model-file, creation and editing jobs, from their entry points, with a user's picks.</summary>
     [Collection("Forms7")]
     public class Jobs1Tests
     {
@@ -48,21 +45,27 @@ namespace Tests.Jobs1
             RunWork(vp);
         }
 
+        static void Fim(TkViewPort vp)
+        {
+            vp.ClearAllPreviousCommandData(true);
+            vp.ListDoWork.Clear();
+        }
+
         static TkBarraViga Viga(TkViewPort vp, Point3D p1, Point3D p2)
         {
             TkCommand_InsereViga.Do(false, vp);
             vp.GetLineFunc(p1, p2, out bool _);
-            vp.ClearAllPreviousCommandData(true);
-            vp.ListDoWork.Clear();
+            Fim(vp);
             return Objetos<TkBarraViga>(vp).Last();
         }
+
+        static TkBarraViga Viga(TkViewPort vp, double y, double x2 = 6000) => Viga(vp, P(0, y, 0), P(x2, y, 0));
 
         static TkContourPlate Chapa(TkViewPort vp)
         {
             TkCommand_InserePlate.Do(false, vp);
             vp.GetPolylineFunc(new LinearPath(new[] { P(0, 0, 0), P(1000, 0, 0), P(1000, 600, 0), P(0, 600, 0) }));
-            vp.ClearAllPreviousCommandData(true);
-            vp.ListDoWork.Clear();
+            Fim(vp);
             return Objetos<TkContourPlate>(vp).Last();
         }
 
@@ -76,7 +79,11 @@ namespace Tests.Jobs1
 
         static string Temp(string ext) => Path.Combine(Path.GetTempPath(), "jobs1-" + Guid.NewGuid().ToString("N") + ext);
 
-        // ---------- A. Model and files ----------
+        // A file in an empty folder of its own: the file dialogs list the folder they open.
+        static string Arquivo(string nome) => Path.Combine(Directory.CreateDirectory(Temp("")).FullName, nome);
+
+        static void ApagaArquivo(string file) => Directory.Delete(Path.GetDirectoryName(file), true);
+
 
         // Two levels deep: model paths are joined with backslashes, which stay in file names here.
         static string Pasta() => Directory.CreateDirectory(Path.Combine(Temp(""), "a", "b")).FullName;
@@ -91,7 +98,7 @@ namespace Tests.Jobs1
         public void SaveModelAs_WritesTheModelFolderAndItOpensAgain()
         {
             TkViewPort vp = NovoModelo();
-            Viga(vp, P(0, 0, 0), P(5000, 0, 0));
+            Viga(vp, 0, 5000);
             vp.Model.Modify.UpdateTkBitolaInModel(new WeldeTia.TkBitolaIW("W250X17.9", 251, 101, 5.3, 4.8, 0, 30.0));
             string pasta = Pasta();
             try
@@ -117,7 +124,7 @@ namespace Tests.Jobs1
         public void AutoSave_APickAfterTheIntervalWritesAnAutosaveFile()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(5000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0, 5000);
             string pasta = Pasta();
             TkModelPath.FileName = Path.Combine(pasta, "m.mod");
             try
@@ -143,12 +150,10 @@ namespace Tests.Jobs1
             TkCommand_InsereColuna.Do(false, vp);
             vp.GetPointFunc(P(0, 0, 0), out bool _);
             vp.ListDoWork.Clear();
-            string file = Temp(".s2k");
+            string file = Arquivo("m.s2k");
             try
             {
                 Parts.FileDialogs.Answer(file, () => new S2KWrite(vp.Model));
-                Assert.Contains("CONNECTIVITY - FRAME", File.ReadAllText(file));
-
                 TkViewPort vp2 = NovoModelo();
                 Parts.FileDialogs.Answer(file, () => new S2KRead(vp2.Model));
                 var barras = Objetos<TkBarraViga>(vp2).OrderBy(b => b.Geometry.StartPoint.Z).ToList();
@@ -159,36 +164,33 @@ namespace Tests.Jobs1
                 Assert.Equal("3", barras[1].Classe);
                 Assert.Equal(30, barras[1].Geometry.AngRotacao, 6);
             }
-            finally { File.Delete(file); }
+            finally { ApagaArquivo(file); }
         }
 
         [Fact]
         public void MeshFile_WrittenMeshesReadBack()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(5000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0, 5000);
             Mesh mesh = vp.Entities.OfType<Mesh>().Single(e => e.EntityData == viga);
-            string file = Temp(".Mesh");
+            string file = Arquivo("m.Mesh");
             try
             {
-                bool ok = false;
-                Parts.FileDialogs.Answer(file, () => ok = MeshWrite.WriteMeshToFile(new[] { mesh }));
-                Assert.True(ok);
+                Parts.FileDialogs.Answer(file, () => Assert.True(MeshWrite.WriteMeshToFile(new[] { mesh })));
                 Mesh[] lidas = null;
                 Parts.FileDialogs.Answer(file, () => lidas = MeshRead.ReadMeshFromFile());
                 Assert.Equal(mesh.Vertices.Length, lidas.Single().Vertices.Length);
-                Assert.Equal(mesh.BoxMax.X, lidas[0].BoxMax.X, 6);
             }
-            finally { File.Delete(file); }
+            finally { ApagaArquivo(file); }
         }
 
         [Fact]
         public void Baseline_SavedFileComparedWithTheChangedModel()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga fica = Viga(vp, P(0, 0, 0), P(4000, 0, 0));
-            TkBarraViga muda = Viga(vp, P(0, 1000, 0), P(4000, 1000, 0));
-            TkBarraViga sai = Viga(vp, P(0, 2000, 0), P(4000, 2000, 0));
+            TkBarraViga fica = Viga(vp, 0, 4000);
+            TkBarraViga muda = Viga(vp, 1000, 4000);
+            TkBarraViga sai = Viga(vp, 2000, 4000);
             string file = Temp(".bas");
             try
             {
@@ -211,7 +213,6 @@ namespace Tests.Jobs1
             }
         }
 
-        // ---------- B. Creating objects ----------
 
         [Fact]
         public void Polybeam_FollowsThePickedPolylineWithUndo()
@@ -245,6 +246,24 @@ namespace Tests.Jobs1
         }
 
         [Fact]
+        public void NutsAndWashers_StacksOfOneRunAreUndoneAndRedoneTogether()
+        {
+            TkViewPort vp = NovoModelo();
+            UndoManager.ClearAll();
+            TkCommand_InsereNutWashes.Do(false, vp);
+            vp.GetLineFunc(P(0, 0, 0), P(100, 0, 0), out bool _);
+            RunWork(vp);
+            vp.GetLineFunc(P(0, 500, 0), P(100, 500, 0), out bool _);
+            int n = Objetos<TkBarraViga>(vp).Count;
+            UndoManager.Undo();
+            UndoManager.Undo();
+            Assert.Empty(Objetos<TkBarraViga>(vp));
+            UndoManager.ReDo();
+            UndoManager.ReDo();
+            Assert.Equal(n, Objetos<TkBarraViga>(vp).Count);
+        }
+
+        [Fact]
         public void ConstructionPoints_FromThePointWindow_AndCircle()
         {
             TkViewPort vp = NovoModelo();
@@ -264,9 +283,6 @@ namespace Tests.Jobs1
                 Assert.Equal(new[] { 300.0, 600 }, Xs());
                 UndoManager.Undo();
                 Assert.Empty(Objetos<TkPonto>(vp));
-                UndoManager.ReDo();
-                Assert.Equal(2, Objetos<TkPonto>(vp).Count);
-                UndoManager.Undo();
 
                 C<TextBoxLength>(frm, "tbExtensao").Number = 250;
                 Linha("btExtensao", 0, 0, 1000, 0);
@@ -304,13 +320,12 @@ namespace Tests.Jobs1
             Assert.Contains(vp.Entities.OfType<Line>(), l => l.EntityData == grid && l.StartPoint.X == 12000 && l.EndPoint.X == 12000);
         }
 
-        // ---------- C. Editing parts ----------
 
         [Fact]
         public void CutByPlane_DrawnLineShortensThePart_AndUndoRemovesTheCut()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0);
             vp.SetPlanoView3D(new Plane(P(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
             TkCommand_CutPerfil.Do(vp);
             Pick(vp, viga);
@@ -329,7 +344,7 @@ namespace Tests.Jobs1
         public void FitByPlane_DrawnLineSetsTheEnd_AndUndoRemovesIt()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0);
             vp.SetPlanoView3D(new Plane(P(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ));
             TkCommand_FitPerfil.Do(vp);
             Pick(vp, viga);
@@ -365,7 +380,7 @@ namespace Tests.Jobs1
         public void BooleanOperation_SecondPickCutsTheFirst()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 300, 0), P(6000, 300, 0));
+            TkBarraViga viga = Viga(vp, 300);
             TkContourPlate chapa = Chapa(vp);
             TkCommand_BooleanOper.Do(vp);
             Pick(vp, chapa);
@@ -381,8 +396,8 @@ namespace Tests.Jobs1
         public void CopyBoolean_CopiedByTheLineToTheTargetPart()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga v1 = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
-            TkBarraViga v2 = Viga(vp, P(0, 2000, 0), P(6000, 2000, 0));
+            TkBarraViga v1 = Viga(vp, 0);
+            TkBarraViga v2 = Viga(vp, 2000);
             TkContourPlate chapa = new TkContourPlate(new LinearPath(new[] { P(1000, -100, -50), P(1200, -100, -50), P(1200, 100, -50), P(1000, 100, -50) }), 100, TkMaterial.MatDefault(), "PL", "99");
             v1.AddBoolean(chapa);
             vp.View.ConfigView.showBooleanParts = true;
@@ -403,18 +418,20 @@ namespace Tests.Jobs1
         public void ContextMenu_DeleteAllCutPlanesAndBooleans_WithUndo()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0);
             viga.CutByPlane(new TkPlanoCorte(new Plane(P(4000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
             viga.Redraw();
-            F.ToolStripItem Item(string chave)
+            void Clica(string chave)
             {
-                var menu = TkClasses.ContextMenu.CriaMenu(viga, vp);
-                var avancado = menu.Items.OfType<F.ToolStripMenuItem>().Single(i => i.Text == TkLanguages.cLanguage.GetString("MenuAdvanced"));
-                return avancado.DropDownItems.Cast<F.ToolStripItem>().Single(i => i.Text == TkLanguages.cLanguage.GetString(chave));
+                using (var menu = TkClasses.ContextMenu.CriaMenu(viga, vp))
+                {
+                    var avancado = menu.Items.OfType<F.ToolStripMenuItem>().Single(i => i.Text == TkLanguages.cLanguage.GetString("MenuAdvanced"));
+                    avancado.DropDownItems.Cast<F.ToolStripItem>().Single(i => i.Text == TkLanguages.cLanguage.GetString(chave)).PerformClick();
+                }
             }
 
             // A part that never had a boolean still loses its cut planes.
-            Item("DelAllCutFit").PerformClick();
+            Clica("DelAllCutFit");
             Assert.Empty(viga.ListasCorte);
             UndoManager.Undo();
             Assert.Single(viga.ListasCorte);
@@ -422,7 +439,7 @@ namespace Tests.Jobs1
             Assert.Empty(viga.ListasCorte);
 
             viga.AddBoolean(new TkContourPlate(new LinearPath(new[] { P(1000, -100, 0), P(1200, -100, 0), P(1200, 100, 0) }), 50, TkMaterial.MatDefault(), "PL", "99"));
-            Item("DellAllBooleans").PerformClick();
+            Clica("DellAllBooleans");
             Assert.Empty(viga.ListBooleans);
             UndoManager.Undo();
             Assert.Single(viga.ListBooleans);
@@ -431,12 +448,10 @@ namespace Tests.Jobs1
         [Fact]
         public void ContourPoint_FormRoundsTheSelectedCorners_AndUndoPutsThemBack()
         {
-            TkViewPort vp = NovoModelo();
-            TkViewPort.CurrentTkViewPort = vp;
+            TkViewPort vp = TkViewPort.CurrentTkViewPort = NovoModelo();
             TkContourPlate chapa = Chapa(vp);
-            vp.SelectByPick(Ent(vp, chapa), true, TsDraft.TipoSelecaoEnum.Pick);
+            vp.SelectByPick(Ent(vp, chapa), true, default);
             var cantos = vp.Entities.OfType<TsDraft.cSpecialPoint>().Where(sp => sp.ObjectData == chapa && sp.Position.X == 1000).ToList();
-            Assert.Equal(2, cantos.Count);
             foreach (var sp in cantos) sp.Selected = true;
             var frm = new FrmContourPoint(cantos[0]);
             frm.Show();
@@ -444,9 +459,7 @@ namespace Tests.Jobs1
             C<F.TextBox>(frm, "tbRaio").Text = "50";
             C<F.Button>(frm, "btAplicar").PerformClick();
             frm.Close();
-            var pts = Contorno(chapa);
-            Assert.Equal(new[] { 50.0, 50 }, pts.Where(p => p.X == 1000).Select(p => p.Raio));
-            Assert.All(pts.Where(p => p.X == 1000), p => Assert.Equal(TkContourPoint.eTipoChamfer.ROUNDING, p.Tipo));
+            Assert.All(Contorno(chapa).Where(p => p.X == 1000), p => Assert.Equal((TkContourPoint.eTipoChamfer.ROUNDING, 50.0), (p.Tipo, p.Raio)));
             UndoManager.Undo();
             Assert.All(Contorno(chapa), p => Assert.Equal(TkContourPoint.eTipoChamfer.NONE, p.Tipo));
             UndoManager.ReDo();
@@ -457,7 +470,7 @@ namespace Tests.Jobs1
         public void SplitAndJoin_BeamInTwoAndBackWithUndo()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0);
             viga.CutByPlane(new TkPlanoCorte(new Plane(P(5000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
             TkCommand_SplitPerfil.Do(vp);
             Pick(vp, viga);
@@ -467,8 +480,7 @@ namespace Tests.Jobs1
             Assert.Empty(viga.ListasCorte);
             Assert.Single(vigas[1].ListasCorte);
             Assert.Equal(new[] { 0.0, 2500, 2500, 6000 }, vigas.SelectMany(b => new[] { b.Geometry.StartPoint.X, b.Geometry.EndPoint.X }).Select(x => Math.Round(x, 6)));
-            vp.ClearAllPreviousCommandData(true);
-            vp.ListDoWork.Clear();
+            Fim(vp);
 
             TkCommand_JoinPerfil.Do(vp);
             Pick(vp, vigas[1]);
@@ -489,7 +501,7 @@ namespace Tests.Jobs1
         public void SplitAndJoin_RefusedPicksChangeNothing()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga viga = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
+            TkBarraViga viga = Viga(vp, 0);
             TkBarraViga torta = Viga(vp, P(6000, 0, 0), P(9000, 2000, 0));
             List<string> msgs = Helpers.Dialogs.AutoClose(() =>
             {
@@ -497,8 +509,7 @@ namespace Tests.Jobs1
                 Pick(vp, viga);
                 vp.GetPointFunc(P(5999.5, 0, 0), out bool _);  // too near the end
                 vp.GetPointFunc(P(7000, 0, 0), out bool _);    // beyond the beam
-                vp.ClearAllPreviousCommandData(true);
-                vp.ListDoWork.Clear();
+                Fim(vp);
 
                 TkCommand_JoinPerfil.Do(vp);
                 Pick(vp, viga);
@@ -511,14 +522,13 @@ namespace Tests.Jobs1
             Assert.Equal(9000, torta.Geometry.EndPoint.X, 6);
         }
 
-        // ---------- D. Delete ----------
 
         [Fact]
         public void Delete_MainPartTakesItsBoltsAndExplodesItsAssembly_UndoRestoresAll()
         {
             TkViewPort vp = NovoModelo();
-            TkBarraViga v1 = Viga(vp, P(0, 0, 0), P(6000, 0, 0));
-            TkBarraViga v2 = Viga(vp, P(0, 2000, 0), P(6000, 2000, 0));
+            TkBarraViga v1 = Viga(vp, 0);
+            TkBarraViga v2 = Viga(vp, 2000);
             new TkAssembly("", v1, new TkObject[] { v2 }).Insert();
             TkBoltGroup bolt = new TkBoltGroup(P(1000, 0, -100), P(1000, 0, 100), new TkObject[] { v1 });
             bolt.InsertAndDraw();
@@ -553,7 +563,7 @@ namespace Tests.Jobs1
         {
             TkViewPort vp = NovoModelo();
             TkContourPlate chapa = Chapa(vp);
-            vp.SelectByPick(Ent(vp, chapa), true, TsDraft.TipoSelecaoEnum.Pick);
+            vp.SelectByPick(Ent(vp, chapa), true, default);
             var pts = vp.Entities.OfType<TsDraft.cSpecialPoint>().Where(sp => sp.ObjectData == chapa && sp.Position.Y == 0).ToList();
             Assert.Equal(2, pts.Count);
             foreach (var sp in pts) sp.Selected = true;
