@@ -126,7 +126,8 @@ namespace Tests.Jobs1
             TkViewPort vp = NovoModelo();
             TkBarraViga viga = Viga(vp, 0, 5000);
             string pasta = Pasta();
-            TkModelPath.FileName = Path.Combine(pasta, "m.mod");
+            // The model's folder as Save As makes it, with its AutoSave subfolder.
+            Assert.True(TkModelPath.CreateModelDirectory(pasta, "m"));
             try
             {
                 vp.Model.AutoSave.TempoMin = -1;
