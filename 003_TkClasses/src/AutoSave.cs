@@ -84,8 +84,7 @@ namespace TkClasses
             {
                 // An unsaved model, whose file name is null, is never autosaved, but the timer
                 // still restarts.
-                string fileName = TkModelPath.FileName;
-                if(fileName != null)
+                if(!TkModelPath.IsFileNameNull)
                 {
                     string newFileName = TkModelPath.GetAutoSaveFileName(model);
 

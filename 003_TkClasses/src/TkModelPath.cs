@@ -64,7 +64,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\TabPerfis.tab");
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + "TabPerfis.tab");
                 else
                     return null;
             }
@@ -77,7 +77,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\TabMateriais.tab");
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + "TabMateriais.tab");
                 else
                     return null;
             }
@@ -90,7 +90,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\TabParafusos.tab");
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + "TabParafusos.tab");
                 else
                     return null;
             }
@@ -104,7 +104,7 @@ namespace TkClasses
             {
                 string logName = "Error.log";
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\" + logName);
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + logName);
                 else
                     return logName;
             }
@@ -117,7 +117,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\" + NomeModelo + ".dic");
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + NomeModelo + ".dic");
                 else
                     return null;
             }
@@ -130,7 +130,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\ClassColors.dat");
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + "ClassColors.dat");
                 else
                     return null;
             }
@@ -143,7 +143,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\" + nomeDirAtributos);
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + nomeDirAtributos);
                 else
                     return null;
             }
@@ -156,7 +156,7 @@ namespace TkClasses
             get
             {
                 if (pathData.FileName != null)
-                    return (Path.GetDirectoryName(FileName) + "\\" + nomeDirDesenhos);
+                    return (Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + nomeDirDesenhos);
                 else
                   return null;
             }
@@ -184,19 +184,19 @@ namespace TkClasses
         /// </summary>
         public static bool CreateModelDirectory(string diretorio, string nomeModelo)
         {
-            string fullSubdirNm = diretorio + "\\" + nomeModelo;
+            string fullSubdirNm = diretorio + Path.DirectorySeparatorChar + nomeModelo;
             try
             {
                 Directory.CreateDirectory(fullSubdirNm);
-                Directory.CreateDirectory(fullSubdirNm + "\\" + nomeDirDesenhos);
-                Directory.CreateDirectory(fullSubdirNm + "\\" + nomeDirAtributos);
-                Directory.CreateDirectory(fullSubdirNm + "\\" + nomeDirAutoSave);
+                Directory.CreateDirectory(fullSubdirNm + Path.DirectorySeparatorChar + nomeDirDesenhos);
+                Directory.CreateDirectory(fullSubdirNm + Path.DirectorySeparatorChar + nomeDirAtributos);
+                Directory.CreateDirectory(fullSubdirNm + Path.DirectorySeparatorChar + nomeDirAutoSave);
             }
             catch
             {
                 return false;
             }
-            pathData.FileName = fullSubdirNm + "\\" + nomeModelo + ".mod";
+            pathData.FileName = fullSubdirNm + Path.DirectorySeparatorChar + nomeModelo + ".mod";
             return true;
         }
 
@@ -224,7 +224,7 @@ namespace TkClasses
                 return null;
             else
             {
-                string ret = Path.GetDirectoryName(FileName) + "\\AutoSave\\" +
+                string ret = Path.GetDirectoryName(FileName) + Path.DirectorySeparatorChar + "AutoSave" + Path.DirectorySeparatorChar +
                 NomeModelo + "_AutoSave_" + pathData.NumAutoSave + ".mod";
                 // Advanced on every call, so each call uses up a slot even when the file is never
                 // written.
@@ -242,7 +242,7 @@ namespace TkClasses
         /// </summary>
         public static void CopiaAtributos(string otherModelFileName)
         {
-            string fromDir = Path.GetDirectoryName(otherModelFileName) + "\\" + nomeDirAtributos;
+            string fromDir = Path.GetDirectoryName(otherModelFileName) + Path.DirectorySeparatorChar + nomeDirAtributos;
             // Returns null when no model path is set; the copy then builds its targets from a null
             // folder.
             CopiaDiretorio(fromDir, AttributesDirectory);
@@ -252,7 +252,7 @@ namespace TkClasses
         /// </summary>
         public static void CopiaDrawings(string otherModelFileName)
         {
-            string fromDir = Path.GetDirectoryName(otherModelFileName) + "\\" + nomeDirDesenhos;
+            string fromDir = Path.GetDirectoryName(otherModelFileName) + Path.DirectorySeparatorChar + nomeDirDesenhos;
             CopiaDiretorio(fromDir, DrawingsDirectory);
         }
 

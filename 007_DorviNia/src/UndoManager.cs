@@ -40,11 +40,12 @@ namespace DorviNia
 		}
 		
 		/// <summary>
-		/// New commands are only appended; the redo stack is kept as is.
+		/// A new command is appended and ends the redo history.
 		/// </summary>
 		public static void AddUndoComm(cCommand com)
 		{
 			comandosItems.Add(com);
+			reDosItems.Clear();
 		}
 		
 		public static void AddUndoComm(IUndoAction action)

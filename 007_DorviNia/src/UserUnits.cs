@@ -84,6 +84,12 @@ namespace DorviNia
                     return ConvertString(area_cm2, dec);
                 case AreaUnitsEnum.inch2:
                     return ConvertString(area_cm2 / 2.54 / 2.54, dec);
+                case AreaUnitsEnum.mm2:
+                    return ConvertString(area_cm2 * 100, dec);
+                case AreaUnitsEnum.m2:
+                    return ConvertString(area_cm2 / 10000, dec);
+                case AreaUnitsEnum.ft2:
+                    return ConvertString(area_cm2 / 30.48 / 30.48, dec);
                 default:
                     return "";
             }
@@ -156,7 +162,10 @@ namespace DorviNia
             switch (UserUnits.AreaUnit)
             {
                 case AreaUnitsEnum.cm2: return GetLastNumber(ref s);
-                case AreaUnitsEnum.inch2: return GetLastNumber(ref s) / 2.54 / 2.54;
+                case AreaUnitsEnum.inch2: return GetLastNumber(ref s) * 2.54 * 2.54;
+                case AreaUnitsEnum.mm2: return GetLastNumber(ref s) / 100;
+                case AreaUnitsEnum.m2: return GetLastNumber(ref s) * 10000;
+                case AreaUnitsEnum.ft2: return GetLastNumber(ref s) * 30.48 * 30.48;
                 default: return GetLastNumber(ref s);
             }
         }

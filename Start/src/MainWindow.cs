@@ -144,6 +144,8 @@ namespace Start
             Item(catalogos, "Export Tekla profile table...", () => new cExportaTabelaTekla().Exporta(model.Tabelas.TabelaPerfis.ListaPerfis));
             Item(catalogos, "Bolts...", () => new FrmCatalogoParafusos().Show());
             Item(catalogos, "Preferences...", () => TsShowDialog.ShowDialog(new FrmPreferencias(model)));
+            Item(catalogos, "English", () => TkLanguages.cLanguage.ChangeIdioma(TkLanguages.cLanguage.eIdioma.Ingles));
+            Item(catalogos, "Português", () => TkLanguages.cLanguage.ChangeIdioma(TkLanguages.cLanguage.eIdioma.Portugues));
 
             var insere = Menu("&Insert");
             Insere(insere, "Beam", TkCommand_InsereViga.Do);
@@ -273,7 +275,10 @@ namespace Start
             PartClasses.Load(TkModelPath.ClassesFileName);
 
             if (!LoadSave.Load(model, fileName))
+            {
                 TsShowDialog.Message(TkLanguages.cLanguage.GetString("ErroLerArq") + ": " + fileName);
+                Novo();
+            }
             // The objects read name their profile and material; they are found in the tables.
             model.TkObjects.LinkPerfisMateriais();
 
