@@ -239,6 +239,7 @@ namespace DorviNia
                 WebResponse resp = req.GetResponse();
                 StreamReader sr = new StreamReader(resp.GetResponseStream());
                 string response = sr.ReadToEnd().Trim();
+                resp.Close();
                 string[] a = response.Split(new char[] { ':' });
                 string a2 = a[1].Substring(1);
                 string[] a3 = a2.Split(new char[] { '<' });

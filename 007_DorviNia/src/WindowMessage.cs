@@ -73,10 +73,8 @@ namespace DorviNia
 		    {
 				DateTime tot = DateTime.Now;
 				while(!File.Exists(AvisoFileName)) {
-					// TimeSpan.Seconds is the seconds part only, from 0 to 59, so this test is
-					// true between 31 and 59 seconds of each minute.
-					if ((DateTime.Now - tot).Seconds > 30) {
-						DialogResult res = MessageBox.Show("Waiting for the process", "The process is taking more time than expected, do you want to abort", MessageBoxButtons.YesNo);
+					if ((DateTime.Now - tot).TotalSeconds > 30) {
+						DialogResult res = MessageBox.Show("The process is taking more time than expected, do you want to abort", "Waiting for the process", MessageBoxButtons.YesNo);
 						// Answering No restarts the timer and keeps waiting.
 						if (res == DialogResult.No)
 							tot = DateTime.Now;

@@ -87,6 +87,20 @@ namespace Start
             }
         }
 
+        /// <summary>
+        /// The drawing export (Plug-ins > Export drawing): when the outside drawing program is
+        /// installed, the model is written to its temporary file, whose name it is handed, and it is
+        /// asked for the drawing and waited for.
+        /// </summary>
+        public override bool GerarDwg(devDept.Eyeshot.Model vp)
+        {
+            // Mono runs WindowMessage's type initializer (user32) when it compiles a method that reads
+            // its fields, so the message is read in a lambda of its own, compiled only when it runs.
+            Func<bool> pedeDesenho = () => WindowMessage.SendMyMessageAndWaitProcesso(WindowMessage.DestinatarioEnum.TsDWG, WindowMessage.MsgExportToDWG);
+            return DWGInterface.UsarTsDWG && LoadSave.Save(model, DWGInterface.TemporaryFileName)
+                && WindowMessage.InformParametros(DWGInterface.TemporaryFileName) && pedeDesenho();
+        }
+
         #region Menu
 
         ToolStripMenuItem Menu(string text)

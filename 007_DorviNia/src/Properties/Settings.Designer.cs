@@ -40,7 +40,7 @@ namespace DorviNia.Properties
         }
 
         [global::System.Configuration.UserScopedSetting()]
-        [global::System.Configuration.DefaultSettingValue("http://127.0.0.1/")]
+        [global::System.Configuration.DefaultSettingValue("http://127.0.0.1:8089/")]
         public string EnderecoIP
         {
             get { return (string)this["EnderecoIP"]; }
