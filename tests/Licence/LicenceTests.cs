@@ -105,8 +105,17 @@ namespace Tests.Licence
             Assert.Contains("not possible to access our server", message3);
             Assert.False(File.Exists(LicenseFile));
 
-            // Nothing answers the IP look-up either: the code's own error value.
-            Assert.Equal("FAIL TO IDENTIFY", LockFileInfo.GetInternetIPAddress());
+            // Nothing answers the IP look-up where nothing listens either: the code's own error value.
+            string ip = settings.EnderecoIP;
+            settings.EnderecoIP = "http://127.0.0.1:1/";
+            try
+            {
+                Assert.Equal("FAIL TO IDENTIFY", LockFileInfo.GetInternetIPAddress());
+            }
+            finally
+            {
+                settings.EnderecoIP = ip;
+            }
         }
     }
 }
