@@ -125,6 +125,7 @@ internal class ContextMenuAssembly
                 }
             } else {
                 //Criando um novo assembly
+                list.Remove(tkObj);
                 assembly = new TkAssembly("", tkObj, list.ToArray());
                 assembly.Insert();
                 UndoManager.AddUndoComm(new UndoCreateAssembly(vp.Model, assembly));

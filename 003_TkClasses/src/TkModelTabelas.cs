@@ -262,7 +262,7 @@ namespace TkClasses
 
 			// Captures the viewport's view type, plane, work plane and filter under the given
 			// name; duplicate names are not rejected.
-			TkView cv = new TkView(nome, vp.View.TipoView, vp.Plano,vp.View.PlanoTrabalho,vp.View.Filtro);
+			TkView cv = new TkView(nome, vp.View.TipoView, vp.Plano,vp.View.PlanoTrabalho,vp.View.Filtro.GetCopy());
 			AddSavedView(cv);
 		}
 

@@ -52,6 +52,14 @@ namespace TkClasses
             get { return view.TipoView != TkView.eTipoView.Plano2D; }
         }
 
+        /// <summary>
+        /// The view plane where a plane view is on; in the whole model 3D, the work plane.
+        /// </summary>
+        public override devDept.Geometry.Plane Plano
+        {
+            get { return view.TipoView != TkView.eTipoView.AllModel3D ? view.PlanoView : base.Plano; }
+        }
+
         public double TamTexto { get; set; }
 
         #region Redefinidas em TkViewPort

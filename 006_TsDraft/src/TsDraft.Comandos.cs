@@ -50,7 +50,7 @@ namespace TsDraft
 			}
 		}
 
-		public Plane Plano
+		public virtual Plane Plano
 		{
 			get { return WorkPlane; }
 		}
@@ -411,8 +411,8 @@ namespace TsDraft
 		}
 
 		/// <summary>
-		/// Índices das entidades cujos pontos (na tela) estão todos dentro da janela (Enclosed) ou
-		/// das que têm caixa na tela cruzando a janela (Crossing).
+		/// Índices das entidades visíveis e selecionáveis cujos pontos (na tela) estão todos dentro da
+		/// janela (Enclosed) ou das que têm caixa na tela cruzando a janela (Crossing).
 		/// </summary>
 		private int[] EntidadesNaJanela(System.Drawing.Point a, System.Drawing.Point b, TipoSelecaoEnum tipo)
 		{
@@ -421,6 +421,8 @@ namespace TsDraft
 			List<int> lista = new List<int>();
 			for (int i = 0; i < Entities.Count; i++)
 			{
+				if (!Entities[i].Visible || !Entities[i].Selectable)
+					continue;
 				List<Point3D> pts = SnapPointClass.PontosDaEntidade(Entities[i]);
 				if (pts.Count == 0)
 					continue;

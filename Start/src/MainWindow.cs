@@ -123,6 +123,7 @@ namespace Start
             if (atalho != Keys.None) m.ShortcutKeys = atalho;
             m.Click += (s, e) =>
             {
+                vp.Focus();
                 acao();
                 Executa?.Invoke();
             };
@@ -236,6 +237,7 @@ namespace Start
             Item(ferramentas, "Missing welds", () => FrmMissingWelds.FromSelectedParts(vp));
             Item(ferramentas, "Weld types...", () => TsShowDialog.ShowDialog(new TkWelds.FrmWeldTypeConfig()));
             Item(ferramentas, "Check assemblies", AssembliesChecker.CompleteCheckUp);
+            Item(ferramentas, "Numbering", () => MarkManager.Numera(model));
             Item(ferramentas, "Debug window", () => new DebugWindow().Show());
             Item(ferramentas, "Overlapping beams", () => model.TkObjects.CheckOutSobreposicao(vp));
             ferramentas.DropDownItems.Add(new ToolStripSeparator());
@@ -407,7 +409,7 @@ namespace Start
                 vp.SetPlanoView3D(vista.PlanoView);
             else
                 vp.View.TipoView = TkView.eTipoView.AllModel3D;
-            vp.View.Filtro = vista.Filtro;
+            vp.View.Filtro = vista.Filtro.GetCopy();
             TsDraw.ReDrawAll(vp);
         }
 
