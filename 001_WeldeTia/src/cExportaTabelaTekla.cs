@@ -159,17 +159,16 @@ namespace WeldeTia
                         double[] values = new double[] { bit.Alt, bit.Esp, bit.AbaSup, bit.MesaSup, bit.AbaInf, bit.MesaInf };
                         ExportProfile(ref file, 15, 15002, tb.Bitola, properties, values);
                     }
-                    else if (tb is TkBitolaTuboRetangular) // Só exporta se forem iguais são exportados como 'Z'
+                    else if (tb is TkBitolaTuboRetangular) // Só exporta se forem iguais
                     {
                         TkBitolaTuboRetangular bit = tb as TkBitolaTuboRetangular;
                         // Rectangular tubes are written only when web and flange thickness are
-                        // equal, because the format has a single PLATE_THICKNESS. They use the
-                        // same type codes as the Z section.
+                        // equal, because the format has a single PLATE_THICKNESS.
                         if (bit.EspAlma==bit.EspMesa)
                         {
                             string[] properties = new string[] { "HEIGHT", "WIDTH", "PLATE_THICKNESS", "ROUNDING_RADIUS" };
                             double[] values = new double[] { bit.Alt, bit.Larg, bit.EspMesa, 0 };
-                            ExportProfile(ref file, 15, 15002, tb.Bitola, properties, values);
+                            ExportProfile(ref file, 8, 8001, tb.Bitola, properties, values);
                         }
                     }
                 }

@@ -19,8 +19,7 @@ namespace TkClasses
             double a = StringUtil.GetParamNumber("t3=", line) * CmFactor;
             double b = StringUtil.GetParamNumber("t2=", line) * CmFactor;
             double t = StringUtil.GetParamNumber("tf=", line) * CmFactor;
-            // Width b goes before depth a, the reverse of the read order.
-            TkBitolaTuboRetangular perfilTuboRet = new TkBitolaTuboRetangular(bit, b, a, t, t, area, TkBitola.eTipoBitola.Dobrado);
+            TkBitolaTuboRetangular perfilTuboRet = new TkBitolaTuboRetangular(bit, a, b, t, t, area, TkBitola.eTipoBitola.Dobrado);
             return perfilTuboRet;
         }
     }

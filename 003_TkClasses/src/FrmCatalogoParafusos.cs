@@ -460,7 +460,7 @@ namespace TkClasses
                         double dw = frm.DiamExterno;
                         if ((diam != null) && (alt > 0) && (dw > 0))
                         {
-                            model.Tabelas.BoltCatalogo.AddNut(name, diam, dw, alt);
+                            model.Tabelas.BoltCatalogo.AddNut(name, diam, alt, dw);
                             this.AtualizaPorcas();
                         }
                         else DorviNia.TsShowDialog.Message(TkLanguages.cLanguage.GetString("InvalidValues", 335), null);
@@ -516,6 +516,11 @@ namespace TkClasses
                     else AtualizaPorcas();
                 }
             }
+        }
+
+        private void frmCatalogoParafusos_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape) Close();
         }
 
         private void listBolts_SelectedIndexChanged(object sender, EventArgs e)
@@ -1229,6 +1234,8 @@ namespace TkClasses
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FrmCatalogoParafusos";
+            this.KeyPreview = true;
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmCatalogoParafusos_KeyDown);
             this.tabPage3.ResumeLayout(false);
             this.tabPage3.PerformLayout();
             this.tabPage2.ResumeLayout(false);

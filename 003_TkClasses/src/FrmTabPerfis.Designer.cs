@@ -299,6 +299,7 @@ namespace TkClasses
             // FrmTabPerfis
             // 
             this.AcceptButton = this.btOK;
+            this.CancelButton = this.btCancela;
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.groupBox2);

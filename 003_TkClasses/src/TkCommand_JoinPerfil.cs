@@ -68,6 +68,8 @@ namespace TkClasses
                 }
 
                 TkBarra secPerfilSelecionado = ent.EntityData as TkBarra;
+                // The next pick is asked for whether this one is refused or joined.
+                vp.ListDoWork.Add(new TsDraft.DelegateDoWork(DoWork));
 
                 // Picking the same beam twice keeps the first selection and waits for another
                 // pick.
@@ -132,8 +134,6 @@ namespace TkClasses
                 DorviNia.UndoManager.AddUndoComm(new UndoJoinBarra(vp.Model, perfilSelecionado, secPerfilSelecionado, ptoStartInicial, ptoEndInicial));
                 // Reset so the next pick starts a new join.
                 perfilSelecionado = null;
-
-                vp.ListDoWork.Add(new TsDraft.DelegateDoWork(DoWork));
 
             }
             else

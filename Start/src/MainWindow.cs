@@ -154,10 +154,10 @@ namespace Start
             Item(arquivo, "E&xit", Close);
 
             var catalogos = Menu("&Catalogues");
-            Item(catalogos, "Profiles...", () => new FrmTabPerfis(model).Show());
+            Item(catalogos, "Profiles...", () => TsShowDialog.ShowDialog(new FrmTabPerfis(model)));
             Item(catalogos, "Import Tekla profile table...", ImportaTekla);
             Item(catalogos, "Export Tekla profile table...", () => new cExportaTabelaTekla().Exporta(model.Tabelas.TabelaPerfis.ListaPerfis));
-            Item(catalogos, "Bolts...", () => new FrmCatalogoParafusos().Show());
+            Item(catalogos, "Bolts...", () => TsShowDialog.ShowDialog(new FrmCatalogoParafusos()));
             Item(catalogos, "Preferences...", () => TsShowDialog.ShowDialog(new FrmPreferencias(model)));
             Item(catalogos, "English", () => TkLanguages.cLanguage.ChangeIdioma(TkLanguages.cLanguage.eIdioma.Ingles));
             Item(catalogos, "Português", () => TkLanguages.cLanguage.ChangeIdioma(TkLanguages.cLanguage.eIdioma.Portugues));
@@ -332,6 +332,7 @@ namespace Start
         {
             var importa = new cImportaTabelaTekla();
             importa.Importa();
+            cWarnings.ShowWarnings(false);
             if (importa.Tabela == null) return;
             foreach (TkBitola bitola in importa.Tabela)
                 model.Tabelas.TabelaPerfis.Add(bitola);

@@ -46,6 +46,9 @@ namespace TkClasses
             }
             if (catalogo.AddBoltStandard(nome, TsDlg.GetCombo(cbPorca), TsDlg.GetCombo(cbArruela), TsDlg.GetCombo(cbCopiar)))
             {
+                // The bolt's grade is the material of the standard's name, as the copied standard has it.
+                TkMaterial mat = TkModel.Current.Tabelas.FindMaterial(TsDlg.GetCombo(cbCopiar));
+                if (mat != null) TkModel.Current.Tabelas.TabelaMateriais.Add(new TkMaterial(nome, mat.Densidade, mat.TipoMaterial));
                 this.DialogResult = DialogResult.OK;
                 Close();
             }

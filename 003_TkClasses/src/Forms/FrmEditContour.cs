@@ -33,6 +33,9 @@ namespace TkClasses
             this.tk = tk;
             this.vp = vp;
             InitializeComponent();
+            // Made before any edit: under Mono the first combo cell edit would make it, and its
+            // rebinding of the grid commits a blank type and ends the edit.
+            BindingContext = new BindingContext();
             DorviNia.TsTopMostForms.RegisterForm(this);
             colTipo.Items.AddRange(tiposNames);
             foreach (TkContourPoint p in contour.PointCollection.Points)
@@ -62,7 +65,8 @@ namespace TkClasses
                 novo.X = Valor(i, 0, atual.X);
                 novo.Y = Valor(i, 1, atual.Y);
                 novo.Z = Valor(i, 2, atual.Z);
-                novo.Tipo = (TkContourPoint.eTipoChamfer)Array.IndexOf(tiposNames, Convert.ToString(dgPontos.Rows[i].Cells[3].Value));
+                int tipo = Array.IndexOf(tiposNames, Convert.ToString(dgPontos.Rows[i].Cells[3].Value));
+                novo.Tipo = tipo < 0 ? atual.Tipo : (TkContourPoint.eTipoChamfer)tipo;
                 novo.Raio = Valor(i, 4, atual.Raio);
                 novo.dx = Valor(i, 5, atual.dx);
                 novo.dy = Valor(i, 6, atual.dy);
