@@ -518,9 +518,14 @@ namespace TkClasses
             }
         }
 
-        private void frmCatalogoParafusos_KeyDown(object sender, KeyEventArgs e)
+        /// <summary>
+        /// Escape closes the catalogue, whichever control has the focus.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (e.KeyCode == Keys.Escape) Close();
+            if (keyData != Keys.Escape) return base.ProcessCmdKey(ref msg, keyData);
+            Close();
+            return true;
         }
 
         private void listBolts_SelectedIndexChanged(object sender, EventArgs e)
@@ -1234,8 +1239,6 @@ namespace TkClasses
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FrmCatalogoParafusos";
-            this.KeyPreview = true;
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmCatalogoParafusos_KeyDown);
             this.tabPage3.ResumeLayout(false);
             this.tabPage3.PerformLayout();
             this.tabPage2.ResumeLayout(false);
