@@ -85,7 +85,7 @@ namespace Tests.Jobs1
         static void ApagaArquivo(string file) => Directory.Delete(Path.GetDirectoryName(file), true);
 
 
-        // Two levels deep: model paths are joined with backslashes, which stay in file names here.
+        // Two levels deep: the model folder is made inside the chosen one.
         static string Pasta() => Directory.CreateDirectory(Path.Combine(Temp(""), "a", "b")).FullName;
 
         static void Apaga(string pasta)
