@@ -294,6 +294,7 @@ namespace Start
             {
                 TsShowDialog.Message(TkLanguages.cLanguage.GetString("ErroLerArq") + ": " + fileName);
                 Novo();
+                return;
             }
             // The objects read name their profile and material; they are found in the tables.
             model.TkObjects.LinkPerfisMateriais();
