@@ -55,9 +55,9 @@ namespace WeldeTia
 
         public override void SetDefaultArea()
         {
-            double DiamExtReal = DiamExt / 2;
-            // Hexagon area is 6·r²·√3/4 with r = DiamExt/2; for DiamExt 20 that is about 259.8
-            // mm².
+            double DiamExtReal = CalcDiamExternoReal() / 2;
+            // Hexagon area is 6·r²·√3/4 with r = half the across-corners size; for DiamExt 20 that
+            // is about 346.4 mm².
             double areaEx = 6 * DiamExtReal * DiamExtReal * Math.Sqrt(3) / 4;//Area do examagono
             double areTube = Math.PI * DiamInt * DiamInt / 4;
             // The mm² result is divided by 100 to give cm², the unit every section here stores.
