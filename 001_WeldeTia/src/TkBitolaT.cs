@@ -96,7 +96,7 @@ namespace WeldeTia
 
             double areaAlma = alt * espAlma / 100.0;
             // This value is in mm, not an area; the next line turns it into flange area in cm².
-            double areamesa1 = (alt - espAlma) / 2;
+            double areamesa1 = (bf - espAlma) / 2;
             double areamesa2 = 2 * areamesa1 * espMesa / 100.0;
             area = areaAlma + areamesa2;
         }
