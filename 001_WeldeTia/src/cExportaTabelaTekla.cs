@@ -47,9 +47,9 @@ namespace WeldeTia
                 file.WriteLine("    {");
                 for (int i = 0; i < properties.Length; i++)
                 {
-                    // Values use the current culture's ToString, so a comma decimal locale writes
-                    // commas in the file.
-                    file.WriteLine("        \"" + properties[i] + "\"        " + values[i].ToString());
+                    // Values use the invariant culture's ToString, so the decimal separator is
+                    // always a point in the file.
+                    file.WriteLine("        \"" + properties[i] + "\"        " + values[i].ToString(System.Globalization.CultureInfo.InvariantCulture));
                 }
                 file.WriteLine("    }");
                 file.WriteLine("}");
