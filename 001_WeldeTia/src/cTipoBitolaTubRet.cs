@@ -53,7 +53,7 @@ namespace WeldeTia
                 string nomeCompl = nome + alt.ToString() + "X" + larg.ToString() + "X" + espAlma.ToString()
                     + "X" + espAba.ToString();
                 nomeCompl = nomeCompl.Replace(',', '.');
-                return new TkBitolaTuboRetangular(nomeCompl, alt, larg, espAba, espAlma, 0.0, TkBitola.eTipoBitola.Dobrado);
+                return new TkBitolaTuboRetangular(nomeCompl, alt, larg, espAlma, espAba, 0.0, TkBitola.eTipoBitola.Dobrado);
             }
             return null;
         }
