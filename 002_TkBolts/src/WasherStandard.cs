@@ -99,10 +99,9 @@ namespace TkBolts
                 {
                     writer.Write(washer.DiametroParaf.nome);
                     writer.Write(washer.DiametroParaf.diam);
-                    // Thickness is written before outer diameter, yet ReadFromFile passes the
-                    // first value read as the outer diameter; a save and reload swaps the two.
-                    writer.Write(washer.Altura);
+                    // Outer diameter is written before thickness, the order ReadFromFile reads.
                     writer.Write(washer.Diametro);
+                    writer.Write(washer.Altura);
                 }
                 return true;
             }
