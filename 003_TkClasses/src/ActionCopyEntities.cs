@@ -601,9 +601,13 @@ namespace TkClasses
         /// </summary>
         private void RedoMacros()
         {
-            // Only the macro is reinserted; parts are not re-registered here.
+            // The macro is redone and reinserted, the reverse of UndoMacros, as UndoDeleteMacros in
+            // ActionDeleteEntities does.
             foreach (TkMacro macro in listMacrosToBeRegisterd)
+            {
+                macro.RedoMacro();
                 macro.Insert();
+            }
         }
 
         /// <summary>
