@@ -232,7 +232,7 @@ namespace TkClasses
                     tipoMove.MoveTkObject(solda);
                     listSoldasDesenhadas.Add(solda);
                 }
-                else
+                else if (!SoldasExcluidas.Contains(solda))
                     SoldasExcluidas.Add(solda);
             }
             TkModel.Current.Welds.Redraw(listSoldasDesenhadas);
