@@ -215,9 +215,9 @@ namespace TkClasses
         }
 
         /// <summary>
-        /// Moving one end of a paired bar moves the same end of both bars and of the twin. The
-        /// point is taken from the first bar, so the second bar and the twin are assumed to share
-        /// those end points within 0.1. Twins missing a bar are skipped.
+        /// Moving one end of a paired bar moves the same end of both bars and of the twin. Points
+        /// picked on either bar count; they are matched against the first bar's ends, which the
+        /// second bar and the twin are assumed to share within 0.1. Twins missing a bar are skipped.
         /// </summary>
         private void FindTwinPoints()
         {
@@ -234,7 +234,7 @@ namespace TkClasses
                     
                     bool StartToMove;
                     bool EndToMove;
-                    WhatPointsMove(viga1, out StartToMove, out EndToMove);
+                    WhatPointsMove(FindPontos(viga1).Concat(FindPontos(viga2)).ToArray(), viga1.Geometry.StartPoint, viga1.Geometry.EndPoint, out StartToMove, out EndToMove);
                     if (StartToMove)
                     {
                         PointsToMove.Add(new ActionMoveSinglePoint(viga1, viga1.Geometry.StartPoint));
