@@ -127,16 +127,15 @@ namespace TkClasses
             if (Math.Abs(col1Plane) > 0.0)
             {
                 double dz = col1Plane - col2Plane;
-                // Left is decided by the start distance, but Right is tested on the end distance
-                // col2Plane. A bar with mixed signs at its two ends can therefore fall into either
-                // branch.
+                // Left and Right are both decided by the start distance col1Plane, as for the
+                // depth above.
                 if (col1Plane >= (refLargura / 2.0))  //a posição da barra é localizada no lado esquerdo 
                 {
                     Geometry.Plano = TkPosition.eTkVigaPlane.Left;
                     Geometry.DeslocPlane = col1Plane - refLargura / 2.0;                             //seta o deslocamento do A
                     Geometry.Dy2 = -dz;
                 }
-                else if (col2Plane <= -(refLargura / 2.0))     //a posição da barra é localizada no lado direito
+                else if (col1Plane <= -(refLargura / 2.0))     //a posição da barra é localizada no lado direito
                 {
                     Geometry.Plano = TkPosition.eTkVigaPlane.Right;
                     Geometry.DeslocPlane = Math.Abs(col1Plane) - refLargura / 2.0;
