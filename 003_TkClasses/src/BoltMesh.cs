@@ -143,7 +143,7 @@ namespace TkClasses
                             p1 = p;
                     }
                 }
-                //procura o ponto de menor distancia do primeiro ponto porem que seja diferente do mesmo
+                //procura o ponto de maior distancia do primeiro ponto porem que seja diferente do mesmo
                 foreach (Point3D p in list)
                 {
                     // This compares references, so a second object with the same coordinates as p1
@@ -153,7 +153,7 @@ namespace TkClasses
                         p2 = p;
                     else
                     {
-                        if (p.DistanceTo(p1) < p2.DistanceTo(p1))
+                        if (p.DistanceTo(p1) > p2.DistanceTo(p1))
                         { p2 = p; }
                     }
                 }
@@ -199,12 +199,12 @@ namespace TkClasses
             //verifica se cada mesh pertencentes ao parafuso faz intersecção com o segmento
             foreach (TkObject peca in objs)
             {
-                // Deleted parts and parts with no mesh add nothing, so the per-part arrays can end
-                // up shorter than the ordered part list.
-                if (peca.Status.Deleted) continue;
+                // Deleted parts and parts with no mesh add a null entry, so the per-part arrays keep
+                // the same indices as the ordered part list.
+                if (peca.Status.Deleted) { listPartIntersectionFirstPoint.Add(null); listPartIntersectionSecondPoint.Add(null); continue; }
 
                 Mesh meshPeca = peca.GetMesh(true, false);
-                if (meshPeca == null) continue;
+                if (meshPeca == null) { listPartIntersectionFirstPoint.Add(null); listPartIntersectionSecondPoint.Add(null); continue; }
 
                 List<Point3D> listaPontosIntersec;
                 List<IndexTriangle> listaTrianguloIntersec;
@@ -219,11 +219,15 @@ namespace TkClasses
                 //Adiciona listas que armazena o primeiro e segundo ponto de intersecção em cada peça
                 if (firstPartIntersecPoint != null && secondPartIntersecPoint != null)
                 {
-                    // Only parts with both an entry and an exit point are stored. The index in
-                    // partFirstPoint can then stop matching the index in ListPartsEmOrdem when a
-                    // part is skipped.
+                    // Parts without both an entry and an exit point store null, so the index in
+                    // partFirstPoint matches the index in ListPartsEmOrdem.
                     listPartIntersectionFirstPoint.Add((Point3D)firstPartIntersecPoint.Clone());
                     listPartIntersectionSecondPoint.Add((Point3D)secondPartIntersecPoint.Clone());
+                }
+                else
+                {
+                    listPartIntersectionFirstPoint.Add(null);
+                    listPartIntersectionSecondPoint.Add(null);
                 }
 
                 if (firstPartIntersecPoint != null)
@@ -460,7 +464,7 @@ namespace TkClasses
                     {
                         // partSecondPoint always has the same length as partFirstPoint, so one
                         // bound check covers both.
-                        if (boltGroup.Config.Hole[i] && i < partFirstPoint.Length)
+                        if (boltGroup.Config.Hole[i] && i < partFirstPoint.Length && partFirstPoint[i] != null)
                         {
                             original.MergeWith(SlotMesh(diam,
                                 boltGroup.Config.SlottedHoleX,
@@ -474,7 +478,7 @@ namespace TkClasses
                 {
                     for (int i = 0; i < boltGroup.Config.Hole.Length; i++)
                     {
-                        if (boltGroup.Config.Hole[i] && i < partFirstPoint.Length)
+                        if (boltGroup.Config.Hole[i] && i < partFirstPoint.Length && partFirstPoint[i] != null)
                         {
                             original.MergeWith(SlotMesh(diam,
                                 boltGroup.Config.SlottedHoleY,
