@@ -70,8 +70,8 @@ namespace TkClasses
                     {
                         Mesh booleanMesh = obj.GetMesh(true,
                                                        obj.Status.RegenNecessario);
-                        // A failed subtraction can leave the solid null, and then every later
-                        // object is reported as ErrorResultNull.
+                        // A failed subtraction restores the previous solid; if the solid is null,
+                        // every later object is reported as ErrorResultNull.
                         if (mySolid != null) // tem que testar novamente, pois pode ter deixado de ser solido
                         {
                             if (booleanMesh != null && booleanMesh.IsValid())
@@ -261,6 +261,8 @@ namespace TkClasses
                     }
                     else
                     {
+                        //restaura o sólido original
+                        sol = newSol;
                         return BooleanErrorEnum.ErrorResultNull; // resultado de boolean vazio.
                     }
                 }
