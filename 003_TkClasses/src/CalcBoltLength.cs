@@ -215,8 +215,8 @@ namespace TkClasses
 
             double temp3 = compr - Thread + 3;
 
-            // WasherDim of 0 with afterGrip below temp3 never leaves this loop.
-            while (afterGrip + numWashers * WasherDim < temp3)
+            // A WasherDim of 0 adds no washers here.
+            while (WasherDim > 0 && afterGrip + numWashers * WasherDim < temp3)
                 numWashers++;
 
             return numWashers;
