@@ -393,7 +393,7 @@ namespace TkClasses
             TkBitola novaBit = null;
 
             // The first creator whose IsTheShape accepts the shape builds the section, so the
-            // order of this array decides which one is used. The two angle creators fill
+            // order of this array decides which one is used. The double-angle creator fills
             // listBitCantDupla, which later drives the twin bar replacement.
             ICreateBitola[] ArrBit = { new CreateBitolaDoubleAngle(listBitCantDupla),
                                        new CreateBitolaIW(),
