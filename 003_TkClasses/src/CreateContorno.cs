@@ -401,7 +401,15 @@ namespace TkClasses
                     // The arc starts at the point on the shorter leg and uses that leg as its
                     // offset, so it fits inside the notch.
                     if (dx < dy)
+                    {
+                        int n = eixo.Count;
                         AddArcLine(p2, p1, pAtual, dx);
+                        // The pieces were built from p2 to p1, so they are flipped to run from p1 to p2.
+                        eixo.Reverse(n, eixo.Count - n);
+                        for (int k = n; k < eixo.Count; k++)
+                            eixo[k] = eixo[k] is Arc a ? (ICurve)new Arc(a.Center, a.EndPoint, a.StartPoint)
+                                                       : new Line(((Line)eixo[k]).EndPoint, ((Line)eixo[k]).StartPoint);
+                    }
                     else
                         AddArcLine(p1, p2, pAtual, dy);
                 }
