@@ -324,7 +324,7 @@ namespace TkClasses
 
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            CheckLinha();
+            BeginInvoke(new MethodInvoker(CheckLinha));
         }
 
         private void textBox1_MouseDown(object sender, MouseEventArgs e)
