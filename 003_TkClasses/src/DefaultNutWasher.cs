@@ -150,7 +150,7 @@ namespace TkClasses
 
         /// <summary>
         /// The match is made against the ProfileName field; with no match the first item is chosen,
-        /// which throws if the combo is empty.
+        /// if the combo has any.
         /// </summary>
         void SetComboProfile(string profileName)
         {
@@ -162,7 +162,7 @@ namespace TkClasses
                     return;
                 }
             }
-            cbProfile.SelectedIndex = 0;
+            if (cbProfile.Items.Count > 0) cbProfile.SelectedIndex = 0;
         }
 
         public void ShowValues()
