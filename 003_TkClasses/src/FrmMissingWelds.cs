@@ -143,6 +143,11 @@ namespace TkClasses
             vp.WorkCancelled += Vp_WorkCancelled;
         }
 
+        private void btStop_Click(object sender, EventArgs e)
+        {
+            vp.CancelWork();
+        }
+
         private void Vp_WorkCancelled(object sender, EventArgs e)
         {
             btStop.Enabled = false;
@@ -406,6 +411,7 @@ namespace TkClasses
 			this.btStop.TabIndex = 7;
 			this.btStop.Text = "Stop";
 			this.btStop.UseVisualStyleBackColor = true;
+			this.btStop.Click += new System.EventHandler(this.btStop_Click);
 			// 
 			// checkSameAssembly
 			// 
