@@ -53,8 +53,8 @@ namespace TkClasses
         }
 
         /// <summary>
-        /// Rebuilds the grid with one row per phase, in ListPhases order. NumFaseCursor relies on
-        /// that order, so call this after every change to the phase list.
+        /// Rebuilds the grid with one row per phase, in ListPhases order. Call this after every
+        /// change to the phase list.
         /// </summary>
         private void Atualiza()
         {
@@ -79,14 +79,14 @@ namespace TkClasses
         }
 
         /// <summary>
-        /// Maps the grid row under the cursor to a phase number by indexing ListPhases with the row
-        /// index. This holds only while the rows still match the list one to one.
+        /// Maps the grid row under the cursor to a phase number by looking up, in ListPhases, the
+        /// phase whose number is shown in that row, so sorting the grid does not change the result.
         /// </summary>
         private int NumFaseCursor()
         {
             int i = dataGridView1.CurrentCell.RowIndex;
             List<Phase> ListPhases = vp.Model.PhaseManager.ListPhases; //todas as fases
-            Phase f = ListPhases[i];
+            Phase f = ListPhases.First(p => p.PhaseNum == Convert.ToInt32(dataGridView1.Rows[i].Cells[1].Value));
             return f.PhaseNum;
         }
         private void btSetAtual_Click(object sender, EventArgs e)
