@@ -157,8 +157,8 @@ namespace TkClasses
 
                 //Faz Eyeshot por na origem e dá uma distancia, realiza rotações
                 Line lineTeste = new Line(ptInit.Clone() as Point3D, ptEnd.Clone() as Point3D);
-                // Rotation about Z through the origin's XY, with the same angle DesenhaLinhaGrid
-                // later applies around this.origem.
+                // Rotation about Z through the origin's XY; the rotation DesenhaLinhaGrid applies
+                // later is undone below, so the grids are rotated once.
                 lineTeste.Rotate(AngRotacao * Math.PI / 180.0, Vector3D.AxisZ, new Point3D(x, y, 0));
 
                 Line lineTeste2 = new Line(ptInit.Clone() as Point3D, ptEnd2.Clone() as Point3D);
@@ -241,7 +241,15 @@ namespace TkClasses
                 pto2 = plano.Project(p2);
                 ptxt = plano.Project(ptext);
 
-                grids.AddRange(this.DesenhaLinhaGrid(pto1, pto2, ptxt, gg.Nome, this.tamText));
+                List<Entity> ents = this.DesenhaLinhaGrid(pto1, pto2, ptxt, gg.Nome, this.tamText);
+
+                // The grid lines were already rotated above, so the rotation applied by
+                // DesenhaLinhaGrid is undone here.
+                if (this.AngRotacao != 0)
+                    foreach (Entity ent in ents)
+                        ent.Rotate(-AngRotacao * Math.PI / 180.0, Vector3D.AxisZ, this.origem);
+
+                grids.AddRange(ents);
             }
 
             return grids;
