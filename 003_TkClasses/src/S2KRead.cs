@@ -162,7 +162,7 @@ namespace TkClasses
             {
                 // A "TABLE:" header row only switches the current block and is never parsed as
                 // data. An unknown table sets Nenhum, so its rows are skipped.
-                if (!LineContainsNewBloco(line, ref Bloco))
+                if (!LineContainsNewBloco(line, ref Bloco) && !erro)
                     ProcessLine(Bloco, line);
             }
             CheckAllBlocosEncontrados();
@@ -241,13 +241,13 @@ namespace TkClasses
                 GetUnidades(line, out unidForca, out unidCompr);
                 CalcFatorConversaoForca(unidForca);
                 CalcFatorConversaoCompr(unidCompr);
-                // Zero means the unit name matched nothing in the tables. Reading still goes on
-                // after the message, and with a zero factor every converted coordinate and area
-                // becomes 0.
+                // Zero means the unit name matched nothing in the tables. Erro is set after the
+                // message and no further data rows are processed.
                 if (KgfFactor == 0 || CmFactor == 0)
                 {
                     TsShowDialog.Message("Unidades " + unidForca + " e/ou " + unidCompr + " são inválidas!");
                     TkProgressBar.Close();
+                    erro = true;
                 }
                 else
                     CmFactor = CmFactor * 10.0;
