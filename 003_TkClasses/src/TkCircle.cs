@@ -59,7 +59,7 @@ namespace TkClasses
 
                 var c = new Circle(Plano, Raio);
                 c.Color = this.Cor;
-                c.ColorMethod = colorMethodType.byLayer;
+                c.ColorMethod = colorMethodType.byEntity;
                 c.EntityData = this;
                 return new Entity[] { c };
             }
