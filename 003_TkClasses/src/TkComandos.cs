@@ -102,7 +102,7 @@ namespace TkClasses
                 if (entity.EntityData is TkObject)
                 {
                     TkObject obj = (TkObject)entity.EntityData;
-                    obj.Status.Ligado = entity.Selected;
+                    if (entity.Selected) obj.Status.Ligado = true;
                 }
             }
 
