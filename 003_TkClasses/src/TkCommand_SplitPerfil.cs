@@ -108,7 +108,9 @@ namespace TkClasses
                         Plane plane = cut.Plano;
                         Segment3D seg = new Segment3D(perfilSelecionado.Geometry.EndPoint, perfilSelecionado.Geometry.StartPoint);
                         Point3D ptoInt;
-                        seg.IntersectWith(plane, true, out ptoInt);
+                        // A plane that the axis does not meet is kept by both halves.
+                        if (!seg.IntersectWith(plane, true, out ptoInt))
+                            continue;
                         // A cut plane meeting the axis on the cut side or on the cut itself
                         // (distance <= 0) stays with the first half and is removed from the new
                         // one; any other plane goes the other way.
