@@ -463,15 +463,17 @@ namespace TkClasses
                 int indexErro;
                 if (!CheckContorno(out indexErro))
                 {
+                    bool corrigido = false;
 
                     // Only plates with a Father (used as booleans) get an automatic fix attempt.
-                    // Either way a failed check returns null, even after a successful fix.
+                    // A failed check returns null unless the automatic fix succeeds.
                     if (Status.Father > 0)
                     {
                         if (TryToFixContorno(indexErro))
                         {
                             compCurve = PlateGeometry.GetContourEixo(true);
                             cont = new Region(compCurve, Plane.YZ, false);
+                            corrigido = true;
                         }
                         else
                         {
@@ -484,7 +486,8 @@ namespace TkClasses
                         cWarnings.Add(new WarningTkObject(new string[] {  "Contour plate error", "Contour plate can't be created " + Identificador.ID }, this), 431,@"C:\Users\dev\Source\TkClasses12\TkClasses12\TkCountorPlate.cs");
                     }
 
-                    return null;
+                    if (!corrigido)
+                        return null;
                 }
                 try
                 {
