@@ -108,10 +108,10 @@ namespace TkClasses
                 case eTipoCopia.Linear:
                     copy.TransformBy(new Translation(this.dx * this.copiaAtual, this.dy * this.copiaAtual, this.dz * this.copiaAtual));
                     break;
-                // Points, line collections and meshes turn by angGraus alone, while welds and
-                // TkObjects turn by angGraus times copiaAtual.
+                // Points, line collections, meshes, welds and TkObjects turn by angGraus times
+                // copiaAtual.
                 case eTipoCopia.Rotate:
-                    double angRad = this.angGraus * Math.PI / 180;
+                    double angRad = this.angGraus * this.copiaAtual * Math.PI / 180;
                     copy.TransformBy(new Rotation(angRad, this.vector, this.origem));
                     break;
                 case eTipoCopia.Mirror:
@@ -134,7 +134,7 @@ namespace TkClasses
                     copy.Move(this.dx * this.copiaAtual, this.dy * this.copiaAtual, this.dz * this.copiaAtual);
                     break;
                 case eTipoCopia.Rotate:
-                    double angRad = this.angGraus * Math.PI / 180;
+                    double angRad = this.angGraus * this.copiaAtual * Math.PI / 180;
                     copy.Rotate(angRad, this.vector, this.origem);
                     break;
                 case eTipoCopia.Mirror:
@@ -154,7 +154,7 @@ namespace TkClasses
                     copy.Translate(this.dx * this.copiaAtual, this.dy * this.copiaAtual, this.dz * this.copiaAtual);
                     break;
                 case eTipoCopia.Rotate:
-                    double angRad = this.angGraus * Math.PI / 180;
+                    double angRad = this.angGraus * this.copiaAtual * Math.PI / 180;
                     copy.Rotate(angRad, this.vector, this.origem);
                     break;
                 case eTipoCopia.Mirror:
