@@ -250,6 +250,7 @@ namespace TkClasses
                         if (view.ConfigView.showBooleanParts || booleanCutProblems.Contains(bool1.Identificador.ID))
                         {
                             var entts = bool1.EntitiesToDraw(view);
+                            if (entts == null) continue;
 
                             foreach (var item in entts)
                             {
