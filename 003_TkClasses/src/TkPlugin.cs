@@ -105,9 +105,9 @@ namespace TkClasses
           var comp = tkObj as TkComponent;
           IGalmerenPluginComponente10 plug = comp.Plugin as IGalmerenPluginComponente10;
 
-          // A component plugin that does not implement IGalmerenPluginComponente10 gives null here
-          // and GetType throws.
-          if (plug.GetType() == tipo)
+          // A component whose plug-in DLL was not found when the model was opened has no plugin
+          // and is skipped.
+          if (plug != null && plug.GetType() == tipo)
             li.Add(plug);
         }
       }
