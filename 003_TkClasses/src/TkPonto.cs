@@ -72,6 +72,7 @@ namespace TkClasses
     public override TkObject GetCopy()
     {
       TkPonto ponto = new TkPonto(position);
+      ponto.cor = cor;
 
       CopyDados(ponto);
 
