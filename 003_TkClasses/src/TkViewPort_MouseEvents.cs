@@ -71,6 +71,7 @@ namespace TkClasses
                     else if (ent is Text && View.TipoView != TkView.eTipoView.AllModel3D)
                     {
                         movePlane = Plano;
+                        clipPlaneIndex = -1;
                         ScreenToPlane(e.Location, movePlane, out moveFrom);
                     }
                     else
@@ -155,8 +156,8 @@ namespace TkClasses
                     Vector3D moveVector = Vector3D.Subtract(pointTo, moveFrom);
 
                     ent.Translate(moveVector);
-                    // clipPlaneIndex is reset only on the next clip pick. A text drag that follows
-                    // a clip drag can therefore also move the last clip plane found.
+                    // clipPlaneIndex is reset on each clip or text pick, so only a clip drag
+                    // moves a clip plane.
                     switch (clipPlaneIndex)
                     {
                         case 0:
