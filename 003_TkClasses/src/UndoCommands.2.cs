@@ -437,7 +437,7 @@ namespace TkClasses
                 Redraw(tk);
             }
             model.ViewPorts.AddMessage("Undo: Move objects "+objs.Count.ToString()+"x");
-            // Components are refreshed after the move back. ReDo does not call this.
+            // Components are refreshed after the move back.
             model.TkObjects.AtualizaComponentes(objs);
         }
         public void ReDo()
@@ -448,6 +448,7 @@ namespace TkClasses
                 Redraw(tk);
             }
             model.ViewPorts.AddMessage("Redo: Move objects " + objs.Count.ToString()+"x");
+            model.TkObjects.AtualizaComponentes(objs);
         }
 
     }
