@@ -243,7 +243,7 @@ namespace TkClasses
         {
             // For this to find the point, the plate must be in the moved state here, and in the
             // unmoved state when ReDo runs.
-            chapa.PlateGeometry.MovePoint(pto, -dx, -dy, -dz);
+            chapa.PlateGeometry.MovePoint(new Point3D(pto.X + dx, pto.Y + dy, pto.Z + dz), -dx, -dy, -dz);
             if (chapa.Status.IsBooleanPart)
             {
                 TkObject tkPai = vp.Model.TkObjects.FindID(chapa.Status.Father);
@@ -695,6 +695,8 @@ namespace TkClasses
                     mainAssembly.RemovePeca(tko);
                 oldAssSecundaria.UnExplode();
             }
+            else
+                mainAssembly.RemovePeca(tkSecn);
 
             model.ViewPorts.AddMessage("UNDO : " + TkLanguages.cLanguage.GetString("UndoWeld2Parts", 1540, "C:\\Users\\nordavio\\Dropbox\\TsProjects 12\\TkClasses12\\TkClasses12\\UndoCommands.cs"));
         }
