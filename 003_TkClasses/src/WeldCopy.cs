@@ -48,8 +48,10 @@ namespace TkClasses
             foreach (TkSolda solda in soldasPart1)
             {
                 var lines = WeldMesh.GetWeldedLines(solda);
+                bool copiada = false;
                 foreach (Line line in lines)
                 {
+                    if (copiada) break;
                     // The loop runs backward so RemoveAt(i) on a matched edge does not shift the
                     // edges still to be visited; each edge of part 2 can receive only one weld.
                     for (int i = linesPart2.Count - 1; i > -1; i--)
@@ -82,6 +84,7 @@ namespace TkClasses
                                     novaSolda.Insert();
                                     listSoldasCriadas.Add(novaSolda);
                                     linesPart2.RemoveAt(i);
+                                    copiada = true;
                                     break;
                                 }
                             }
@@ -89,8 +92,7 @@ namespace TkClasses
                     }
                 }
             }
-            // Counts welds created against source welds; one source weld with several lines can
-            // add more than one copy, so equal counts do not prove a one-to-one match.
+            // Counts welds created against source welds; each source weld adds at most one copy.
             if (listSoldasCriadas.Count != soldasPart1.Length)
             {
                 DorviNia.TsShowDialog.Message("It was not possible to copy all welds", "Attention");
