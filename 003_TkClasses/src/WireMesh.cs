@@ -130,7 +130,7 @@ namespace TkClasses
         private void Pre(RenderContextBase context)
         {
             context.PushRasterizerState();
-            context.SetState(rasterizerStateType.CCW_PolygonFill_CullFaceBack_NoPolygonOffset);
+            context.SetState(rasterizerStateType.CCW_PolygonLine_NoCullFace_NoPolygonOffset);
         }
 
     }
