@@ -51,6 +51,7 @@ namespace TkWelds
 
         public IEnumerator GetEnumerator()
         {
+            Reset();
             return this;
         }
 
