@@ -257,11 +257,11 @@ namespace TkWelds
             double w2 = (((y3 - y1) * (x - x3) + (x1 - x3) * (y - y3)) / ((y2 - y3) * (x1 - x3) + (x3 - x2) * (y1 - y3)));
             double w3 = 1 - w1 - w2;
 
-            // An exact zero weight puts the point on a side line and returns true early, even when
-            // it lies past the triangle's ends.
-            if (w1 == 0 || w2 == 0)
+            // An exact zero weight puts the point on a side line and returns true early when it
+            // lies between the triangle's ends.
+            if ((w1 == 0 || w2 == 0) && w1 >= 0 && w2 >= 0 && w3 >= 0)
                 return true;
-            else if (w3 == 0)
+            else if (w3 == 0 && w1 >= 0 && w2 >= 0)
                 return true;
             else
             {
