@@ -38,7 +38,7 @@ namespace DorviNia
             FileStream stream = null;
             try
             {
-                stream = new FileStream(fileName, FileMode.Open);
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BinaryReader reader = new BinaryReader(stream);
                 string id = reader.ReadString();
                 if (id != "Zalnovan")
