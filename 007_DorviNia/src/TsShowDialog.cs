@@ -29,6 +29,7 @@ namespace DorviNia
             
             foreach (Form frm in listToPMostForms)
                 frm.TopMost = true;
+            listToPMostForms.Clear();
         }
 
         public static DialogResult ShowDialog(Form formToShow)
