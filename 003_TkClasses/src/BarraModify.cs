@@ -999,7 +999,7 @@ namespace TkClasses
                 FileStream fs = null;
                 try
                 {
-                    fs = new FileStream(filename, FileMode.Open);
+                    fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fs);
                     // Any file that does not start with this exact header string is rejected
                     // before anything is added to the block.

@@ -17,7 +17,7 @@ namespace TkClasses
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
                 return lsClass.Load(reader);
             }

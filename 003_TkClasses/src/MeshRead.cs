@@ -31,7 +31,7 @@ namespace TkClasses
             {
                 // FileMode.Open fails if the file is removed between the existence check and here;
                 // the catch then returns null.
-                fs = File.Open(fileName, FileMode.Open);
+                fs = File.Open(fileName, FileMode.Open, FileAccess.Read);
                 reader = new BinaryReader(fs);
                 count = reader.ReadInt32();
             }

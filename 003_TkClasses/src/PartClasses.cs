@@ -101,7 +101,7 @@ public static class PartClasses
         FileStream fstream = null;
         try
         {
-            fstream = new FileStream(fileName, FileMode.Open);
+            fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             BinaryReader load = new BinaryReader(fstream);
             if(load.ReadString() != assinatura) return;
             Byte    version = load.ReadByte();
