@@ -128,12 +128,12 @@ namespace TkClasses
         }
         public void DesfazLigacao()
         {
-            comp.UndoConnection();
+            if (comp != null) comp.UndoConnection();
         }
 
         public void RefazLigacao()
         {
-            comp.RedoConnection();
+            if (comp != null) comp.RedoConnection();
         }
 
         //destrói o componente, mas adiciona todas as peças no modelo e não exclui as peças do modelo
@@ -203,7 +203,7 @@ namespace TkClasses
 
         public void Atualiza()
         {
-            Plugin.Atualiza();
+            if (Plugin != null) Plugin.Atualiza();
             this.Redraw();
         }
 
