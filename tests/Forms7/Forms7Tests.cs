@@ -325,5 +325,17 @@ namespace Tests.Forms7
             Assert.Equal(500.004, contour.PointCollection.Points[1].X);
             Assert.Equal(10, contour.PointCollection.Points[0].Y, 6);
         }
+
+        [Fact]
+        public void FrmNutsWashes_OpensWhenTheTableHasNoNuts()
+        {
+            TkViewPort vp = NovoModelo();
+            foreach (WeldeTia.TkBitola b in vp.Model.Tabelas.TabelaPerfis.ListaPerfis.Where(b => b is WeldeTia.TkBitolaPorca).ToList())
+                vp.Model.Tabelas.TabelaPerfis.Remove(b);
+            FrmNutsWashes frm = new FrmNutsWashes(vp);
+            frm.Show();
+            Assert.Empty(C<ComboBox>(frm, "cbPerfilPorca").Items);
+            frm.Close();
+        }
     }
 }

@@ -371,5 +371,25 @@ namespace Tests.Forms8
             Assert.Equal(0, p.X, 6);
             Assert.Equal(1000, p.Y, 6);
         }
+
+        [Fact]
+        public void RotateCopy_ASelectedCutPlaneGoesToTheNextPartEachCopy()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga v0 = Viga(vp, 1000, 0, 0, 3000, 0, 0);
+            TkBarraViga v90 = Viga(vp, 0, 1000, 0, 0, 3000, 0);
+            TkBarraViga v180 = Viga(vp, -1000, 0, 0, -3000, 0, 0);
+            v0.CutByPlane(new TkPlanoCorte(new Plane(new Point3D(2500, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, v0));
+            v0.Redraw();
+            vp.Entities.ClearSelection();
+            // Picking the beam shows its cut plane; then only the cut plane is selected.
+            vp.View.ConfigView.showPlanosCorteAtPick = true;
+            vp.SelectByPick(vp.Entities.First(e => e.EntityData == v0), true, TsDraft.TipoSelecaoEnum.Pick);
+            vp.SelectTkObject(v0, false);
+            vp.Entities.First(e => e.EntityData is TkPlanoCorte).Selected = true;
+            ActionCopyEntities.Do(vp, new TkCopy(2, 90, Vector3D.AxisZ, Point3D.Origin));
+            Assert.Single(v90.ListasCorte);
+            Assert.Single(v180.ListasCorte);
+        }
     }
 }

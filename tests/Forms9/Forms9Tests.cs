@@ -370,5 +370,23 @@ namespace Tests.Forms9
             Assert.Equal("A572-50", tb.Text);
             pai.Close();
         }
+
+        [Fact]
+        public void FrmParafusoLength_AStandardWithNoWasherOfThatSizeStillGivesALength()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBoltGroup bg = Parafuso(vp, out TkContourPlate a, out TkContourPlate b);
+            var cat = vp.Model.Tabelas.BoltCatalogo;
+            var std = cat.FindBoltStandard(bg.Material.MaterialName);
+            cat.AddWasherStandard("ARR-NOVA");
+            Assert.True(cat.AddBoltStandard("PAR-NOVO", std.NStandard.Nome, "ARR-NOVA", std.Standard));
+            bg.Material.MaterialName = "PAR-NOVO";
+            bg.Config.ThreadInMaterial = false;
+            CalcBoltLength calc = new CalcBoltLength(bg);
+            string comprimento = null;
+            var t = System.Threading.Tasks.Task.Run(() => calc.Calcula(out comprimento, out int _));
+            Assert.True(t.Wait(5000), "Calcula did not return");
+            Assert.StartsWith("3/4X", comprimento);
+        }
     }
 }

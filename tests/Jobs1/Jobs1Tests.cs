@@ -578,5 +578,144 @@ namespace Tests.Jobs1
             UndoManager.ReDo();
             Assert.Equal(5, Contorno(chapa).Count);
         }
+
+        [Fact]
+        public void Boolean_ACutThatWouldTakeTheWholePartIsRefused_AndTheEarlierCutStays()
+        {
+            TkViewPort vp = NovoModelo();
+            TkContourPlate chapa = Chapa(vp);
+            double e = chapa.Espessura;
+            double Volume() { Mesh m = chapa.GetMesh(true, true); return new VolumeProperties(m.Vertices, m.Triangles).Volume; }
+            chapa.AddBoolean(new TkContourPlate(new LinearPath(new[] { P(-50, -50, 0), P(100, -50, 0), P(100, 100, 0), P(-50, 100, 0) }), e + 20, TkMaterial.MatDefault(), "PL", "99"));
+            double notched = Volume();
+            Assert.Equal(1000 * 600 * e - 100 * 100 * e, notched, 0);
+            chapa.AddBoolean(new TkContourPlate(new LinearPath(new[] { P(-100, -100, 0), P(1100, -100, 0), P(1100, 700, 0), P(-100, 700, 0) }), e + 200, TkMaterial.MatDefault(), "PL", "99"));
+            Assert.Equal(notched, Volume(), 0);
+        }
+
+        [Fact]
+        public void BooleanOperation_CutPlaneMarkerAsSecondPick_PartStillDraws()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, 0);
+            TkBarraViga outra = Viga(vp, 2000);
+            TkPlanoCorte plano = new TkPlanoCorte(new Plane(P(4000, 0, 0), Vector3D.AxisY, Vector3D.AxisZ), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga);
+            viga.CutByPlane(plano);
+            vp.View.ConfigView.showPlanosCorte = true;
+            viga.Redraw();
+            TkCommand_BooleanOper.Do(vp);
+            Pick(vp, outra);
+            Pick(vp, plano);
+            Assert.Single(outra.ListBooleans);
+            Assert.Contains(vp.Entities, e => e.EntityData == outra);
+        }
+
+        [Fact]
+        public void S2K_SingleAngleSection_IsOneAngleOfFullWidthAndArea()
+        {
+            TkViewPort vp = NovoModelo();
+            string file = Arquivo("l.s2k");
+            File.WriteAllLines(file, new[] {
+                "TABLE:  \"PROGRAM CONTROL\"",
+                "   ProgramName=SAP2000   Version=14.2.2   CurrUnits=\"Kgf, cm, C\"",
+                "TABLE:  \"JOINT COORDINATES\"",
+                "   Joint=1   XorR=0   Y=0   Z=0",
+                "   Joint=2   XorR=600   Y=0   Z=0",
+                "TABLE:  \"FRAME SECTION PROPERTIES 01 - GENERAL\"",
+                "   SectionName=LTEST   Material=" + TkBarraViga.default_viga.NomeMaterial + "   Shape=Angle   t3=10 t2=8 tf=0.8 tw=0.8 Area=13.6",
+                "TABLE:  \"CONNECTIVITY - FRAME\"",
+                "   Frame=1   JointI=1   JointJ=2",
+                "TABLE:  \"FRAME SECTION ASSIGNMENTS\"",
+                "   Frame=1   AnalSect=LTEST",
+            });
+            try
+            {
+                Parts.FileDialogs.Answer(file, () => new S2KRead(vp.Model));
+                TkBarraViga b = Objetos<TkBarraViga>(vp).Single();
+                Assert.Equal("LTEST", b.Bitola);
+                var l = Assert.IsType<WeldeTia.TkBitolaL>(vp.Model.Tabelas.FindBitola("LTEST"));
+                Assert.Equal((100.0, 80.0, 13.6), (l.Alt, l.Larg, l.Area));
+            }
+            finally { ApagaArquivo(file); }
+        }
+
+        [Fact]
+        public void S2K_UnitsNotInTheTables_ImportNoCollapsedBars()
+        {
+            TkViewPort vp = NovoModelo();
+            string file = Arquivo("us.s2k");
+            File.WriteAllLines(file, new[] {
+                "TABLE:  \"PROGRAM CONTROL\"",
+                "   ProgramName=SAP2000   Version=14.2.2   CurrUnits=\"Kip, in, F\"",
+                "TABLE:  \"JOINT COORDINATES\"",
+                "   Joint=1   XorR=0   Y=0   Z=0",
+                "   Joint=2   XorR=240   Y=0   Z=0",
+                "TABLE:  \"CONNECTIVITY - FRAME\"",
+                "   Frame=1   JointI=1   JointJ=2",
+            });
+            try
+            {
+                Parts.FileDialogs.Answer(file, () => new S2KRead(vp.Model));
+                Assert.Empty(Objetos<TkBarraViga>(vp));
+            }
+            finally { ApagaArquivo(file); }
+        }
+
+        [Fact]
+        public void Grid_RotatedGridIsDrawnOnceRotatedInThePlanView()
+        {
+            new TkModel();
+            Grids g = new Grids { AngRotacao = 30 };
+            g.AddGrid(Grid.eTipoGrid.X, "A", 0);
+            g.AddGrid(Grid.eTipoGrid.Y, "1", 0);
+            LineGrid a = g.GeraGrids(new Plane(P(0, 0, 0), Vector3D.AxisX, Vector3D.AxisY)).OfType<LineGrid>().Single(l => l.nomeEixo == "A");
+            double ang = Math.Atan2(a.EndPoint.Y - a.StartPoint.Y, a.EndPoint.X - a.StartPoint.X) * 180 / Math.PI;
+            Assert.Equal(120, (ang + 360) % 180, 6);
+        }
+
+        [Fact]
+        public void Contour_LineArcCornerWithShortDx_IsOneConnectedChain()
+        {
+            new TkModel();
+            TkContour c = new TkContour(new LinearPath(new[] { P(0, 0, 0), P(1000, 0, 0), P(1000, 600, 0), P(0, 600, 0) }));
+            TkContourPoint canto = c.PointCollection.Points[1];
+            canto.Tipo = TkContourPoint.eTipoChamfer.LINE_ARC;
+            canto.dx = 20;
+            canto.dy = 30;
+            List<ICurve> pecas = c.GetContourEixo(true).CurveList;
+            Point3D Ini(ICurve k) => k is Arc r ? r.StartPoint : ((Line)k).StartPoint;
+            Point3D Ate(ICurve k) => k is Arc r ? r.EndPoint : ((Line)k).EndPoint;
+            for (int i = 1; i < pecas.Count; i++)
+                Assert.True(Ate(pecas[i - 1]).DistanceTo(Ini(pecas[i])) < 1e-6, "gap before piece " + i);
+        }
+
+        [Fact]
+        public void Split_ACutPlaneAlongTheBeamStaysOnBothHalves()
+        {
+            TkViewPort vp = NovoModelo();
+            TkBarraViga viga = Viga(vp, 0);
+            // A cut along the beam (parallel to its axis), trimming the flange.
+            viga.CutByPlane(new TkPlanoCorte(new Plane(P(0, 0, -50), Vector3D.AxisX, Vector3D.AxisY), TkPlanoCorte.eTkTipoPlanoCorte.cutPlane, viga));
+            TkCommand_SplitPerfil.Do(vp);
+            Pick(vp, viga);
+            vp.GetPointFunc(P(2500, 0, 0), out bool _);
+            var vigas = Objetos<TkBarraViga>(vp);
+            Assert.Equal(2, vigas.Count);
+            Assert.All(vigas, b => Assert.Single(b.ListasCorte));
+        }
+
+        [Fact]
+        public void PolygonalCutOut_WithAPointOnAnEdgeIsFixedAndCutAtOnce()
+        {
+            TkViewPort vp = NovoModelo();
+            TkContourPlate chapa = Chapa(vp);
+            vp.SetPlanoView3D(Plane.XY);
+            TkCommand_RecortePoligonal.Do(vp);
+            Pick(vp, chapa);
+            // The last point lies on the first edge.
+            vp.GetPolylineFunc(new LinearPath(new[] { P(200, 200, 0), P(400, 200, 0), P(300, 400, 0), P(300, 200, 0) }));
+            Assert.Single(chapa.ListBooleans);
+            Assert.Null(chapa.BooleanCutProblems);
+        }
     }
 }

@@ -651,4 +651,49 @@ public class Jobs2Tests
         Assert.Equal("*Translation error*", texto);
         Assert.Contains(msgs, m => m.Contains("Translation error, code 'audit2.NoSuchKey'"));
     }
+
+    [Fact]
+    public void Job28b_MovingOnlyOneWeldedPart_UndoBringsTheWeldBackOnce()
+    {
+        TkViewPort vp = NovoModelo();
+        TkBarraViga[] ab = Canto(vp);
+        Solda(vp, ab[0], ab[1]);
+        Seleciona(vp, ab[0]);
+        FrmMove frm = new FrmMove(vp);
+        frm.Show();
+        C<TextBoxLength>(frm, "tbDy").Number = 500;
+        Dialogs.AutoClose(() => C<Button>(frm, "btOK").PerformClick());
+        Assert.Empty(vp.Model.Welds.AllWelds);
+        UndoManager.Undo();
+        Assert.Single(vp.Model.Welds.AllWelds);
+        UndoManager.ReDo();
+        UndoManager.Undo();
+        Assert.Single(vp.Model.Welds.AllWelds);
+    }
+
+    [Fact]
+    public void Job26_WeldToAnExistingAssembly_UndoTakesThePartOut_RedoPutsItBack()
+    {
+        TkViewPort vp = NovoModelo();
+        TkBarraViga[] ab = Canto(vp);
+        TkBarraViga a = ab[0], b = ab[1];
+        TkBarraViga c = Viga(vp, new Point3D(0, 0, 0), new Point3D(0, 0, 3000));
+        Solda(vp, a, b);
+        Dialogs.AutoClose(() =>
+        {
+            TkCommand_SoldaPeca.Do(false, vp);
+            vp.SelectSingleEntity(Ent(vp, a));
+            RunWork(vp);
+            vp.SelectSingleEntity(Ent(vp, c));
+        });
+        vp.ClearAllPreviousCommandData(true);
+        TkAssembly ass = a.Assembly.GetAssembly();
+        Assert.Same(ass, c.Assembly.GetAssembly());
+        UndoManager.Undo();
+        Assert.Null(c.Assembly.GetAssembly());
+        Assert.Empty(vp.Model.Welds.WeldsFromPart(c));
+        Assert.Same(ass, b.Assembly.GetAssembly());
+        UndoManager.ReDo();
+        Assert.Same(ass, c.Assembly.GetAssembly());
+    }
 }

@@ -53,5 +53,14 @@ namespace Tests.Parts
                 WeldTypeSetting.WeldTypeSettingList.AddRange(before);
             }
         }
+
+        [Fact]
+        public void Triangle_EdgeFromASideExtensionIsCutWhereItEntersTheTriangle()
+        {
+            var t = new Triangle(new devDept.Geometry.Point3D(0, 0, 0), new devDept.Geometry.Point3D(100, 0, 0), new devDept.Geometry.Point3D(0, 100, 0));
+            var l = t.GetLineAtTriangle(new devDept.Eyeshot.Entities.Line(new devDept.Geometry.Point3D(150, 0, 0), new devDept.Geometry.Point3D(10, 10, 0)), 2.0, Triangle.WeldLocationEnum.AtFace);
+            // from (96.15,3.85), where the edge enters the triangle, to (10,10)
+            Assert.Equal(86.374, l.Length(), 2);
+        }
     }
 }

@@ -19,6 +19,10 @@ namespace Tests.Parts
             Assert.Equal(6, ps.Tw);
             // web 200x6 plus two flange outstands 2x47x10 each: 12 + 18.8 cm2
             Assert.Equal(30.8, ps.Area, 6);
+            // T: web 100x8 plus flange outstands (200-8)x10: 8 + 19.2 cm2
+            Assert.Equal(27.2, Assert.IsType<TkBitolaT>(tabela.FindBitola("T100X200X10X8")).Area, 6);
+            // nut 20 across flats: hexagon sqrt(3)/2*20^2 less the 10 mm hole
+            Assert.Equal((Math.Sqrt(3) / 2 * 400 - Math.PI * 25) / 100, new TkBitolaPorca("NUT20", 20, 10, 10).Area, 6);
             // a zero dimension gives no profile
             Assert.Null(tabela.FindBitola("PS200X0X10X6"));
         }
