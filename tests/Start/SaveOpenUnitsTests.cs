@@ -11,7 +11,7 @@ using TkLanguages;
 using Tests.Helpers;
 using Xunit;
 
-namespace Tests.Issue15
+namespace Tests.Start
 {
     /// <summary>Saving and opening from the main window's menu, redo, area units, the language menu and autosave.</summary>
     [Collection("Forms7")]

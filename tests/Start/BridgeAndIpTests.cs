@@ -7,7 +7,7 @@ using Tests.Helpers;
 using TkClasses;
 using Xunit;
 
-namespace Tests.Issue14
+namespace Tests.Start
 {
     /// <summary>
     /// The public-IP look-up against its stand-in (stubs/IpLookup, started by .ci/run), and the main

@@ -16,7 +16,7 @@ using TkClasses;
 using WeldeTia;
 using Xunit;
 
-namespace Tests.Issue17
+namespace Tests.Core
 {
     /// <summary>
     /// The contour table, the join command, SAP2000 box sections, Tekla tubes, the bolt catalogue

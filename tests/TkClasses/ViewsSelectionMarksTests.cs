@@ -8,7 +8,7 @@ using TkClasses;
 using TkLanguages;
 using Xunit;
 
-namespace Tests.Issue16;
+namespace Tests.Core;
 
 /// <summary>
 /// Saved views, window selection, Escape, new assemblies and numbering, driven from the main
