@@ -157,8 +157,8 @@ namespace TkClasses
 
                 //Faz Eyeshot por na origem e dá uma distancia, realiza rotações
                 Line lineTeste = new Line(ptInit.Clone() as Point3D, ptEnd.Clone() as Point3D);
-                // Rotation about Z through the origin's XY; the rotation DesenhaLinhaGrid applies
-                // later is undone below, so the grids are rotated once.
+                // Rotation about Z through the origin's XY; DesenhaLinhaGrid does not turn these
+                // lines again, so the grids are rotated once.
                 lineTeste.Rotate(AngRotacao * Math.PI / 180.0, Vector3D.AxisZ, new Point3D(x, y, 0));
 
                 Line lineTeste2 = new Line(ptInit.Clone() as Point3D, ptEnd2.Clone() as Point3D);
@@ -241,15 +241,8 @@ namespace TkClasses
                 pto2 = plano.Project(p2);
                 ptxt = plano.Project(ptext);
 
-                List<Entity> ents = this.DesenhaLinhaGrid(pto1, pto2, ptxt, gg.Nome, this.tamText);
-
-                // The grid lines were already rotated above, so the rotation applied by
-                // DesenhaLinhaGrid is undone here.
-                if (this.AngRotacao != 0)
-                    foreach (Entity ent in ents)
-                        ent.Rotate(-AngRotacao * Math.PI / 180.0, Vector3D.AxisZ, this.origem);
-
-                grids.AddRange(ents);
+                // The grid lines were already rotated above, so DesenhaLinhaGrid turns them by 0.
+                grids.AddRange(this.DesenhaLinhaGrid(pto1, pto2, ptxt, gg.Nome, this.tamText, 0));
             }
 
             return grids;
@@ -257,7 +250,7 @@ namespace TkClasses
         }
 
         //Desenha as linhas de inserção de Grid
-        private List<Entity> DesenhaLinhaGrid(Point2D p1, Point2D p2, Point2D ptext, string nome, double tamTexto)
+        private List<Entity> DesenhaLinhaGrid(Point2D p1, Point2D p2, Point2D ptext, string nome, double tamTexto, double angGraus)
         {
             //Retorna linhas e textos para desenho na tela
             List<Entity> Lista = new List<Entity>();
@@ -275,9 +268,9 @@ namespace TkClasses
 
             // The rotation is done here about this.origem; an angle of 0 leaves the entities as
             // they are.
-            if (this.AngRotacao != 0)
+            if (angGraus != 0)
             {
-                double angRadians = AngRotacao * Math.PI / 180.0;
+                double angRadians = angGraus * Math.PI / 180.0;
                 lG.Rotate(angRadians, Vector3D.AxisZ, this.origem);
                 tG.Rotate(angRadians, Vector3D.AxisZ, this.origem);
             }
@@ -418,7 +411,7 @@ namespace TkClasses
                 if (CRIA_LINHA)
                 {
                     ptext = new Point3D(tx, ty, tz);
-                    grids.AddRange(this.DesenhaLinhaGrid(new Point2D(p1x, p1y), new Point2D(p2x, p2y), new Point2D(tx,ty), gr.Nome, this.tamText));
+                    grids.AddRange(this.DesenhaLinhaGrid(new Point2D(p1x, p1y), new Point2D(p2x, p2y), new Point2D(tx,ty), gr.Nome, this.tamText, this.AngRotacao));
                 }
 
             }
