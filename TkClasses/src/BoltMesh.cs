@@ -201,9 +201,7 @@ namespace TkClasses
             {
                 // Deleted parts and parts with no mesh add a null entry, so the per-part arrays keep
                 // the same indices as the ordered part list.
-                if (peca.Status.Deleted) { listPartIntersectionFirstPoint.Add(null); listPartIntersectionSecondPoint.Add(null); continue; }
-
-                Mesh meshPeca = peca.GetMesh(true, false);
+                Mesh meshPeca = peca.Status.Deleted ? null : peca.GetMesh(true, false);
                 if (meshPeca == null) { listPartIntersectionFirstPoint.Add(null); listPartIntersectionSecondPoint.Add(null); continue; }
 
                 List<Point3D> listaPontosIntersec;
