@@ -1,7 +1,6 @@
 namespace TkClasses
 {
     using System;
-    using System.Collections.Generic;
     using WeldeTia;
     using DorviNia;
 
@@ -12,12 +11,6 @@ namespace TkClasses
     /// </summary>
     internal class CreateBitolaAngle : ICreateBitola
     {
-        private Dictionary<string, TkBitolaL> listBitCantDupla;
-        public CreateBitolaAngle(Dictionary<string, TkBitolaL> listBitCantDupla)
-        {
-            this.listBitCantDupla = listBitCantDupla;
-        }
-
         public bool IsTheShape(string shape)
         {
             return (shape == "Angle");
@@ -29,9 +22,7 @@ namespace TkClasses
             double b = StringUtil.GetParamNumber("t2=", line) * CmFactor;
             double t = StringUtil.GetParamNumber("tf=", line) * CmFactor;
             // A single angle keeps the section name, its full leg width t2 and its full area.
-            b = Math.Round(b, 1);
-            TkBitolaL ookLF = new TkBitolaL(bit, a, b, t, area, default(TkBitola.eTipoBitola));
-            return ookLF;
+            return new TkBitolaL(bit, a, Math.Round(b, 1), t, area, default(TkBitola.eTipoBitola));
         }
     }
 }

@@ -398,7 +398,7 @@ namespace TkClasses
             ICreateBitola[] ArrBit = { new CreateBitolaDoubleAngle(listBitCantDupla),
                                        new CreateBitolaIW(),
                                        new CreateBitolaBoxTube(),
-                                       new CreateBitolaAngle(listBitCantDupla),
+                                       new CreateBitolaAngle(),
                                        new CreateBitolaCircle(),
                                        new CreateBitolaPipe(),
                                        new CreateBitolaPerfilU()};
