@@ -24,6 +24,10 @@ namespace WeldeTia
         public override void GetListProperties(out List<string> nomes, out List<object> props, out List<string> unidades)
         {
             base.GetListProperties(out nomes, out props, out unidades);
+            // The parent's three washer entries give way to the square washer's own.
+            nomes.RemoveRange(nomes.Count - 3, 3);
+            props.RemoveRange(props.Count - 3, 3);
+            unidades.RemoveRange(unidades.Count - 3, 3);
             nomes.Add("Height");
             nomes.Add("Diam Int.");
             nomes.Add("Thickness");

@@ -28,6 +28,15 @@ namespace Tests.Parts
         }
 
         [Fact]
+        public void SquareWasher_ListsItsSideHoleAndThicknessOnce()
+        {
+            new TkBitolaArruelaQuadrada("ARQ22", 50, 22, 5).GetListProperties(out var nomes, out var props, out var unidades);
+            Assert.Equal(new[] { "Height", "Diam Int.", "Thickness" }, nomes.Skip(3));
+            Assert.Equal(new object[] { 50.0, 22.0, 5.0 }, props.Skip(3));
+            Assert.Equal(6, unidades.Count);
+        }
+
+        [Fact]
         public void ProfileCatalog_SavedAndLoaded_KeepsEveryProfile()
         {
             var tabela = new TabelaBitolas(true);
