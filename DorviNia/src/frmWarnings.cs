@@ -112,7 +112,7 @@ namespace DorviNia
 
         private void btLimpa_Click(object sender, EventArgs e)
         {
-            list.Clear();
+            cWarnings.Clear();
             Close();
         }
 

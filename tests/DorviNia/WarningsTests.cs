@@ -27,6 +27,15 @@ namespace Tests.DorviNia
                 TreeNode group = tree.Nodes[0];
                 Assert.Equal(new[] { "Frame 12", "Frame 13" }, group.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(new[] { "Section not found" }, group.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                // Cleared in the window, then as many new warnings: they show
+                frm.Controls.OfType<Button>().Single(b => b.Name == "btLimpa").PerformClick();
+                cWarnings.Add(new cWarning("New 1"));
+                cWarnings.Add(new cWarning("New 2"));
+                cWarnings.Add(new cWarning("New 3"));
+                cWarnings.ShowWarnings();
+                frm = Application.OpenForms.Cast<Form>().OfType<frmWarnings>().Single();
+                Assert.Equal(3, frm.Controls.OfType<TreeView>().Single().Nodes.Count);
             }
             finally
             {
