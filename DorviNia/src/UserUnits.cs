@@ -175,7 +175,7 @@ namespace DorviNia
             switch (UserUnits.WeightUnit)
             {
                 case WeightUnitsEnum.Kg: return GetLastNumber(ref s);
-                case WeightUnitsEnum.kip: return GetLastNumber(ref s) / UserUnits.kg_lb / 1000;
+                case WeightUnitsEnum.kip: return GetLastNumber(ref s) / UserUnits.kg_lb * 1000;
                 case WeightUnitsEnum.lb: return GetLastNumber(ref s) / UserUnits.kg_lb;
                 case WeightUnitsEnum.T: return GetLastNumber(ref s) * 1000;
                 default: return GetLastNumber(ref s);
@@ -206,8 +206,8 @@ namespace DorviNia
                 resp += j * 25.4;
             }
             // Exclui - entre valor de pés e polegada
-            // 2'-3"
-            if (IsLastChar(s, '-'))
+            // 2'-3"; a lone leading - is the sign, as in -3"
+            if (IsLastChar(s, '-') && s.Length > 1)
                 ReduzString(ref s);
             // Verificar se existem pés na string
             bool HasFt = IsLastChar(s, '\'');

@@ -36,6 +36,29 @@ namespace Tests.DorviNia
             UndoManager.ClearAll();
         }
 
+        [Fact]
+        public void WeightAndFeetInchUnits_ReadBackWhatTheyShow()
+        {
+            UserUnits.WeightUnitsEnum peso = UserUnits.WeightUnit;
+            UserUnits.LenghtUnitsEnum comprimento = UserUnits.LengthUnit;
+            try
+            {
+                foreach (UserUnits.WeightUnitsEnum u in System.Enum.GetValues(typeof(UserUnits.WeightUnitsEnum)))
+                {
+                    UserUnits.WeightUnit = u;
+                    Assert.Equal(12.5, UserUnits.WeightToKg(UserUnits.WeightString(12.5, 8)), 4);
+                }
+                UserUnits.LengthUnit = UserUnits.LenghtUnitsEnum.ft_in;
+                foreach (double mm in new[] { -76.2, -88.9, -685.8 })   // -3", -3"1/2, -2'-3"
+                    Assert.Equal(mm, UserUnits.LengthToMillimeters(UserUnits.LengthString(mm)), 4);
+            }
+            finally
+            {
+                UserUnits.WeightUnit = peso;
+                UserUnits.LengthUnit = comprimento;
+            }
+        }
+
         [Theory]
         [InlineData("1.234,5 x", 1234.5, true)]   // comma last: comma is the decimal point
         [InlineData("1,234.5 x", 1234.5, true)]   // dot last: dot is the decimal point
