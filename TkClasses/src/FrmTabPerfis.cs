@@ -92,10 +92,6 @@ namespace TkClasses
                 if (i < num)
                 {
                     tbMeds[i].Enabled = true;
-                    // Every enabled box gets the user's length unit, replacing any unit label
-                    // SetMedidas wrote just before.
-                    lbUn[i].Text = UserUnits.LengthUnit.ToString();
-                     
                 }
                 else
                 {
@@ -117,7 +113,8 @@ namespace TkClasses
             // are at most six medidas, one per box.
             for (int i = 0; i < medidas.Length; i++)
             {
-                TsDlg.SetTextBoxLength(ref tbMeds[i], medidas[i]);
+                if (unidades[i] == "mm") TsDlg.SetTextBoxLength(ref tbMeds[i], medidas[i]);
+                else TsDlg.SetTextBox(ref tbMeds[i], medidas[i]);
                 lbMeds[i].Text = nomes[i];
                 if (unidades[i] == "mm")
                     lbUn[i].Text = UserUnits.LengthUnit.ToString();

@@ -157,6 +157,25 @@ namespace Tests.Start
         }
 
         [Fact]
+        public void ProfileFlangeAngle_KeepsItsRadians_WhenLengthsAreInInches()
+        {
+            UserUnits.LenghtUnitsEnum antes = UserUnits.LengthUnit;
+            try
+            {
+                UserUnits.LengthUnit = UserUnits.LenghtUnitsEnum.in_dec;
+                TkModel model = new TkModel();
+                using (var frm = new FrmTabPerfis(model) { SelecBitola = "I4''x11,45" })
+                {
+                    frm.Show();
+                    Assert.Equal("rad", frm.Controls.Find("lbLenght5", true)[0].Text);
+                    ((Button)frm.Controls.Find("btAlterar", true)[0]).PerformClick();
+                }
+                Assert.Equal(0.1, ((WeldeTia.TkBitolaIW)model.Tabelas.TabelaPerfis.FindBitola("I4''x11,45")).AngMesaRad, 6);
+            }
+            finally { UserUnits.LengthUnit = antes; }
+        }
+
+        [Fact]
         public void LanguageItems_SaveTheChoiceForTheNextStart()
         {
             PropertyInfo cultura = typeof(cLanguage).GetProperty("cultura_nome", BindingFlags.NonPublic | BindingFlags.Static);
