@@ -312,7 +312,7 @@ namespace TkClasses
         {
             get
             {
-                List<AssemblyPart> parts = GetListParts();
+                List<AssemblyPart> parts = GetListParts() ?? new List<AssemblyPart>();
                 Double peso = 0;
                 foreach (AssemblyPart assPart in parts) peso += assPart.Peso;
 
@@ -381,7 +381,7 @@ namespace TkClasses
         //------------------------------------------------------------------
         public List<String> GetLM()
         {
-            List<AssemblyPart> parts = GetListParts();
+            List<AssemblyPart> parts = GetListParts() ?? new List<AssemblyPart>();
             // Minimum column widths; each one grows to the longest value in the data.
             Int32 lmMarca = 8;
             Int32 lmNome = 10;

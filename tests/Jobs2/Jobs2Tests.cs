@@ -133,6 +133,21 @@ public class Jobs2Tests
         Assert.Same(v2, semPrincipal.GetMainPart());
     }
 
+    [Fact]
+    public void Job24_AssemblyWhoseMainPartIsGone_WeighsAndListsNothing()
+    {
+        TkViewPort vp = NovoModelo();
+        TkBarraViga v1 = Viga(vp, 0), v2 = Viga(vp, 2000);
+        TkAssembly ass = new TkAssembly("", v1, new TkObject[] { v2 });
+        ass.Insert();
+        v1.Remove();
+
+        Assert.Equal(0, ass.Peso);
+        Assert.NotEmpty(ass.GetLM());
+        new FrmPecasAssembly(ass).Dispose();
+        cWarnings.Clear();
+    }
+
     // ---------------------------------------------------------------- 25 bolts
 
     [Fact]
