@@ -149,6 +149,8 @@ namespace TkClasses
             perfil.Rotate(testeAng, Vector3D.AxisX, new Point3D(0, 0, 0));
             #endregion
             #region PASSO 2 - ROTAÇÃO Z, Y ROTAÇÃO AO LONGO DO EIXO Z E Y
+            // pInit and pEnd are local extremes about the X axis, so this applies only the
+            // offsets; step 4 places the part in the model.
             Plane coordSistLocal = RotacionaMovePeca(perfil, pInit, pEnd);
             if (coordSistLocal == null) return null;
             #endregion

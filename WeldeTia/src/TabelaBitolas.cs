@@ -259,8 +259,8 @@ namespace WeldeTia
                 }
                 else if (Tipo == "W") // Perfil W
                 {
-                    // Text columns for W are H, BF, TF, TW, but the values are read into H, B, tw,
-                    // tf in that order, so the third column goes into tw and the fourth into tf.
+                    // Text columns for W are H, BF, TF, TW. The locals tw and tf take the third and
+                    // fourth columns, and the constructor takes them as tf and tw, in that order.
                     H = StringUtil.GetNumber(ref line);
                     B = StringUtil.GetNumber(ref line);
                     tw = StringUtil.GetNumber(ref line);
