@@ -312,7 +312,7 @@ namespace TkClasses
         {
             get
             {
-                List<AssemblyPart> parts = GetListParts() ?? new List<AssemblyPart>();
+                List<AssemblyPart> parts = GetListParts();
                 Double peso = 0;
                 foreach (AssemblyPart assPart in parts) peso += assPart.Peso;
 
@@ -376,12 +376,12 @@ namespace TkClasses
                 else cWarnings.Add(new cWarning(new string[] { "Assembly Erro Interno", "Main part not found", "Assembly ID :" + this.Identificador.ID.ToString() }));
             }
                #endregion
-            return null;
+            return new List<AssemblyPart>();
         }
         //------------------------------------------------------------------
         public List<String> GetLM()
         {
-            List<AssemblyPart> parts = GetListParts() ?? new List<AssemblyPart>();
+            List<AssemblyPart> parts = GetListParts();
             // Minimum column widths; each one grows to the longest value in the data.
             Int32 lmMarca = 8;
             Int32 lmNome = 10;

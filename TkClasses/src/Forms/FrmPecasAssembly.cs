@@ -19,7 +19,7 @@ namespace TkClasses
             TsTopMostForms.RegisterForm(this);
             this.Text = TkLanguages.cLanguage.GetString("ShowAssembly") + " - " + assembly.Nome;
 
-            parts = assembly.GetListParts() ?? new List<TkAssembly.AssemblyPart>();
+            parts = assembly.GetListParts();
             foreach (TkAssembly.AssemblyPart part in parts)
             {
                 ListViewItem item = new ListViewItem(part.mark);
