@@ -113,13 +113,17 @@ namespace TkClasses
             // are at most six medidas, one per box.
             for (int i = 0; i < medidas.Length; i++)
             {
-                if (unidades[i] == "mm") TsDlg.SetTextBoxLength(ref tbMeds[i], medidas[i]);
-                else TsDlg.SetTextBox(ref tbMeds[i], medidas[i]);
                 lbMeds[i].Text = nomes[i];
                 if (unidades[i] == "mm")
+                {
+                    TsDlg.SetTextBoxLength(ref tbMeds[i], medidas[i]);
                     lbUn[i].Text = UserUnits.LengthUnit.ToString();
+                }
                 else
+                {
+                    TsDlg.SetTextBox(ref tbMeds[i], medidas[i]);
                     lbUn[i].Text = unidades[i];
+                }
             }
             EnabledMedidas(medidas.Length);
         }
